@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class M5StartAnimPanel : M5PanelBase
+{
+}

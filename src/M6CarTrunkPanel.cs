@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+public class M6CarTrunkPanel : M6PanelBase
+{
+   
+    public override void Open()
+    {
+        base.Open();
+    }
+}

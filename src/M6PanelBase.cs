@@ -1,0 +1,109 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+public class M6PanelBase : PanelBase
+{
+    public string m_OperationName;
+
+    public GameObject[] m_ObjActiveTrue;
+    public GameObject[] m_ObjActiveFalse;
+
+    public string[] m_OpenChatID;
+
+    [HideInInspector]
+    public bool m_IsOpenShowTipRedIcon;
+
+    public GameObject m_FlashlightObj;
+
+    public string m_Value
+    {
+        set
+        {
+            GameDataManager.SaveData(m_OperationName, value + "");
+        }
+        get
+        {
+            return GameDataManager.GetData(m_OperationName, "0");
+        }
+    }
+
+    public override void Init()
+    {
+        base.Init();
+        if (m_Value == "1")
+        {
+            Complete();
+        }
+    }
+
+    public virtual void Complete()
+    {
+        for (int i = 0; i < m_ObjActiveTrue.Length; i++)
+        {
+            if (m_ObjActiveTrue[i] != null)
+            {
+                m_ObjActiveTrue[i].SetActive(true);
+            }
+        }
+
+        for (int i = 0; i < m_ObjActiveFalse.Length; i++)
+        {
+            if (m_ObjActiveFalse[i] != null)
+            {
+                m_ObjActiveFalse[i].SetActive(false);
+            }
+        }
+    }
+
+    public override void Open()
+    {
+        base.Open();
+        ShowTipRedIcon();
+
+        if (m_OpenChatID.Length > 0 && !GameDataManager.GetWatchChatData(m_OpenChatID[m_OpenChatID.Length - 1]))
+        {
+            DelayCallAction.Instance.DelayStart(0.45f, () =>
+            {
+                OpenStartChat();
+            });
+        }
+        else
+        {
+            ChatEnd();
+        }
+    }
+
+    int chat_index = 0;
+    protected void OpenStartChat()
+    {
+        GameFactory.StartChat(m_OpenChatID[chat_index], (chatID) =>
+        {
+            chat_index++;
+            if (chat_index < m_OpenChatID.Length)
+            {
+                OpenStartChat();
+            }
+            else
+            {
+                ChatEnd();
+            }
+        });
+    }
+
+    public virtual void ChatEnd()
+    {
+        m_Value = "1";
+        Complete();
+    }
+
+    public override void Close()
+    {
+        base.Close();
+        if (m_FlashlightObj != null)
+        {
+            m_FlashlightObj.SetActive(false);
+            UIRoot.Instance.HideRightBottomText();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class M6PasswordPop : PopBase
+{
+    public override void Open()
+    {
+        base.Open();
+        GameFactory.CanStartChat("S7024");
+    }
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+public class M6StartAnimPanel : M6PanelBase
+{ 
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class M7AltarPanel : M7PanelBase
+{
+    
+}

@@ -1,0 +1,5 @@
+using UnityEngine; 
+
+public class M7BasementPanel : M7PanelBase
+{
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class M7CarPanel : M7PanelBase
+{
+}

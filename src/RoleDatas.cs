@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using Norvario.SDK;
+
+[Serializable]
+public class RoleDatas
+{
+    public List<RoleInfo> RoleData;
+    private int mOverTime = 0;
+    private int maxMood = 100;
+    private int resumeTime = 5;
+
+    public Dictionary<string, RoleInfo> m_RoleDataDic { get; private set; }
+
+    public void Init()
+    {
+        mOverTime = resumeTime;
+        if (RoleData == null)
+        {
+            RoleData = new List<RoleInfo>();
+        }
+        if (m_RoleDataDic == null)
+        {
+            m_RoleDataDic = new Dictionary<string, RoleInfo>();
+        }
+        foreach (var info in RoleData)
+        {
+            m_RoleDataDic[info.ID] = info;
+        }
+    }
+
+    public void Update()
+    {
+    }
+
+    public RoleInfo GetRoleById(string id)
+    {
+        RoleInfo clue;
+        m_RoleDataDic.TryGetValue(id, out clue);
+        return clue;
+    }
+
+    public RoleInfo AddRole(RoleInfo clue)
+    {
+        RoleInfo cl;
+        m_RoleDataDic.TryGetValue(clue.ID, out cl);
+        if (cl == null)
+        {
+            RoleInfo newrole = Tools.DeepCopy<RoleInfo>(clue);
+            RoleData.Add(newrole);
+            m_RoleDataDic[newrole.ID] = newrole;
+            return newrole;
+        }
+        return cl;
+    }
+}

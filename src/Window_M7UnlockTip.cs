@@ -1,0 +1,46 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Window_M7UnlockTip : WindowBase {
+	public Image m_TitleImage;
+	public Image m_TitleImage2;
+	public Text m_BtnText;
+	public Action OnOpenAction;
+	void Start() {
+		if (GameDataManager.Language == GameLanguageType.CN) {
+			GameFactory.ChangeImageSprite(m_TitleImage, "M7_unlockLogoCN");
+			GameFactory.ChangeImageSprite(m_TitleImage2, "M7_unlockTextCN");
+		} else if (GameDataManager.Language == GameLanguageType.JP) {
+			GameFactory.ChangeImageSprite(m_TitleImage, "M7_unlockLogoJP");
+			GameFactory.ChangeImageSprite(m_TitleImage2, "M7_unlockTextJP");
+		} else {
+			GameFactory.ChangeImageSprite(m_TitleImage, "M7_unlockLogoEN");
+			GameFactory.ChangeImageSprite(m_TitleImage2, "M7_unlockTextEN");
+		}
+
+		m_BtnText.SetText("129");
+	}
+
+	public void Btn_Unlock() {
+		if (GameDataManager.Tickets < 3) {
+			Window_CW.OpenWindow().ShowTicketsNotEnough();
+			return;
+		}
+
+		string unlockkey = "Mission7Unlock";
+		GameDataManager.SaveSetting(unlockkey, "1");
+		GameDataManager.Tickets -= 3;
+		if (OnOpenAction != null) {
+			OnOpenAction();
+		}
+	}
+
+	public static Window_M7UnlockTip OpenWindow() {
+		return WindowManager.Instance.OpenWindow<Window_M7UnlockTip>(WindowName.Window_M7UnlockTip);
+	}
+
+	public static void CloseWindow() {
+		WindowManager.Instance.DestroyWindow(WindowName.Window_M7UnlockTip);
+	}
+}
