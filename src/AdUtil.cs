@@ -175,7 +175,7 @@ public class AdUtil : MonoBehaviour
         Dictionary<string, string> setDic = null;
         try
         {
-            setDic = JsonUtility.FromJson<Dictionary<string, string>>(FileUtils.ReadFile("AdSetting"));
+            setDic = JsonUtility.FromJson<Dictionary<string, string>>(FileManager.ReadFile("AdSetting"));
         }
         catch (Exception e)
         {
@@ -214,7 +214,7 @@ public class AdUtil : MonoBehaviour
                 m_AdSettingDic.Add("BuyAd", value ? value.ToString() : string.Empty);
             }
             string jsonStr = JsonUtility.ToJson(new Dictionary<string, string>(m_AdSettingDic));
-            FileUtils.WriteFile("AdSetting", jsonStr);
+            FileManager.WriteFile("AdSetting", jsonStr);
         }
     }
 
@@ -806,7 +806,7 @@ public class AdUtil : MonoBehaviour
         Debug.Log("admob插页关闭");
         callbackQueue.Enqueue(delegate
         {
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10f, () =>
             {
                 LoadAdmobInter(); //重新加载下一个
             });
@@ -823,7 +823,7 @@ public class AdUtil : MonoBehaviour
         // 延迟重新加载
         callbackQueue.Enqueue(delegate
         {
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10f, () =>
             {
                 LoadAdmobInter();
             });
@@ -846,7 +846,7 @@ public class AdUtil : MonoBehaviour
         m_MobRectBanner.Hide();
         callbackQueue.Enqueue(delegate
         {
-            DelayCallAction.Instance.DelayStart(15, () =>
+            CoroutineManager.Instance.DelayStart(15f, () =>
             {
                 m_MobRectBanner.LoadAd(CreateAdRequest());
             });
@@ -871,7 +871,7 @@ public class AdUtil : MonoBehaviour
         // 延迟重新加载
         callbackQueue.Enqueue(delegate
         {
-            DelayCallAction.Instance.DelayStart(20, () =>
+            CoroutineManager.Instance.DelayStart(20f, () =>
             {
                 m_MobBannerView.LoadAd(CreateAdRequest());
             });
@@ -896,7 +896,7 @@ public class AdUtil : MonoBehaviour
 
         callbackQueue.Enqueue(delegate
         {
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10f, () =>
             {
                 RequestRewardBasedVideo();
             });
@@ -913,7 +913,7 @@ public class AdUtil : MonoBehaviour
         // 延迟重新加载
         callbackQueue.Enqueue(delegate
         {
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10f, () =>
             {
                 RequestRewardBasedVideo();
             });
@@ -933,7 +933,7 @@ public class AdUtil : MonoBehaviour
             handleFinished?.Invoke(true);
             handleFinished = null;
             // 延迟重新加载
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10f, () =>
             {
                 RequestRewardBasedVideo();
             });

@@ -392,7 +392,7 @@ public class AnalyzePanel : MonoBehaviour
                         // animation; it plays only on the first view.
                         if (!info.IsView)
                         {
-                            DelayCallAction.Instance.DelayAction(0.3f, () =>
+                            CoroutineManager.Instance.DelayStart(0.3f, () =>
                             {
                                 SoundManager.Instance.PlayEffect(SoundName.stamp_e);
                             });

@@ -66,6 +66,11 @@ public class LoadAssetOperation : LoadAssetOperationBase
 		}
 		return false;
 	}
+
+	public override T GetAsset<T> ()
+	{
+		return m_Request.asset as T;
+	}
 }
 
 // 加载场景的异步操作

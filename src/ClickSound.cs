@@ -13,7 +13,7 @@ public class ClickSound : MonoBehaviour,IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         SoundManager.Instance.PlayEffect(m_EffectSoundName);
-        DelayCallAction.Instance.DelayAction(0.1f, delegate ()
+        CoroutineManager.Instance.DelayStart(0.1f, delegate ()
         {
             SoundManager.Instance.PlayBGMAsync(m_BgSoundName, true);
         });

@@ -408,7 +408,7 @@ public class DetectiveRoomPanel : PanelBase
                 m_PhoneAnimObj.SetActive(false);
 
                 SoundManager.Instance.PlayEffect(SoundName.telephone_e);
-                DelayCallAction.Instance.DelayStart(1.0f, () =>
+                CoroutineManager.Instance.DelayStart(1.0f, () =>
                 {
                     GameFactory.StartChat("S6178", (S6131) =>
                     {

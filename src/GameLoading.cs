@@ -26,7 +26,7 @@ public class GameLoading:MonoBehaviour
         m_ProgressBar = this.transform.Find("ProgressBar").gameObject.GetComponent<ProgressBar>();
         m_TextPoint = this.transform.Find("Text").gameObject.GetComponent<Text>();
     }
-    public void ShowLoading(Action Begin,Action End)
+    public void ShowLoading(Action Begin,Action End = null)
     {
         m_ProgressBar.Value = 0;
         m_BeginCall = Begin;

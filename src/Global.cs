@@ -6,7 +6,6 @@ using Stores;
 using UnityEngine.Purchasing;
 #endif
 
-public delegate void LoadFinishCallBack(UnityEngine.Object Asset);
 
 /// <summary>  
 /// 身体性别.  

@@ -46,7 +46,7 @@ public class Guide : MonoBehaviour ,IPointerClickHandler,IDragHandler,IEndDragHa
     {
         if (GameDataManager.LastMission > 0)
         {
-            if (MissionManager.Instance != null || MissionManager.Instance.GetNowMissionName() != MissionName.DetectiveMission)
+            if (MissionManager.Instance != null && MissionManager.Instance.GetNowMissionName() != MissionName.Mission1)
             {
                 return;
             }

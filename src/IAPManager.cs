@@ -49,7 +49,7 @@ public class IAPManager
         Dictionary<string, string> tmpConfig = null;
         try
         {
-            tmpConfig = JsonUtility.FromJson<Dictionary<string, string>>(FileUtils.ReadFile("IAPSetting"));
+            tmpConfig = JsonUtility.FromJson<Dictionary<string, string>>(FileManager.ReadFile("IAPSetting"));
         }
         catch (System.Exception e)
         {
@@ -157,7 +157,7 @@ public class IAPManager
             m_IAPSettingDic.Add(Key, Value);
         }
         string JsonString = JsonUtility.ToJson(m_IAPSettingDic);
-        FileUtils.WriteFile("IAPSetting", JsonString);
+        FileManager.WriteFile("IAPSetting", JsonString);
     }
 
 

@@ -81,19 +81,19 @@ public class InitPanel : MonoBehaviour {
             showTime = 1.5f;
 
             UIRoot.Instance.m_LoadText.text = m_StrText;  //设置加载页面文字
-            UIRoot.Instance.ShowBlack();    //显示加载页面
+            UIRoot.Instance.ShowBlack(false);    //显示加载页面
 
         }
 
         UIRoot.Instance.ShowBlackEx(showTime, () => {
 
-            UIRoot.Instance.HideBlack();
+            UIRoot.Instance.HideBlack(false);
 
 
             WindowManager.Instance.CloseAllWindow();
             MissionManager.Instance.CloseMissionNow();
 
-            DelayCallAction.Instance.DelayStart(0.1f, () => {
+            CoroutineManager.Instance.DelayStart(0.1f, () => {
 
                 m_DetectivePanel.Open();
 

@@ -76,7 +76,7 @@ public class Line : MonoBehaviour
             // Up anchors each piece at its bottom-right and stacks it upward from y 0. Down
             // anchors it at its top-right and stacks it downward. Any other direction value leaves
             // all vertical pieces at y 0.
-            if (heightdirection == LineHeightDirection.Up)
+            if (heightdirection == LineHeightDirection.Top)
             {
                 RectTransform rectf = (RectTransform)obj.transform;
                 rectf.anchorMax = new Vector2(1, 0);

@@ -68,7 +68,7 @@ public class M2MainPanel : PanelBase
 					GameDataManager.SaveOperationData("M2NarrativePanel", "1");
 
 					WindowManager.Instance.OpenWindow<Window_Common> (WindowName.Window_Common);
-					DelayCallAction.Instance.DelayStart(0.1f, ()=> 
+					CoroutineManager.Instance.DelayStart(0.1f, ()=> 
 						{
 							UIRoot.Instance.HideBlackEx(2f,()=>
 								{

@@ -57,7 +57,7 @@ public class M3MainPanel : M3PanleBase
                     GameDataManager.SaveOperationData("M3NarrativePanel", "1");
                     WindowManager.Instance.OpenWindow<Window_Common>(WindowName.Window_Common);
 
-                    DelayCallAction.Instance.DelayStart(0.1f, () =>
+                    CoroutineManager.Instance.DelayStart(0.1f, () =>
                     {
                         m_Rain.SetActive(true);
                         UIRoot.Instance.HideBlackEx(2f, () =>

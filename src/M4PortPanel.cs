@@ -42,7 +42,7 @@ public class M4PortPanel : M4PanleBase
 
         touchCount = 0; 
         startgame = true;
-        DelayCallAction.Instance.DelayStart(0.3f, () =>
+        CoroutineManager.Instance.DelayStart(0.3f, () =>
         {
             canTouch = true;
         });

@@ -34,7 +34,7 @@ public class M4StagePerformerAnim : MonoBehaviour
 	}
     void SayS6139()
     {
-        DelayCallAction.Instance.DelayAction(0.3f, () =>
+        CoroutineManager.Instance.DelayStart(0.3f, () =>
         {
             GameFactory.StartChat("S6139", (S6139) =>
             {
@@ -44,7 +44,7 @@ public class M4StagePerformerAnim : MonoBehaviour
     }
     void SayS6140()
     {
-        DelayCallAction.Instance.DelayAction(0.3f, () =>
+        CoroutineManager.Instance.DelayStart(0.3f, () =>
         {
             SoundManager.Instance.PlayBGMAsync(SoundName.escape);
             GameFactory.StartChat("S6140", (S6140) =>

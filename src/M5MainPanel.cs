@@ -36,7 +36,7 @@ public class M5MainPanel : M5PanelBase
         {
             if (m_OpenChatID.Length > 0 && !GameDataManager.GetWatchChatData(m_OpenChatID[m_OpenChatID.Length - 1]))
             {
-                DelayCallAction.Instance.DelayStart(0.8f, () =>
+                CoroutineManager.Instance.DelayStart(0.8f, () =>
                 {
                     OpenStartChat();
                 });

@@ -59,7 +59,7 @@ public class M5PanelBase : PanelBase
 
         if (m_OpenChatID.Length > 0 && !GameDataManager.GetWatchChatData(m_OpenChatID[m_OpenChatID.Length - 1]))
         {
-            DelayCallAction.Instance.DelayStart(0.45f, () =>
+            CoroutineManager.Instance.DelayStart(0.45f, () =>
             {
                 OpenStartChat();
             });

@@ -18,7 +18,7 @@ public class M6CarPanel : M6PanelBase
             {
                 UIRoot.Instance.ShowLoadText(LanguageManager.GetText("1652"),0.5f, delegate ()
                 { 
-                    DelayCallAction.Instance.DelayStart(1f, delegate () 
+                    CoroutineManager.Instance.DelayStart(1f, delegate () 
                     {
                         UIRoot.Instance.HideLoadText(1f, delegate () 
                         {

@@ -14,7 +14,7 @@ public class M6CorridorPanel : M6PanelBase
         {
             GameFactory.StartChat("S7006", delegate (string s7006)
             {
-                DelayCallAction.Instance.DelayStart(0.5f, delegate () 
+                CoroutineManager.Instance.DelayStart(0.5f, delegate () 
                 {
                     GameFactory.StartChat("S7007", delegate (string s7007)
                     {
@@ -76,7 +76,7 @@ public class M6CorridorPanel : M6PanelBase
                                             {
                                                 GameFactory.StartChat("S7006", delegate (string s7006)
                                                 {
-                                                    DelayCallAction.Instance.DelayStart(0.5f, delegate () 
+                                                    CoroutineManager.Instance.DelayStart(0.5f, delegate () 
                                                     {
                                                         GameFactory.StartChat("S7007", delegate (string s7007)
                                                         {

@@ -110,7 +110,7 @@ public class M6Flashlight : MonoBehaviour, IDragHandler, IEndDragHandler
 
             if (m_Blood != null)
             {
-                if (GameDataManager.GetOperationData("Get" + m_ClueId))
+                if (GameDataManager.GetOperationData("GetClue" + m_ClueId))
                 {
                     m_Blood.gameObject.SetActive(false);
                     isGet = true;

@@ -31,7 +31,7 @@ public class M6FogPop : PopBase
         {
             PanelBase panel = MissionManager.Instance.GetPanelByName("MainPanel");
             MissionManager.Instance.OpenPanelByName("MainPanel");
-            DelayCallAction.Instance.DelayStart(0.5f, delegate ()
+            CoroutineManager.Instance.DelayStart(0.5f, delegate ()
             { 
                 panel.Open();
                 m_RoadGoBtn.SetActive(true);

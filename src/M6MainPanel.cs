@@ -49,7 +49,7 @@ public class M6MainPanel : M6PanelBase
             {
                 if (m_OpenChatID.Length > 0 && !GameDataManager.GetWatchChatData(m_OpenChatID[m_OpenChatID.Length - 1]))
                 {
-                    DelayCallAction.Instance.DelayStart(0.45f, delegate ()
+                    CoroutineManager.Instance.DelayStart(0.45f, delegate ()
                     {
                         OpenStartChat();
                     });

@@ -36,11 +36,11 @@ public class M6RoadPanel : M6PanelBase
                 }
                 Guide.Instance.InitClick2(new Vector2(78.58939f, 45.09473f), 60, "M6GocheGuide", delegate () {
 
-                    DelayCallAction.Instance.DelayStart(0.5f, delegate ()
+                    CoroutineManager.Instance.DelayStart(0.5f, delegate ()
                     {
                         Guide.Instance.InitClick2(new Vector2(427.1f, 134f), 60, "M6OpenCarhoubei", delegate () {
 
-                            DelayCallAction.Instance.DelayStart(0.5f, delegate ()
+                            CoroutineManager.Instance.DelayStart(0.5f, delegate ()
                             {
                                 Guide.Instance.InitClick2(new Vector2(534.25f, 25f), 60, "FlashlightGuide", delegate () {
                                     GameDataManager.SaveOperationData("FlashlightGuide", "1");
@@ -65,7 +65,7 @@ public class M6RoadPanel : M6PanelBase
     public void Btn_Back()
     {
 
-         DelayCallAction.Instance.DelayStart(1, delegate () {
+         CoroutineManager.Instance.DelayStart(1f, delegate () {
 
          PanelBase panel = MissionManager.Instance.GetPanelByName("MainPanel");
          panel.Open();

@@ -31,7 +31,7 @@ public class M7CorpsePanel : M7PanelBase
         Btn_Close();
         if (!GameDataManager.GetWatchChatData("S8007"))
         {
-            DelayCallAction.Instance.DelayStart(0.5f, delegate() {
+            CoroutineManager.Instance.DelayStart(0.5f, delegate() {
 
                 GameFactory.CanStartChat("S8007");
             });
@@ -39,7 +39,7 @@ public class M7CorpsePanel : M7PanelBase
         }
         
         GameDataManager.SaveOperationData("M7BedRoomPanelOut", "1");
-        DelayCallAction.Instance.DelayStart(0.4f, delegate() {
+        CoroutineManager.Instance.DelayStart(0.4f, delegate() {
             for (int i = 0; i < m_OutMoveShowObjs.Length; i++)
             {
                 m_OutMoveShowObjs[i].SetActive(true);

@@ -9,7 +9,7 @@ public class M7EndPanel : M7PanelBase
 
         if (m_OpenChatID.Length > 0)
         {
-            DelayCallAction.Instance.DelayStart(0.45f, delegate ()
+            CoroutineManager.Instance.DelayStart(0.45f, delegate ()
             {
                 OpenStartChat();
             });

@@ -33,7 +33,7 @@ public class M7PrayerRoomPanel : M7PanelBase {
         // The main panel is opened half a second after closing, and only while chat S8008 is still
         // unwatched.
         if (!GameDataManager.GetWatchChatData("S8008")) {
-            DelayCallAction.Instance.DelayStart(0.5f, ()=>{
+            CoroutineManager.Instance.DelayStart(0.5f, ()=>{
                 PanelBase panel = MissionManager.Instance.GetPanelByName("MainPanel");
                 panel.Open();
             });

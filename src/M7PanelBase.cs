@@ -58,7 +58,7 @@ public class M7PanelBase : PanelBase
         if (m_OpenChatID.Length > 0 &&
             !GameDataManager.GetWatchChatData(m_OpenChatID[m_OpenChatID.Length - 1]))
         {
-            DelayCallAction.Instance.DelayStart(0.45f, delegate ()
+            CoroutineManager.Instance.DelayStart(0.45f, delegate ()
             {
                 OpenStartChat();
             });

@@ -101,7 +101,7 @@ public class MissionManager : MonoBehaviour
                     UIRoot.Instance.ShowBlackEx(0.0f, () =>
                     {
                         InitMissionPrefab(Name);
-                        DelayCallAction.Instance.DelayStart(2.5f, delegate
+                        CoroutineManager.Instance.DelayStart(2.5f, delegate
                         {
                             if (showCall != null)
                             {

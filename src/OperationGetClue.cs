@@ -38,7 +38,7 @@ public class OperationGetClue : OperationBase, IPointerClickHandler
         // dialogue has been watched. Playback starts after a 0.1 second delay.
         if (m_ChatIDs.Length > 0 && !GameDataManager.GetWatchChatData(m_ChatIDs[m_ChatIDs.Length - 1]))
         {
-            DelayCallAction.Instance.DelayStart(0.1f, () =>
+            CoroutineManager.Instance.DelayStart(0.1f, () =>
             {
                 StartChat();
             });

@@ -96,7 +96,7 @@ public class QuickAnalyPop : MonoBehaviour
             GameDataManager.Gold -= speedUpAnalyzeGold;
             m_ClueInfo.ReasoningFinishTime = -1;
             Btn_ClosePop();
-            DelayCallAction.Instance.DelayStart(0.1f, () =>
+            CoroutineManager.Instance.DelayStart(0.1f, () =>
              {
                  if (m_Action != null)
                      m_Action();

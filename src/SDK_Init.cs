@@ -11,7 +11,7 @@ public  static class SDK_Init
             BuglyAgent.ConfigDebugMode(false);
             BuglyAgent.InitWithAppId("YOUR_BUGLY_APP_ID");
 
-            DelayCallAction.Instance.DelayStart(2, () =>
+            CoroutineManager.Instance.DelayStart(2f, () =>
             {
                 BuglyAgent.EnableExceptionHandler();
                 BuglyAgent.PrintLog(LogSeverity.LogInfo,

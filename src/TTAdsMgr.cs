@@ -37,7 +37,7 @@ public class TTAdsMgr : MonoBehaviour {
 	{
         TTAD.init(AdConst.TT_AdId, AdConst.TT_CodeId, AdConst.TT_AppName);
 
-        DelayCallAction.Instance.DelayStart(2.5f, () =>
+        CoroutineManager.Instance.DelayStart(2.5f, () =>
         {
             LoadRewardAd();
         });

@@ -463,7 +463,7 @@ public class Window_Start : WindowBase
         IAPLoading.Instance.StartLoading();
 
         UIRoot.Instance.ShowRightBottomText("10秒后会自动退出程序,请不要操作了!");
-        DelayCallAction.Instance.DelayAction(10,()=>
+        CoroutineManager.Instance.DelayStart(10f,()=>
         {
             Btn_ClearLvData(0);
             Application.Quit();
@@ -500,7 +500,7 @@ public class Window_Start : WindowBase
         // Runs only when SaveInstallTime is not set after InitSettingData. It stores the install
         // time and seeds starting values: HP 60, Gold 150, TipNum 5, analyze queue 2, sound and
         // ads on, and the language from LanguageManager.
-        if (!GameDataManager.GetSetttingData("SaveInstallTime"))
+        if (!GameDataManager.GetSetttingData("SaveInstallTime", false))
         {
             // Server time plus whole seconds since startup; for example, ServerTime 1000 at 42.7 s
             // stores 1042.

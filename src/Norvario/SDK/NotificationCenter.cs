@@ -83,4 +83,15 @@ namespace Norvario.SDK
 
     }
 
+    public enum NotificationName
+    {
+        RefreshGlod,
+        RefreshLanguage
+    }
+
+    public struct NotCenterStruct
+    {
+        public object regTaget;
+        public Action<object> action;
+    }
 }

@@ -96,7 +96,7 @@ namespace UnityEngine.Purchasing
             BuyResult(true, iapItem.ID);
 
             IAPLoading.Instance.StopLoading();
-            DelayCallAction.Instance.RemoveCoroutine("UnityPurchaseFailed");
+            CoroutineManager.Instance.RemoveCoroutine("UnityPurchaseFailed");
             Debug.Log("=====================内购=====================" + Product_ID);
             if (IAPManager.Instance.IsReset)
             {
@@ -114,7 +114,7 @@ namespace UnityEngine.Purchasing
             BuyResult(false, buyIapitem.ID);
 
             IAPLoading.Instance.StopLoading();
-            DelayCallAction.Instance.RemoveCoroutine("UnityPurchaseFailed");
+            CoroutineManager.Instance.RemoveCoroutine("UnityPurchaseFailed");
         }
 
 
@@ -129,14 +129,14 @@ namespace UnityEngine.Purchasing
                 return;
             }
 
-            DelayCallAction.Instance.RemoveCoroutine("UnityPurchaseFailed");
+            CoroutineManager.Instance.RemoveCoroutine("UnityPurchaseFailed");
 
             buyIapitem = iapitem;
             OnPaySuccess = paySuccess;
             IAPLoading.Instance.StartLoading();
             m_controller.InitiatePurchase(iapitem.Product_ID);
 
-            DelayCallAction.Instance.AddCoroutine("UnityPurchaseFailed", PurchaseFailed(180));
+            CoroutineManager.Instance.AddCoroutine("UnityPurchaseFailed", PurchaseFailed(180));
 
         }
 
@@ -154,7 +154,7 @@ namespace UnityEngine.Purchasing
             m_RestoreCall = restoreCall;
             IAPLoading.Instance.StartLoading();
 
-            DelayCallAction.Instance.AddCoroutine("UnityPurchaseFailed", RestoreFailed(60));
+            CoroutineManager.Instance.AddCoroutine("UnityPurchaseFailed", RestoreFailed(60));
 
             m_extensions.GetExtension<IAppleExtensions>().RestoreTransactions((result) =>
              {

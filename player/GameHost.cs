@@ -1,0 +1,168 @@
+/*
+ * Does the host's part of running the game: what Unity does when it loads the first scene (builds the scene's
+ * root objects and runs the frame loop), and the phone's screen and touch (the player's commands). The start
+ * program and the tests drive the game through it.
+ */
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class GameHost
+{
+    public static float BootSeconds = 3f;
+
+    // The time service stand-in answers the game's plain-HTTP time request through the proxy setting (read once
+    // per process); with the service off nothing listens on that port, so every time request fails at once.
+    static int s_TimePort;
+    public static void StartTimeService(bool on)
+    {
+        if (s_TimePort == 0)
+        {
+            s_TimePort = TimeServiceStandIn.Start(0);
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + s_TimePort);
+            Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + s_TimePort);
+        }
+        if (on) TimeServiceStandIn.Start(s_TimePort);
+        else TimeServiceStandIn.Stop();
+    }
+
+    // Unity loading the first scene: its root objects in the scene's order, then the boot frames.
+    public static void Boot()
+    {
+        StandInEngine.Reset();
+        if (s_Booted) ResetStatics(typeof(UIRoot).Assembly);
+        s_Booted = true;
+        string scene = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scene.json"));
+        foreach (var root in Newtonsoft.Json.Linq.JArray.Parse(scene))
+            Prefabs.Spawn(root.ToString());
+        StandInEngine.Run(BootSeconds);
+    }
+
+    // A new start of the app in the same process (the tests boot many times): every static field of the game back
+    // to its first value, as in a new process (read-only static collections are emptied).
+    static bool s_Booted;
+    static void ResetStatics(Assembly asm)
+    {
+        var flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            foreach (var t in asm.GetTypes())
+            {
+                if (t.ContainsGenericParameters) continue;
+                var fields = t.GetFields(flags).Where(f => !f.IsLiteral).ToList();
+                if (fields.Count == 0) continue;
+                if (fields.Any(f => f.IsInitOnly))
+                {
+                    foreach (var f in fields.Where(f => f.IsInitOnly && !t.Name.StartsWith("<")))
+                    {
+                        var v = f.GetValue(null);
+                        if (v is System.Collections.IList l && !l.IsFixedSize && !l.IsReadOnly) l.Clear();
+                        else if (v is System.Collections.IDictionary d && !d.IsReadOnly) d.Clear();
+                    }
+                    continue;
+                }
+                try
+                {
+                    foreach (var f in fields) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                    if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+                }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            }
+    }
+
+    // Runs one command line, then one frame; returns false on quit.
+    public static bool Command(string line)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#")) return true;
+        var parts = line.Split(new[] { ' ' }, 2);
+        string arg = parts.Length > 1 ? parts[1].Trim() : "";
+        switch (parts[0])
+        {
+            case "quit": return false;
+            case "wait": StandInEngine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return !StandInEngine.QuitRequested;
+            case "show": Console.Out.Write(Show()); break;
+            case "pause": StandInEngine.ApplicationPause(true); break;
+            case "resume": StandInEngine.ApplicationPause(false); break;
+            case "tap": Tap(arg); break;
+            case "click": Touch(arg, null); break;
+            case "drag":
+                var d = arg.Split(' ');
+                Touch(string.Join(" ", d.Take(d.Length - 2)), new Vector2(float.Parse(d[d.Length - 2], CultureInfo.InvariantCulture), float.Parse(d[d.Length - 1], CultureInfo.InvariantCulture)));
+                break;
+            default: Console.Out.WriteLine("unknown command: " + parts[0]); return true;
+        }
+        StandInEngine.Frame();
+        return !StandInEngine.QuitRequested;
+    }
+
+    static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+    // An object by its path from a root object, or else the first active object whose path ends with it.
+    public static GameObject Find(string path)
+    {
+        var all = StandInEngine.SceneObjects().Where(g => g.activeInHierarchy).ToList();
+        return all.FirstOrDefault(g => PathOf(g.transform) == path) ?? all.FirstOrDefault(g => PathOf(g.transform).EndsWith("/" + path));
+    }
+
+    // What a button wired to the handler does: calls it on the active instance of the type ("path:Type.Method"
+    // picks the instance on that object).
+    static void Tap(string arg)
+    {
+        var words = arg.Split(' ');
+        string target = words[0], path = null;
+        if (target.Contains(":")) { path = target.Substring(0, target.LastIndexOf(':')); target = target.Substring(target.LastIndexOf(':') + 1); }
+        int dot = target.LastIndexOf('.');
+        var type = Prefabs.FindType(target.Substring(0, dot));
+        if (type == null) { Console.Out.WriteLine("tap: no type " + target.Substring(0, dot)); return; }
+        Component comp = null;
+        if (path != null) { var go = Find(path); comp = go == null ? null : go.GetComponent(type); }
+        else comp = StandInEngine.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
+        if (comp == null) { Console.Out.WriteLine("tap: no active " + type.Name); return; }
+        var args = words.Skip(1).ToArray();
+        var m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.Static)
+            .Where(x => x.Name == target.Substring(dot + 1) && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional))
+            .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+        if (m == null) { Console.Out.WriteLine("tap: no method " + target); return; }
+        var ps = m.GetParameters();
+        var values = ps.Select((p, i) => i < args.Length ? Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray();
+        try { m.Invoke(m.IsStatic ? null : comp, values); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+    }
+
+    // A touch on a scene object: at the middle of its rect, through the event system, as the phone reports it.
+    static void Touch(string path, Vector2? drag)
+    {
+        var go = Find(path);
+        if (go == null) { Console.Out.WriteLine("no active object " + path); return; }
+        var corners = new Vector3[4];
+        ((RectTransform)go.transform).GetWorldCorners(corners);
+        Vector2 point = (corners[0] + corners[2]) / 2;
+        UnityEngine.Input.Touch(point);
+        bool handled = drag.HasValue ? EventSystem.Drag(point, drag.Value) : EventSystem.Click(point);
+        if (!handled) Console.Out.WriteLine("nothing takes the touch at " + path);
+    }
+
+    // The active objects of the UI, one a line, indented by depth, with their texts.
+    public static string Show()
+    {
+        var sb = new StringBuilder();
+        var ui = UIRoot.Instance;
+        if (ui != null) Show(ui.transform, 0, sb);
+        return sb.ToString();
+    }
+    static void Show(Transform t, int depth, StringBuilder sb)
+    {
+        if (!t.gameObject.activeSelf) return;
+        var text = t.GetComponent<Text>();
+        sb.Append(new string(' ', depth * 2)).Append(t.name);
+        if (text != null && text.text.Length > 0) sb.Append(": \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+        sb.Append('\n');
+        for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1, sb);
+    }
+}

@@ -1,0 +1,6 @@
+/*
+ * Ids of language-dependent sprites for Extension.SetSpriteText, which nothing calls yet.
+ */
+public enum SpriteTextId
+{
+}
