@@ -36,6 +36,7 @@ public static class GameHost
     // Unity loading the first scene: its root objects in the scene's order, then the boot frames.
     public static void Boot()
     {
+        if (s_Booted) ResetStatics(typeof(StandInEngine).Assembly);
         StandInEngine.Reset();
         if (s_Booted) ResetStatics(typeof(UIRoot).Assembly);
         s_Booted = true;
@@ -45,15 +46,16 @@ public static class GameHost
         StandInEngine.Run(BootSeconds);
     }
 
-    // A new start of the app in the same process (the tests boot many times): every static field of the game back
-    // to its first value, as in a new process (read-only static collections are emptied).
+    // A new start of the app in the same process (the tests boot many times): every static field of the game and
+    // of the stand-ins back to its first value, as in a new process (read-only static collections are emptied; the
+    // settings stay).
     static bool s_Booted;
     static void ResetStatics(Assembly asm)
     {
         var flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             foreach (var t in asm.GetTypes())
             {
-                if (t.ContainsGenericParameters) continue;
+                if (t.ContainsGenericParameters || t == typeof(StandInEngine) || t == typeof(StandInSettings) || t == typeof(TimeServiceStandIn)) continue;
                 var fields = t.GetFields(flags).Where(f => !f.IsLiteral).ToList();
                 if (fields.Count == 0) continue;
                 if (fields.Any(f => f.IsInitOnly))
@@ -69,10 +71,21 @@ public static class GameHost
                 try
                 {
                     foreach (var f in fields) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                    if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+                    if (t.TypeInitializer != null) RunTypeInitializer(t.TypeInitializer);
                 }
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             }
+    }
+
+    // Runs a static constructor again (ConstructorInfo.Invoke skips one the runtime has already run).
+    static void RunTypeInitializer(ConstructorInfo cctor)
+    {
+        var dm = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, cctor.Module, true);
+        var il = dm.GetILGenerator();
+        il.Emit(System.Reflection.Emit.OpCodes.Call, cctor);
+        il.Emit(System.Reflection.Emit.OpCodes.Ret);
+        try { ((Action)dm.CreateDelegate(typeof(Action)))(); }
+        catch (Exception e) { throw new TargetInvocationException(e); }
     }
 
     // Runs one command line, then one frame; returns false on quit.

@@ -312,7 +312,7 @@ public class AnalyzeItem : MonoBehaviour
             m_ProgressBar.Value = 1 - (float)leftSecond / m_ClueInfo.AnalyzeTime;
             int leftSecondInt = Mathf.CeilToInt(leftSecond);
             System.TimeSpan openTimeSpan = new System.TimeSpan(0, 0, 0, leftSecondInt);
-            string timeStr = string.Format("{0:hh:mm:ss}", openTimeSpan);
+            string timeStr = string.Format(@"{0:hh\:mm\:ss}", openTimeSpan);
             timeStr = timeStr.Substring(3);
             m_TimeText.text = timeStr;
 

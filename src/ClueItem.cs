@@ -260,7 +260,7 @@ public class ClueItem : MonoBehaviour
             // Rounding up means 125.3 s left shows as 126 whole seconds, so the display does not
             // reach zero while time remains.
             System.TimeSpan delta = new System.TimeSpan(0, 0, 0, Mathf.CeilToInt(deltaTime));
-            string newTime = string.Format("{0:hh:mm:ss}", delta);
+            string newTime = string.Format(@"{0:hh\:mm\:ss}", delta);
             // Only the formatted text from its fourth character on is displayed. The `Text` is
             // reassigned only when that string changes.
             newTime = newTime.Substring(3);

@@ -116,7 +116,9 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void BackToStart()
     {
-        // Closes the running mission and the common window before opening the start window.
+        // Ends the case (no data tick or reminders at the title), closes the running mission and the common
+        // window, then opens the start window.
+        IsGameStart = false;
         MissionManager.Instance.CloseMissionNow();
         WindowManager.Instance.CloseWindow(WindowName.Window_Common);
         WindowManager.Instance.OpenWindow<Window_Start>(WindowName.Window_Start);
@@ -374,7 +376,7 @@ public class GameManager : MonoBehaviour
             long time1 = GameDataManager.maxHp * GameDataManager.resumeHpTime;
             // ID 2 is sent only while HP is below the maximum; its offset is maxHp times
             // resumeHpTime.
-            long timer = Norvario.SDK.Tools.Timestamp() + time1;
+            long timer = time1;
             long timer1 = timer * 1000;
             string title1 = LanguageManager.GetText("NT002");
             if (timer > 0)
@@ -383,7 +385,7 @@ public class GameManager : MonoBehaviour
         //有奖时通知
         long time2 = GameDataManager.RemainSignTime() * 1000;
         // ID 3 is based on RemainSignTime and is skipped when that value is not positive.
-        long timer2 = time2 * 1000;
+        long timer2 = time2;
         string title2 = LanguageManager.GetText("NT003");
         if (time2 > 0)
             LocalNotification.SendNotification(3, timer2, "", title2, new Color32(0xff, 0x44, 0x44, 255), true, true, true, "", null, "default");

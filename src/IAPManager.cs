@@ -224,7 +224,7 @@ public class IAPManager
     /// <param name="IsSucc"></param>
     private void BuyResult(bool IsSucc, int ID)
     {
-
+        m_IsPurchasing = false;
         var IAP = IAP_Config.GetIAPItemByID(ID);
 
         if (OnPaySuccess != null)

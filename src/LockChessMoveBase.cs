@@ -30,18 +30,18 @@ public class LockChessMoveBase : LockBase
     protected override void OpenInit()
     {
         base.OpenInit();
-        // Lays the tiles out in solved positions for the opened state. `j` advances only for
-        // movable tiles, so `m_MoveTrans` is filled in the order tiles appear in `m_Key`. For
-        // example, with 3 columns, value 5 gives x 1 and y 2.
+        // Lays the tiles out in solved positions for the opened state: tile n of `m_Key[i]` goes
+        // to cell i, where a click would have moved it. For example, with 3 columns, cell 5 gives
+        // row 1 and column 2.
         for (int i = 0, j = 0; i < m_Key.Length; i++)
         {
             if (m_Key[i] == -1 || m_Key[i] == 0)//为0表示空白,为-1不需要移动
             {
                 continue;
             }
-            int x = m_Key[i] / m_ColCount;
-            int y = m_Key[i] % m_ColCount;
-            m_MoveTrans[j].anchoredPosition = new Vector2(x * m_Distance.x,  y * m_Distance.y) + m_RegionPos;
+            int x = i / m_ColCount;
+            int y = i % m_ColCount;
+            m_MoveTrans[m_Key[i] - 1].anchoredPosition = new Vector2(y * m_Distance.x, -x * m_Distance.y) + m_RegionPos;
             j++;
         }
     }

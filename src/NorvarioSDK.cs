@@ -1,6 +1,7 @@
 /*
  * The maker's SDK entry: it keeps the root canvas and the purchase backend chosen at start
- * (SDK_Init), and is the object the game's ad code (AdUtil) lives on.
+ * (SDK_Init), and is the object the game's ad code (AdUtil) lives on. Init starts the purchases on
+ * that backend: IAPLoading's Init at scene load runs before the backend is chosen.
  */
 using UnityEngine;
 
@@ -31,6 +32,7 @@ public class NorvarioSDK : MonoBehaviour
     {
         m_RootCanvas = canvas;
         m_IAPtype = iapType;
+        IAPManager.Instance.Init();
         AdUtil.Instance.Init();
     }
 }

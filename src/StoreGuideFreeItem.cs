@@ -1,8 +1,7 @@
 /*
- * The stamina tab's free item for the low-stamina guide. It lies over the tab's first product
- * (m_ID, set in the view) and is hidden outside the guide. SetGuideBuyFree shows it with that
- * product's amount; one Btn_BuyFree then grants the amount without paying. BackSetGuideBuyFree
- * hides it again, leaving the normal item under it.
+ * The stamina tab's free item for the low-stamina guide, hidden outside the guide. SetGuideBuyFree
+ * shows it with the amount of product m_ID (set in the view); its button (Btn_BuyFree, which the
+ * guide's step passes the touch to) grants that amount without paying. BackSetGuideBuyFree hides it.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,30 +11,20 @@ public class StoreGuideFreeItem : MonoBehaviour
     public int m_ID;
     public Text m_NumText;
 
-    private bool m_IsFree = false;
-
     public void SetGuideBuyFree()
     {
-        m_IsFree = true;
         m_NumText.text = IAPManager.Instance.GetBuyNumByID(m_ID).ToString();
         gameObject.SetActive(true);
-        transform.SetAsLastSibling();
     }
 
     public void BackSetGuideBuyFree()
     {
-        m_IsFree = false;
         gameObject.SetActive(false);
     }
 
     public void Btn_BuyFree()
     {
-        if (!m_IsFree)
-        {
-            return;
-        }
         SoundManager.PlayClick();
-        m_IsFree = false;
         GameDataManager.HP += IAPManager.Instance.GetBuyNumByID(m_ID);
         UIRoot.Instance.ShowFloatingText(TextID.PurchaseSuccess);
     }

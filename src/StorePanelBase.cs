@@ -1,8 +1,8 @@
 /*
  * Base of the four store tab panels. Its products are the StoreItemTest items under it in the view,
- * each with its IAPConfig m_ID. Open hands each item's buy result to OnBuyResult and refreshes the
- * prices of the items that have started. A paid item grants its amount through AddNum, except
- * IDs 11 and 4, which unlock unlimited stamina and hints (BuyAll, also used by Window_Start).
+ * each with its IAPConfig m_ID (the item shows its price and amount itself). Open hands each item's
+ * buy result to OnBuyResult. A paid item grants its amount through AddNum, except IDs 11 and 4,
+ * which unlock unlimited stamina and hints (BuyAll, also used by Window_Start).
  */
 using UnityEngine;
 
@@ -14,11 +14,6 @@ public class StorePanelBase : MonoBehaviour
         for (int i = 0; i < items.Length; i++)
         {
             items[i].OnBuyCallBack = OnBuyResult;
-            // iapItem is set at the end of the item's Start, which finds its price text.
-            if (items[i].iapItem != null)
-            {
-                items[i].RefreshPrice(null);
-            }
         }
     }
 

@@ -298,7 +298,7 @@ public class Window_CW : WindowBase
         OpenCWOk();
         m_YesCallback = () =>
         {
-            callback();
+            if (callback != null) callback();
         };
         m_CWOKText.SetText("210");
     }

@@ -146,19 +146,7 @@ public class Window_Start : WindowBase
             int count = IAPManager.Instance.buyRetStack.Count;
             for (int i = 0; i < count; i++)
             {
-                int id = IAPManager.Instance.buyRetStack.Pop();
-                if(id == 11)
-                {
-                    GameDataManager.HP = 999999;//无线
-                    GameDataManager.SaveSetting("BuyAllHP", "1");
-                    NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshHP);
-                }
-                else if (id == 4)
-                {
-                    GameDataManager.TipNum = 999999;
-                    GameDataManager.SaveSetting("BuyAllTip", "1");
-                    NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshTipNum);
-                }
+                StorePanelBase.BuyAll(IAPManager.Instance.buyRetStack.Pop());
             }
         }
     }
@@ -423,19 +411,7 @@ public class Window_Start : WindowBase
         {
             if(issuc)
             {
-                if (iAPResult.ID == 11)
-                {
-                    GameDataManager.HP = 999999;//无线
-                    GameDataManager.SaveSetting("BuyAllHP", "1");
-                    NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshHP);
-                    
-                }
-                else if (iAPResult.ID == 4)
-                {
-                    GameDataManager.TipNum = 999999;
-                    GameDataManager.SaveSetting("BuyAllTip", "1");
-                    NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshTipNum);
-                }
+                StorePanelBase.BuyAll(iAPResult.ID);
 
                 UIRoot.Instance.ShowFloatingText(TextID.RestoreSuccess);
             }

@@ -343,6 +343,9 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
+        internal static readonly List<Collider2D> s_Enabled = new List<Collider2D>();
+        void OnEnable() { s_Enabled.Add(this); }
+        void OnDisable() { s_Enabled.Remove(this); }
         public bool isTrigger = true;
         public Vector2 offset;
         public Vector2 size;
@@ -366,7 +369,8 @@ namespace UnityEngine
     {
         internal static void Step(HashSet<long> overlaps)
         {
-            var cols = StandInEngine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+            if (Collider2D.s_Enabled.Count == 0 && overlaps.Count == 0) return;
+            var cols = Collider2D.s_Enabled.Where(c => !c.m_Destroyed && c.isActiveAndEnabled).ToList();
             var now = new HashSet<long>();
             var byId = new Dictionary<long, KeyValuePair<Collider2D, Collider2D>>();
             for (int i = 0; i < cols.Count; i++)

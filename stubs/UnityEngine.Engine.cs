@@ -30,9 +30,10 @@ namespace UnityEngine
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly HashSet<MonoBehaviour> s_Invokers = new HashSet<MonoBehaviour>();
         static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly HashSet<long> s_Overlaps = new HashSet<long>();
         public static bool QuitRequested;
+        static bool s_Paused;
         public static readonly List<string> Errors = new List<string>();
 
         // Forgets the whole scene and the clock: tests boot the game anew in one process.
@@ -40,7 +41,7 @@ namespace UnityEngine
         {
             foreach (var go in s_Objects.ToArray()) { go.m_Destroyed = true; foreach (var c in go.m_Components) c.m_Destroyed = true; }
             s_Objects.Clear(); s_Coroutines.Clear(); s_Invokers.Clear(); s_DestroyQueue.Clear(); s_Overlaps.Clear();
-            Errors.Clear(); QuitRequested = false;
+            Errors.Clear(); QuitRequested = false; s_Paused = false; Collider2D.s_Enabled.Clear();
             Time.Reset();
             Input.s_Pending = false; Input.s_Down = false;
             PlayerPrefs.s_Data = null;
@@ -53,7 +54,7 @@ namespace UnityEngine
 
         static MethodInfo Find(Type t, string name, int argc)
         {
-            string key = t.FullName + "." + name + "/" + argc;
+            var key = (t, name, argc);
             MethodInfo m;
             if (s_Methods.TryGetValue(key, out m)) return m;
             for (var ty = t; ty != null && ty != typeof(Component); ty = ty.BaseType)
@@ -196,25 +197,29 @@ namespace UnityEngine
         }
 
         // The frame ---------------------------------------------------------------------------------------------
-        static IEnumerable<Behaviour> Live(string message)
+        static List<Behaviour> Live(string message)
         {
+            var list = new List<Behaviour>();
             foreach (var go in s_Objects.ToArray())
             {
                 if (go.m_Destroyed || !go.activeInHierarchy) continue;
-                foreach (var c in go.m_Components.ToArray())
-                    if (c is Behaviour b && b.m_Enabled && b.m_Awoken && !b.m_Destroyed && (message == null || Has(b, message))) yield return b;
+                foreach (var c in go.m_Components)
+                    if (c is Behaviour b && b.m_Enabled && b.m_Awoken && !b.m_Destroyed && (message == null || Has(b, message))) list.Add(b);
             }
+            return list;
         }
 
+        // While the app is in the background (paused) no frame runs; only the real-time clock goes on.
         public static void Frame()
         {
+            if (s_Paused) { Time.Background(FrameTime); return; }
             Time.Advance(FrameTime);
             Input.BeginFrame();
-            foreach (var b in Live(null).ToList())
+            foreach (var b in Live(null))
                 if (!b.m_Started && !b.m_Destroyed && b.m_Enabled && b.gameObject.activeInHierarchy) { b.m_Started = true; Call(b, "Start"); }
-            foreach (var b in Live("FixedUpdate").ToList()) if (b.m_Started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
+            foreach (var b in Live("FixedUpdate")) if (b.m_Started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
             Physics2D.Step(s_Overlaps);
-            foreach (var b in Live("Update").ToList()) if (b.m_Started && b.isActiveAndEnabled && !b.m_Destroyed) Call(b, "Update");
+            foreach (var b in Live("Update")) if (b.m_Started && b.isActiveAndEnabled && !b.m_Destroyed) Call(b, "Update");
             RunCoroutines(false);
             foreach (var mb in s_Invokers.ToArray())
             {
@@ -225,7 +230,7 @@ namespace UnityEngine
                     Call(mb, inv.Key);
                 }
             }
-            foreach (var b in Live("LateUpdate").ToList()) if (b.m_Started && b.isActiveAndEnabled) Call(b, "LateUpdate");
+            foreach (var b in Live("LateUpdate")) if (b.m_Started && b.isActiveAndEnabled) Call(b, "LateUpdate");
             RunCoroutines(true);
             foreach (var d in s_DestroyQueue.Where(p => p.Value <= Time.time + 1e-4f).ToList())
             {
@@ -242,6 +247,7 @@ namespace UnityEngine
 
         public static void ApplicationPause(bool paused)
         {
+            s_Paused = paused;
             foreach (var go in s_Objects.ToArray())
                 foreach (var c in go.m_Components.ToArray())
                     if (c is MonoBehaviour mb && !mb.m_Destroyed && Find(mb.GetType(), "OnApplicationPause", 1) != null) Call(mb, "OnApplicationPause", paused);
@@ -273,6 +279,7 @@ namespace UnityEngine
             unscaledDeltaTime = dt; unscaledTime += dt; realtimeSinceStartup += dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
+        internal static void Background(float dt) { realtimeSinceStartup += dt; }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }

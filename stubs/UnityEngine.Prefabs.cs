@@ -275,7 +275,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) list.Add(Remap(e, map));
                 return list;
             }
-            if (t.GetCustomAttribute<SerializableAttribute>() != null && !t.Namespace.StartsWith("System"))
+            if (t.GetCustomAttribute<SerializableAttribute>() != null && !(t.Namespace ?? "").StartsWith("System"))
             {
                 var copy = Activator.CreateInstance(t, true);
                 for (var ty = t; ty != null && ty != typeof(object); ty = ty.BaseType)

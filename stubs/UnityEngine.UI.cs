@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.UI (uGUI), UnityEngine.EventSystems and UnityEngine.Events: UI components keep their
-// state, Text measures itself, Button raises onClick on a click, and the event system raycasts the graphics under
-// a screen point, topmost first, as uGUI does.
+// state, Text measures itself, a vertical layout group stacks its children, Button raises onClick on a click, and
+// the event system raycasts the graphics under a screen point, topmost first, as uGUI does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -328,6 +328,23 @@ namespace UnityEngine.UI
     public class RectMask2D : UIBehaviour { }
     public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
     public class AspectRatioFitter : UIBehaviour { public float aspectRatio { get; set; } = 1f; }
+    // Stacks the active children from the top down, each its own height plus spacing apart (the layout rebuild).
+    public class VerticalLayoutGroup : UIBehaviour
+    {
+        public float spacing { get; set; }
+        void LateUpdate()
+        {
+            float y = 0;
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                var r = transform.GetChild(i) as RectTransform;
+                if (r == null || !r.gameObject.activeSelf) continue;
+                r.anchorMin = r.anchorMax = new Vector2(0.5f, 1);
+                r.anchoredPosition = new Vector2(0, -y - r.sizeDelta.y * (1 - r.pivot.y));
+                y += r.sizeDelta.y + spacing;
+            }
+        }
+    }
     public abstract class BaseMeshEffect : UIBehaviour { }
 
     public class VertexHelper
