@@ -6,21 +6,10 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class Case1Tests
 {
-    // The player's commands, ';'-separated; "chat" taps through the open dialogues, "case" through the close-case talk.
-    static void Play(string script)
-    {
-        foreach (var c in script.Split(';').Select(s => s.Trim()).Where(s => s.Length > 0))
-        {
-            if (c == "chat") for (int i = 0; i < 40 && TestGame.Window<Window_Chat>() != null; i++) TestGame.Run("tap Window_Chat.Btn_ContentClick", "wait 0.3");
-            else if (c == "case") for (int i = 0; i < 40 && On("Window_CloseCase(Clone)/ChatObj"); i++) TestGame.Run("tap Window_CloseCase.Btn_ContentClick", "wait 0.3");
-            else TestGame.Run(c);
-        }
-    }
-
-    static bool On(string path) { return GameHost.Find(path) != null; }
     static string Text(string path) { return GameHost.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
     static string Op(string key) { string v; return TestGame.File("Mission1").TryGetValue(key, out v) ? v : null; }
     static List<Clue> Clues() { return JsonUtility.FromJson<CluesData>(System.IO.File.ReadAllText(Path.Combine(TestGame.Save, "Mission1Clues"))).Clues; }
@@ -75,7 +64,7 @@ public class Case1Tests
     {
         TestGame.Boot();
         Play(Start + ";chat;click UnLockRole/Btn;wait 1;click UnLockGuess/Btn;wait 2");
-        Assert.True(On("UIRoot/Guide"));
+        Assert.True(Active("UIRoot/Guide"));
         Play("click BtnTrans/BtnRole;wait 1");          // off the target: the guide keeps the touch
         Assert.Null(TestGame.Window<Window_Analyze>());
         Play("click BtnTrans/BtnReason;wait 1");
@@ -83,7 +72,7 @@ public class Case1Tests
         Assert.Equal("1", TestGame.File("Guide")["guide13"]);
         Play(Tutorial.Substring(Tutorial.IndexOf("chat;click Toggle2")));
         Assert.Equal("1", TestGame.File("Guide")["GuideOK"]);
-        Assert.True(On("GuideObj/Step0"));
+        Assert.True(Active("GuideObj/Step0"));
         Play("click GuideObj/Step0;wait 0.5;click GuideObj/Step1;wait 1");
         Assert.Equal("1", TestGame.Setting("GuideStep"));
         Assert.NotNull(TestGame.Window<Window_Gift>());
@@ -95,19 +84,19 @@ public class Case1Tests
     {
         BootAt(Tutorial, PartOne);
         Play("click Btn_Room3");
-        Assert.False(On("RoomPanel_3st"));
+        Assert.False(Active("RoomPanel_3st"));
         Play("wait 1");
-        Assert.True(On("RoomPanel_3st/Btn_Back"));
+        Assert.True(Active("RoomPanel_3st/Btn_Back"));
         Play("click Clue1103Trigger;wait 1");
-        Assert.True(On("PopPanel/Pop1103"));
+        Assert.True(Active("PopPanel/Pop1103"));
         Play("tap UIRoot.Btn_ClosePop;wait 1;click RoomPanel_3st/Btn_Back;wait 1;click Btn_Room2;wait 2;chat;click UnLockRole/Btn;wait 1;" +
              "click UnLockRole/Btn;wait 1;click Door;wait 1;click Btn_Body;wait 1;chat;click UnLockRole/Btn;wait 1");
-        Assert.True(On("M1SuspectDiePanel"));
+        Assert.True(Active("M1SuspectDiePanel"));
         Assert.Equal("1", Op("M1SuspectDiePanel"));
         Play("click M1SuspectDiePanel/Btn_Back;wait 1");
-        Assert.False(On("M1SuspectDiePanel"));
-        Assert.True(On("RoomPanel_2st"));
-        Assert.False(On("PopPanel/Pop1103"));
+        Assert.False(Active("M1SuspectDiePanel"));
+        Assert.True(Active("RoomPanel_2st"));
+        Assert.False(Active("PopPanel/Pop1103"));
     }
 
     [Fact]
@@ -126,7 +115,7 @@ public class Case1Tests
         Assert.Equal(n, Clues().Count);
         Play("click Butler;wait 1;chat;click Drawer;wait 1;chat");   // a chat then a clue; a chat then a close-up
         Assert.Contains(Clues(), c => c.ID == "1114");
-        Assert.True(On("PopPanel/Pop1112"));
+        Assert.True(Active("PopPanel/Pop1112"));
     }
 
     [Fact]
@@ -136,14 +125,14 @@ public class Case1Tests
         Play("click Btn_Room2;wait 0.7");
         var chat = TestGame.Window<Window_Chat>();
         Assert.Equal("Butler", Text("Window_Chat(Clone)/NameBgL/Name"));
-        Assert.True(On("Window_Chat(Clone)/Left/Role1004(Clone)"));
+        Assert.True(Active("Window_Chat(Clone)/Left/Role1004(Clone)"));
         Assert.StartsWith("I am", chat.m_ContentText.text);             // typing out
         Assert.NotEqual("I am the butler. I found him.", chat.m_ContentText.text);
         Play("tap Window_Chat.Btn_ContentClick");
         Assert.Equal("I am the butler. I found him.", chat.m_ContentText.text);
         Play("chat");
         Assert.Equal("1", TestGame.File("SayChatData")["WatchChat_S60140"]);
-        Assert.True(On("UnLockRole"));
+        Assert.True(Active("UnLockRole"));
         Play("click UnLockRole/Btn;wait 1;click UnLockRole/Btn;wait 1");
         Assert.Contains("Role1004", Raw("Mission1Role"));
         Assert.Contains("Role1005", Raw("Mission1Role"));
@@ -154,14 +143,14 @@ public class Case1Tests
     {
         BootAt(Tutorial, PartOne, Room2);
         Play("click BtnTrans/BtnRole;wait 1");
-        Assert.True(On("RolePanel/Head0/RedIcon"));
+        Assert.True(Active("RolePanel/Head0/RedIcon"));
         Play("click RolePanel/Head0;wait 1");
         Assert.Equal("Neighbour", Text("RolePanel/Info/Name"));
-        Assert.True(On("RolePanel/RoleTran/Role1003(Clone)"));
+        Assert.True(Active("RolePanel/RoleTran/Role1003(Clone)"));
         Assert.Contains("\"RJ1003\",\"isNew\":false", Raw("Mission1Role"));
         Play("click Toggle1;wait 1");
         Assert.Equal("Bottle", Text("Content/ClueItem(Clone)/m_Text"));     // the newest new clue first
-        Assert.True(On("Toggle1/RedIcon"));
+        Assert.True(Active("Toggle1/RedIcon"));
         Play("click Window_Analyze(Clone)/Btn_Close;wait 1");
         Assert.Null(TestGame.Window<Window_Chat>());
     }
@@ -176,7 +165,7 @@ public class Case1Tests
         Assert.Matches("^02:5[0-9]$", Text("AnalyzeingObj/Time"));  // the TimeSpan countdown, mm:ss
         Assert.Empty(StandInEngine.Errors);
         Play("wait 30;tap AnalyzePanel.SetSelAnalyzeItem 10;click AnalyzeingObj/AnalyzeBtn;tap AnalyzePanel.SetSelAnalyzeItem 11;click AnalyzeingObj/AnalyzeBtn;wait 1");
-        Assert.True(On("QuickAnalyPop"));                            // a full queue offers to finish the soonest
+        Assert.True(Active("QuickAnalyPop"));                            // a full queue offers to finish the soonest
         Play("click QuickAnalyPop/Pop/CloseBtn;click Window_Analyze(Clone)/Btn_Close;wait 150");
         Assert.Equal("Diary analysis done", Text("AnalyzeTip/m_ClueNameText"));
         Assert.Equal(1, Clues().First(c => c.ID == "1112").StateAnalyze);
@@ -213,9 +202,9 @@ public class Case1Tests
         Assert.Contains("R1114", Raw("Mission1Reasons"));
         Assert.Equal("1", TestGame.File("SayChatData")["WatchChat_C1114"]);
         Play("click UnLockGuess/Btn;wait 1");
-        Assert.True(On("AnalyzePanel/Confirm"));
+        Assert.True(Active("AnalyzePanel/Confirm"));
         Play("chat;click Window_Analyze(Clone)/Btn_Close;wait 1;click RoomPanel_2st/Btn_Back;wait 1.5;click Btn_Room1;wait 2");
-        Assert.True(On("M1Room1Panel"));
+        Assert.True(Active("M1Room1Panel"));
         Assert.Equal("1", TestGame.File("Guide")["Guide_1st"]);
     }
 
@@ -235,7 +224,7 @@ public class Case1Tests
         Assert.True(map.GetGRMapInfoByRightID("R1101").IsShowErrTip);
         Assert.Contains("\"IsShowErrTip\":true", Raw("Mission1GuessMapData"));
         Play("click VerifyErrTip/Btn;wait 1;click Slot1;wait 1");
-        Assert.True(On("Sel0/m_ErrImage"));
+        Assert.True(Active("Sel0/m_ErrImage"));
         Play("click Sel1;click SelBtn;wait 1;click GuessReasonPanel/ActionButton;wait 4;chat");
         Assert.True(GameDataManager.Instance.GetMissionGuessMapDataByID("G1002").IsVerify);
     }
@@ -260,14 +249,14 @@ public class Case1Tests
                  "wait 1;click Slot1;wait 1;click Sel0;click SelBtn;wait 1;click Slot2;wait 1;click Sel0;click SelBtn;wait 1;" +
                  "click GuessReasonPanel/ActionButton;wait 4;chat;click GuessReasonPanel/Btn_close;wait 1;chat");
         Play("click GuessPanel/CloseCaseBtn;wait 1;case;wait 2;click GuessList/Item1;wait 1;click GuessInfoPop/Pop/VerifyBtn;wait 5;case;wait 1");
-        Assert.True(On("VideoGoPop/Pop/GoldBtn"));                          // a wrong pick in part two: retry for gold or an ad
+        Assert.True(Active("VideoGoPop/Pop/GoldBtn"));                          // a wrong pick in part two: retry for gold or an ad
         Play("click VideoGoPop/Pop/VideoBtn;wait 1;click VideoGoPop/Pop/GoBtn;wait 1;click GuessList/Item0;wait 1;click GuessInfoPop/Pop/VerifyBtn;" +
              "wait 5;case;wait 1;case;wait 2;click GuessList/Item1;wait 1;click GuessInfoPop/Pop/VerifyBtn;wait 5;case;wait 1;case;wait 1;" +
              "click ChooseRole/BtnNext;wait 1;click ChooseRole/BtnNext;wait 1;click ChooseRole/BtnSure;wait 1;click ChooseRole/Pop/Box/Sure;wait 3;case;wait 5");
         Assert.Equal("1", TestGame.Setting("LastMission"));
         Assert.Equal("1", TestGame.Setting("Mission1Finish"));
         Play("chat;wait 5;chat");
-        Assert.True(On("InitPanel/DetectiveRoomPanel"));
+        Assert.True(Active("InitPanel/DetectiveRoomPanel"));
         Assert.Equal("1", TestGame.File("SayChatData")["WatchChat_S6050"]);
         Assert.Empty(StandInEngine.Errors);
     }
@@ -277,7 +266,7 @@ public class Case1Tests
     {
         BootAt(Tutorial, PartOne, Room2);
         Play("click Window_Common(Clone)/Btn_MoreClue;wait 1");
-        Assert.True(On("FirstBuyPanel"));
+        Assert.True(Active("FirstBuyPanel"));
         Play("click FirstBuyPanel/BtnBuy;wait 1");
         Assert.NotNull(TestGame.Window<Window_CW>());
         Assert.Equal("0", TestGame.Setting("TipNum"));
@@ -306,15 +295,15 @@ public class Case1Tests
     {
         BootAt(Tutorial, PartOne, Room2);
         Play("click Btn_Room2;wait 2");
-        Assert.True(On("RoomPanel_2st/Btn_Body"));       // the door stays open
-        Assert.False(On("RoomPanel_2st/Door"));
-        Assert.True(On("RoomPanel_2st/Note1126"));       // the one-shot action stays done
-        Assert.True(On("RoomPanel_2st/Btn_Back"));
-        Assert.True(On("MainPanel/Btn_Room3"));
+        Assert.True(Active("RoomPanel_2st/Btn_Body"));       // the door stays open
+        Assert.False(Active("RoomPanel_2st/Door"));
+        Assert.True(Active("RoomPanel_2st/Note1126"));       // the one-shot action stays done
+        Assert.True(Active("RoomPanel_2st/Btn_Back"));
+        Assert.True(Active("MainPanel/Btn_Room3"));
         Play("click Get1109;wait 1");
         Assert.Equal("Already taken", Text("UIRoot/m_TopText"));
         Play("click RoomPanel_2st/Btn_Back;wait 1;click Btn_Room3;wait 2");
-        Assert.True(On("RoomPanel_3st/LampMark"));        // AnalyzeOk of 1105 re-applied
+        Assert.True(Active("RoomPanel_3st/LampMark"));        // AnalyzeOk of 1105 re-applied
         Assert.Equal(16, Clues().Count);
     }
 }

@@ -4,21 +4,10 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class Case23Tests
 {
-    // The player's commands, ';'-separated; "chat" taps through the open dialogues, "case" through the close-case talk.
-    static void Play(string script)
-    {
-        foreach (var c in script.Split(';').Select(s => s.Trim()).Where(s => s.Length > 0))
-        {
-            if (c == "chat") for (int i = 0; i < 40 && TestGame.Window<Window_Chat>() != null; i++) TestGame.Run("tap Window_Chat.Btn_ContentClick", "wait 0.3");
-            else if (c == "case") for (int i = 0; i < 40 && On("Window_CloseCase(Clone)/ChatObj"); i++) TestGame.Run("tap Window_CloseCase.Btn_ContentClick", "wait 0.3");
-            else TestGame.Run(c);
-        }
-    }
-
-    static bool On(string path) { return GameHost.Find(path) != null; }
     static string Op(string mission, string key) { string v; return TestGame.File(mission).TryGetValue(key, out v) ? v : null; }
     static bool Watched(string chat) { return TestGame.File("SayChatData").ContainsKey("WatchChat_" + chat); }
     static string Clues(string mission) { return System.IO.File.ReadAllText(Path.Combine(TestGame.Save, mission + "Clues")); }
@@ -85,20 +74,20 @@ public class Case23Tests
         Play(Case2Part1);
         Assert.True(Watched("S60531") && Watched("S6054"));            // the kicked door opened the study
         Assert.Equal("我还不能离开这里!", GameHost.Find("m_TopText").GetComponent<UnityEngine.UI.Text>().text);
-        Assert.True(On("StudyRoomPanel"));                                // no leaving before 1216 is analysed
+        Assert.True(Active("StudyRoomPanel"));                                // no leaving before 1216 is analysed
         Play("click Btn_Earl;wait 2;chat;wait 1;chat");
-        Assert.False(On("EarlDiePanel"));                                 // the earl's chat closes his panel, then S6056
+        Assert.False(Active("EarlDiePanel"));                                 // the earl's chat closes his panel, then S6056
         Assert.True(Watched("S6056"));
         Play("click Btn_Earl;wait 1;click Clue1212;wait 3;click EarlDiePanel/Btn_Back;" + Analyze(1) +
             ";click StudyRoomPanel/Btn_Back;wait 1;click Btn_BedRoom;wait 2;chat");
         Assert.True(Watched("S6057") && Watched("S6058"));
-        Assert.False(On("BedRoomPanel"));                                 // 1212 not yet analysed
+        Assert.False(Active("BedRoomPanel"));                                 // 1212 not yet analysed
 
         TestGame.Boot(TestGame.Save);
         Play(Relaunch + "2;wait 6;click Btn_Lobby;click Btn_Aisle");
-        Assert.True(On("AislePanel/Btn_Study"));                          // Complete replayed from the saved flags
-        Assert.False(On("AislePanel/Door"));
-        Assert.True(On("LobbyPanel/Btn_Car"));                            // AnalyzeOk("1216") replayed
+        Assert.True(Active("AislePanel/Btn_Study"));                          // Complete replayed from the saved flags
+        Assert.False(Active("AislePanel/Door"));
+        Assert.True(Active("LobbyPanel/Btn_Car"));                            // AnalyzeOk("1216") replayed
         Play(Analyze(0) + ";click Btn_BedRoom;wait 2;chat;click Clue1217;wait 3;click BedRoomPanel/Btn_Back;" +
             "click AislePanel/Btn_Back;click Btn_Dining;wait 2;chat;click DiningRoomPanel/Btn_Back;click Btn_Car;wait 2;chat;" +
             "click CarPanel/Btn_Back;click BtnTrans/BtnConclusion;wait 1;" + Verify("G2005", 0, 0, 0) +
@@ -108,7 +97,7 @@ public class Case23Tests
             "click GuessInfoPop/Pop/VerifyBtn;wait 6;case;wait 8;chat;wait 10");
         Assert.Equal("2", TestGame.Setting("LastMission"));
         Assert.Equal("1", TestGame.Setting("Mission2Finish"));
-        Assert.True(Watched("SA1056") && On("DetectiveRoomPanel"));
+        Assert.True(Watched("SA1056") && Active("DetectiveRoomPanel"));
         Assert.Empty(StandInEngine.Errors);
     }
 
@@ -121,25 +110,25 @@ public class Case23Tests
         Assert.Equal("1", Op("Mission3", "SuperWardClueAll"));
         Assert.True(Watched("S6125") && Watched("SS2032"));
         Play(Relaunch + "3;wait 6;click Btn_Corridor;wait 3;click Btn_SuperWard;wait 1");
-        Assert.True(On("SuperWardPanel/Btn_Back") && On("SuperWardPanel/Btn_AWard"));
-        Assert.False(On("过道/Talk6123"));
+        Assert.True(Active("SuperWardPanel/Btn_Back") && Active("SuperWardPanel/Btn_AWard"));
+        Assert.False(Active("过道/Talk6123"));
         Play("click SuperWardPanel/Btn_Back;" + Analyze(6, 7, 0, 1, 2, 3, 4, 5));
-        Assert.True(Watched("S6105") && On("过道/Talk6123"));               // 1307 analysed: AnalyzeOk("13071")
+        Assert.True(Watched("S6105") && Active("过道/Talk6123"));               // 1307 analysed: AnalyzeOk("13071")
         Play("click Talk6123;wait 2;chat;click 过道/Btn_AWard;wait 2;chat");
         Assert.Equal("1", Op("Mission3", "ChatS6123Ok"));
-        Assert.True(On("AWardPanel"));
+        Assert.True(Active("AWardPanel"));
         Play("click AWardPanel/Btn_Back;click BtnTrans/BtnConclusion;wait 1;" + Verify("G3001", 0, 0, 0) +
             ";click GuessReasonPanel/Btn_close;wait 1;" + Verify("G3005", 1, 0, 0) + ";wait 2;chat;wait 1");
-        Assert.True(Watched("SS2014") && On("过道"));                       // both guesses verified
+        Assert.True(Watched("SS2014") && Active("过道"));                       // both guesses verified
         Play("click GuessReasonPanel/Btn_close;wait 1;click GuessPanel/CloseCaseBtn;wait 1;case;wait 2;click GuessList/Item0;wait 1;" +
             "click GuessInfoPop/Pop/VerifyBtn;wait 6;case;wait 3;click GuessList/Item1;wait 1;click GuessInfoPop/Pop/VerifyBtn;" +
             "wait 6;case;wait 8;chat;wait 3;chat;wait 3;chat;wait 3;chat;wait 3");
-        Assert.True(On("PanelEnd1"));
+        Assert.True(Active("PanelEnd1"));
         Play("wait 5;chat;wait 10");
         Assert.True(Watched("S6133"));                                    // M3EndAnim.AnimEnd
         Assert.Equal("3", TestGame.Setting("LastMission"));
         Assert.Equal("1", TestGame.Setting("Mission3Finish"));
-        Assert.True(On("DetectiveRoomPanel"));
+        Assert.True(Active("DetectiveRoomPanel"));
         Assert.Empty(StandInEngine.Errors);
     }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 public class Case45Tests
 {
@@ -17,7 +18,7 @@ public class Case45Tests
         GameDataManager.LastMission = done;
         foreach (var k in new[] { "NarrativeOk", "IsCloseCaseOK_1" }.Concat(settings)) GameDataManager.SaveSetting(k.Split('=')[0], k.Contains("=") ? k.Split('=')[1] : "1");
         var g = Tutorial.Concat(guide ?? new string[0]).ToDictionary(k => k, k => "1");
-        File.WriteAllText(Path.Combine(TestGame.Save, "Guide"), JsonUtility.ToJson(new SerializationDictionary<string, string>(g)));
+        System.IO.File.WriteAllText(Path.Combine(TestGame.Save, "Guide"), JsonUtility.ToJson(new SerializationDictionary<string, string>(g)));
         TestGame.Boot(TestGame.Save);
         GameDataManager.InitMissinData(done);
         foreach (var c in chats ?? new string[0]) GameDataManager.SaveWatchChatData(c);
@@ -25,7 +26,7 @@ public class Case45Tests
         var held = new CluesData();
         held.Init();
         foreach (var c in clues ?? new string[0]) held.AddClue(GameDataManager.Instance.clues.GetClueById(c));
-        File.WriteAllText(Path.Combine(TestGame.Save, (MissionName)done + "Clues"), JsonUtility.ToJson(held));
+        System.IO.File.WriteAllText(Path.Combine(TestGame.Save, (MissionName)done + "Clues"), JsonUtility.ToJson(held));
         Relaunch();
     }
 
@@ -36,26 +37,8 @@ public class Case45Tests
         Talk(3);
     }
 
-    // Reads every chat line that shows up within the given seconds.
-    static void Talk(int seconds = 2)
-    {
-        for (int i = 0; i < seconds; i++)
-        {
-            TestGame.Run("wait 1");
-            if (TestGame.Window<Window_Chat>() != null) TestGame.Run("wait 5", "tap Window_Chat.Btn_ContentClick");
-        }
-    }
-
-    static void Play(params string[] commands)
-    {
-        foreach (var c in commands) { if (c == "talk") Talk(); else TestGame.Run(c); }
-    }
-
-    static bool Seen(string chat) { return GameDataManager.GetWatchChatData(chat); }
     static bool Op(string key) { return GameDataManager.GetOperationData(key); }
-    static bool Has(string clue) { return GameDataManager.Instance.GetMissionClue(clue) != null; }
     static GameObject Obj(string path) { return GameHost.Find(path); }
-    static bool Active(string path) { return Obj(path) != null; }
 
     static void Clues(params string[] paths)
     {

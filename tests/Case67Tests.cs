@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class Case67Tests
 {
@@ -13,7 +14,7 @@ public class Case67Tests
         GameDataManager.LastMission = done;
         foreach (var k in new[] { "NarrativeOk", "IsCloseCaseOK_1", "Mission6Unlock", "Mission7Unlock" }) GameDataManager.SaveSetting(k, "1");
         var guide = new[] { "GuideOK", "guide7", "guide8", "guide8_5", "分析窗口关闭", "分析窗口关闭2", "猜想验证按钮" }.ToDictionary(k => k, k => "1");
-        File.WriteAllText(Path.Combine(TestGame.Save, "Guide"), JsonUtility.ToJson(new SerializationDictionary<string, string>(guide)));
+        System.IO.File.WriteAllText(Path.Combine(TestGame.Save, "Guide"), JsonUtility.ToJson(new SerializationDictionary<string, string>(guide)));
         TestGame.Boot(TestGame.Save);
         TestGame.Run("tap Window_Start.Btn_Start", "wait 5");
         Talk(3);
@@ -26,24 +27,6 @@ public class Case67Tests
         if (Active("ClickObj")) TestGame.Run("click ClickObj", "wait 2");
     }
 
-    // Reads every chat line that shows up within the given seconds.
-    static void Talk(int seconds = 2)
-    {
-        for (int i = 0; i < seconds; i++)
-        {
-            TestGame.Run("wait 1");
-            if (TestGame.Window<Window_Chat>() != null) TestGame.Run("wait 5", "tap Window_Chat.Btn_ContentClick");
-        }
-    }
-
-    static void Play(params string[] commands)
-    {
-        foreach (var c in commands) { if (c == "talk") Talk(); else TestGame.Run(c); }
-    }
-
-    static bool Seen(string chat) { return GameDataManager.GetWatchChatData(chat); }
-    static bool Has(string clue) { return GameDataManager.Instance.GetMissionClue(clue) != null; }
-    static bool Active(string name) { return StandInEngine.SceneObjects().Any(g => g.name == name && g.activeInHierarchy); }
 
     // The case file: analyse the clues at the given list places, wait out the analysis and read each result.
     static void Analyse(params int[] places)

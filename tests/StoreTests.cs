@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static TestGame;
 
 public class StoreTests
 {
@@ -14,7 +15,7 @@ public class StoreTests
         foreach (var f in files)
         {
             var d = new SerializationDictionary<string, string>(f.kv.ToDictionary(s => s.Split('=')[0], s => s.Split('=')[1]));
-            File.WriteAllText(Path.Combine(dir, f.file), JsonUtility.ToJson(d));
+            System.IO.File.WriteAllText(Path.Combine(dir, f.file), JsonUtility.ToJson(d));
         }
         return dir;
     }
@@ -27,7 +28,6 @@ public class StoreTests
     }
 
     static string Floating() { return UIRoot.Instance.m_FloatingText.text; }
-    static bool Active(string path) { return GameHost.Find(path) != null; }
     static string Text(string path) { return GameHost.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
 
     [Fact]
@@ -111,7 +111,7 @@ public class StoreTests
     public void StaminaIsCaughtUpAtLaunchAndAfterAPause()
     {
         string save = Seed(("Setting", new[] { "SaveInstallTime=1", "HP=70" }));
-        File.WriteAllText(Path.Combine(save, "PlayerPrefs"), "{\"OutGameTime\":\"" + (Norvario.SDK.Tools.Timestamp() - 900) + "\"}");
+        System.IO.File.WriteAllText(Path.Combine(save, "PlayerPrefs"), "{\"OutGameTime\":\"" + (Norvario.SDK.Tools.Timestamp() - 900) + "\"}");
         TestGame.Boot(save);
         Assert.Equal("73", TestGame.Setting("HP"));
         TestGame.Run("pause", "wait 600", "resume");

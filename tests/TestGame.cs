@@ -44,6 +44,33 @@ static class TestGame
         return d.ToDictionary();
     }
 
+    // The player's commands, ';'-separated; "chat" taps through the open dialogues, "case" through the close-case
+    // talk, "talk" reads every chat line that shows up within two seconds.
+    public static void Play(params string[] scripts)
+    {
+        foreach (var c in scripts.SelectMany(s => s.Split(';')).Select(s => s.Trim()).Where(s => s.Length > 0))
+        {
+            if (c == "chat") for (int i = 0; i < 40 && Window<Window_Chat>() != null; i++) Run("tap Window_Chat.Btn_ContentClick", "wait 0.3");
+            else if (c == "case") for (int i = 0; i < 40 && Active("Window_CloseCase(Clone)/ChatObj"); i++) Run("tap Window_CloseCase.Btn_ContentClick", "wait 0.3");
+            else if (c == "talk") Talk();
+            else Run(c);
+        }
+    }
+
+    // Reads every chat line that shows up within the given seconds.
+    public static void Talk(int seconds = 2)
+    {
+        for (int i = 0; i < seconds; i++)
+        {
+            Run("wait 1");
+            if (Window<Window_Chat>() != null) Run("wait 5", "tap Window_Chat.Btn_ContentClick");
+        }
+    }
+
+    public static bool Active(string path) { return GameHost.Find(path) != null; }
+    public static bool Seen(string chat) { return GameDataManager.GetWatchChatData(chat); }
+    public static bool Has(string clue) { return GameDataManager.Instance.GetMissionClue(clue) != null; }
+
     public static string Setting(string key)
     {
         string v;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class TitleHubTests
 {
@@ -14,7 +15,7 @@ public class TitleHubTests
         foreach (var f in files)
         {
             var d = f.kv.Split(' ').ToDictionary(s => s.Split('=')[0], s => s.Split('=')[1]);
-            File.WriteAllText(Path.Combine(dir, f.file), JsonUtility.ToJson(new SerializationDictionary<string, string>(d)));
+            System.IO.File.WriteAllText(Path.Combine(dir, f.file), JsonUtility.ToJson(new SerializationDictionary<string, string>(d)));
         }
         return dir;
     }
@@ -32,7 +33,6 @@ public class TitleHubTests
         for (int i = 0; i < 40 && TestGame.Window<Window_Chat>() != null; i++) TestGame.Run("tap Window_Chat.Btn_ContentClick", "wait 1");
     }
 
-    static bool Active(string path) { return GameHost.Find(path) != null; }
 
     // What Debug printed while the commands ran.
     static List<string> Logged(params string[] commands)
