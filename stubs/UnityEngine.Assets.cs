@@ -30,7 +30,6 @@ namespace UnityEngine
     }
     public sealed class AudioClip : Object { public float length { get { return 1f; } } }
     public class Font : Object { }
-    public class Shader : Object { }
     public class Material : Object
     {
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
@@ -41,7 +40,6 @@ namespace UnityEngine
         public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0; }
         public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
         public Vector4 GetVector(string name) { Vector4 v; return m_Vectors.TryGetValue(name, out v) ? v : new Vector4(); }
-        public bool HasProperty(string name) { return m_Floats.ContainsKey(name) || m_Vectors.ContainsKey(name); }
     }
 
     // Missing art: an asset of the asked type, blank, named after the request.
@@ -61,7 +59,6 @@ namespace UnityEngine
         internal int m_DoneFrame = Time.frameCount + 1;
         public bool isDone { get { return Time.frameCount >= m_DoneFrame; } }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
     public class AssetBundleCreateRequest : AsyncOperation { internal AssetBundle m_Bundle; public AssetBundle assetBundle { get { return isDone ? m_Bundle : null; } } }
     public class AssetBundleRequest : AsyncOperation { internal Object m_Asset; public Object asset { get { return isDone ? m_Asset : null; } } }
@@ -95,7 +92,6 @@ namespace UnityEngine
             return o;
         }
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest { m_Asset = LoadAsset(name, typeof(T)) }; }
-        public void Unload(bool unloadAllLoadedObjects) { m_Loaded.Clear(); }
     }
 
     internal static class AssetFiles
@@ -151,11 +147,6 @@ namespace UnityEngine
         }
         public static string GetString(string key, string defaultValue = "") { string v; return Data.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Data[key] = value; Save(); }
-        public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(GetString(key, null), out v) ? v : defaultValue; }
-        public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-        public static bool HasKey(string key) { return Data.ContainsKey(key); }
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data)); }
     }
 
@@ -253,7 +244,6 @@ namespace UnityEngine
             if (!t.StartsWith("{")) throw new ArgumentException("JSON parse error: Invalid value.");
             return JsonConvert.DeserializeObject(json, type, s_Settings);
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, s_Settings); }
     }
 
     // Animation: plays the clip described with the object and sends each clip event to the object's
@@ -362,7 +352,6 @@ namespace UnityEngine
         }
     }
     public class BoxCollider2D : Collider2D { }
-    public class Rigidbody2D : Component { }
 
     // Reports 2D trigger overlaps of the colliders in the scene, frame by frame.
     internal static class Physics2D
@@ -398,25 +387,19 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-        public float orthographicSize = 5f;
         public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public sealed class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
         public float scaleFactor { get; set; } = 1f;
-        public RenderMode renderMode { get; set; }
-        public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
     }
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
         public bool blocksRaycasts { get; set; } = true;
         public bool interactable { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     public sealed class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
@@ -428,14 +411,11 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float pitch { get; set; } = 1f;
         public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool isPlaying { get { return m_Started >= 0 && clip != null && (loop || Time.time - m_Started < clip.length); } }
         public void Play() { m_Started = Time.time; }
         public void Pause() { m_Started = -1; }
-        public void UnPause() { Play(); }
         public void Stop() { m_Started = -1; }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     // IMGUI: the stand-in draws nothing, so these calls do nothing and return their defaults.

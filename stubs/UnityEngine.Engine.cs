@@ -158,7 +158,7 @@ namespace UnityEngine
         internal static void Step(Coroutine co)
         {
             if (!s_Coroutines.Contains(co)) s_Coroutines.Add(co);
-            co.m_WaitUntil = co.m_WaitUntilReal = -1; co.m_EndOfFrame = false; co.m_WaitFor = null; co.m_WaitOp = null;
+            co.m_WaitUntil = -1; co.m_EndOfFrame = false; co.m_WaitFor = null; co.m_WaitOp = null;
             while (!co.m_Done)
             {
                 if (co.m_Stack.Count == 0) { Finish(co); return; }
@@ -171,7 +171,6 @@ namespace UnityEngine
                 var y = top.Current;
                 if (y is IEnumerator nested && !(y is Coroutine)) { co.m_Stack.Push(nested); continue; }
                 if (y is WaitForSeconds w) co.m_WaitUntil = Time.time + w.m_Seconds;
-                else if (y is WaitForSecondsRealtime wr) co.m_WaitUntilReal = Time.realtimeSinceStartup + wr.m_Seconds;
                 else if (y is WaitForEndOfFrame) co.m_EndOfFrame = true;
                 else if (y is Coroutine other) co.m_WaitFor = other;
                 else if (y is AsyncOperation op) co.m_WaitOp = op;
@@ -189,7 +188,6 @@ namespace UnityEngine
                 if (co.m_EndOfFrame != endOfFrame) continue;
                 if (!endOfFrame && co.m_ResumeFrame > Time.frameCount) continue;
                 if (co.m_WaitUntil >= 0 && Time.time < co.m_WaitUntil - 1e-4f) continue;
-                if (co.m_WaitUntilReal >= 0 && Time.realtimeSinceStartup < co.m_WaitUntilReal - 1e-4f) continue;
                 if (co.m_WaitFor != null && !co.m_WaitFor.m_Done) continue;
                 if (co.m_WaitOp != null && !co.m_WaitOp.isDone) continue;
                 Step(co);
@@ -295,15 +293,12 @@ namespace UnityEngine
         internal static void RaiseLog(string c, string s, LogType t) { var h = logMessageReceived; if (h != null) h(c, s, t); }
         // The build SDK_Init configures is the Android one.
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static string persistentDataPath { get { Directory.CreateDirectory(StandInSettings.SaveFolder); return StandInSettings.SaveFolder; } }
         public static string streamingAssetsPath { get { return StandInSettings.StreamingAssets; } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static NetworkReachability internetReachability { get { return StandInSettings.Reachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; } }
         public static SystemLanguage systemLanguage { get { return StandInSettings.Language; } }
         public static ThreadPriority backgroundLoadingPriority { get; set; }
         public static int targetFrameRate { get; set; }
-        public static string version { get { return "1.1.0"; } }
         public static void OpenURL(string url) { Debug.Log("[Application.OpenURL] " + url); }
         public static void Quit() { Debug.Log("[Application.Quit]"); StandInEngine.QuitRequested = true; }
     }
@@ -318,10 +313,8 @@ namespace UnityEngine
             Application.RaiseLog(text, stack, type);
         }
         public static void Log(object message) { Write(message + "", "", LogType.Log); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write(message + "", "", LogType.Warning); }
         public static void LogError(object message) { Write(message + "", "", LogType.Error); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception); }
     }
 
@@ -341,8 +334,5 @@ namespace UnityEngine
         internal static void BeginFrame() { s_Down = s_Pending; s_Pending = false; }
         public static Vector3 mousePosition { get { return s_Position; } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && s_Down; }
-        public static bool GetMouseButton(int button) { return button == 0 && s_Down; }
-        public static int touchCount { get { return s_Down ? 1 : 0; } }
     }
 }

@@ -102,8 +102,6 @@ namespace UnityEngine.EventSystems
         public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
         public Camera enterEventCamera { get { return Camera.main; } }
-        public Camera pressEventCamera { get { return Camera.main; } }
-        public int clickCount { get; set; } = 1;
     }
     public struct RaycastResult
     {
@@ -235,10 +233,7 @@ namespace UnityEngine.UI
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public virtual Material material { get { return m_Material ?? (m_Material = new Material { name = "Default UI Material" }); } set { m_Material = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
         public virtual void SetNativeSize() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = m_Color; c.a = alpha; m_Color = c; }
-        public void SetAllDirty() { }
         // Under a canvas, and no CanvasGroup above it stops raycasts.
         internal static bool Blocks(Transform t)
         {
@@ -259,10 +254,8 @@ namespace UnityEngine.UI
         public enum Type { Simple, Sliced, Tiled, Filled }
         Sprite m_Sprite;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public Sprite overrideSprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public float fillAmount { get; set; } = 1f;
         public Type type { get; set; }
-        public bool preserveAspect { get; set; }
         public override void SetNativeSize() { if (m_Sprite != null) rectTransform.sizeDelta = m_Sprite.rect.size; }
     }
 
@@ -273,9 +266,6 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public float lineSpacing { get; set; } = 1f;
         public int resizeTextMaxSize { get; set; } = 40;
-        public bool supportRichText { get; set; } = true;
-        public Font font { get; set; }
-        public TextAnchor alignment { get; set; }
         // Measured from the text: half a font size per Latin character, a full one per wide character.
         public virtual float preferredWidth { get { return m_Text.Split('\n').Select(l => l.Sum(ch => ch > 0x2E80 ? 1f : 0.55f)).DefaultIfEmpty(0).Max() * fontSize; } }
         public virtual float preferredHeight { get { return m_Text.Split('\n').Length * fontSize * lineSpacing * 1.15f; } }
@@ -326,7 +316,6 @@ namespace UnityEngine.UI
         }
     }
     public class RectMask2D : UIBehaviour { }
-    public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
     public class AspectRatioFitter : UIBehaviour { public float aspectRatio { get; set; } = 1f; }
     // Stacks the active children from the top down, each its own height plus spacing apart (the layout rebuild).
     public class VerticalLayoutGroup : UIBehaviour
@@ -357,7 +346,6 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public struct UIVertex { public Vector3 position; public Color32 color; public Vector2 uv0; }
 
     public static class RectTransformUtility
@@ -367,15 +355,12 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(screenPoint);
             return true;
         }
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return worldPoint; }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) { return rect.WorldRect.Contains(screenPoint); }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
-    public struct Scene { public string name { get; internal set; } }
     // The game is one scene, built by the start program; loading another scene by name only reports it.
     public class SceneManager
     {
