@@ -4,22 +4,8 @@
  */
 using System;
 
-public class AdManager
+public class AdManager : CSharpSingletion<AdManager>
 {
-    private static AdManager m_Instance;
-
-    public static AdManager Instance
-    {
-        get
-        {
-            if (m_Instance == null)
-            {
-                m_Instance = new AdManager();
-            }
-            return m_Instance;
-        }
-    }
-
     public bool m_IsInterstitial;
     public bool m_IsRewardRing;
 

@@ -3,22 +3,8 @@
  */
 using UnityEngine;
 
-public class AndroidJavaClassMgr
+public class AndroidJavaClassMgr : CSharpSingletion<AndroidJavaClassMgr>
 {
-    private static AndroidJavaClassMgr m_Instance;
-
-    public static AndroidJavaClassMgr Instance
-    {
-        get
-        {
-            if (m_Instance == null)
-            {
-                m_Instance = new AndroidJavaClassMgr();
-            }
-            return m_Instance;
-        }
-    }
-
     public AndroidJavaObject GetCurrentActivity()
     {
         return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
