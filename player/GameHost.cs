@@ -124,7 +124,9 @@ public static class GameHost
     }
 
     // What a button wired to the handler does: calls it on the active instance of the type ("path:Type.Method"
-    // picks the instance on that object).
+    // picks the instance on that object). Only what a button can call: a public instance void method with at most
+    // one int, float, string or bool argument.
+    static readonly Type[] ButtonArgument = { typeof(int), typeof(float), typeof(string), typeof(bool) };
     static void Tap(string arg)
     {
         var words = arg.Split(' ');
@@ -133,18 +135,19 @@ public static class GameHost
         int dot = target.LastIndexOf('.');
         var type = Prefabs.FindType(target.Substring(0, dot));
         if (type == null) { Console.Out.WriteLine("tap: no type " + target.Substring(0, dot)); return; }
+        var args = words.Skip(1).ToArray();
+        var m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            .Where(x => x.Name == target.Substring(dot + 1) && !x.IsSpecialName && x.ReturnType == typeof(void) && x.GetParameters().Length <= 1
+                && x.GetParameters().All(p => ButtonArgument.Contains(p.ParameterType)) && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional))
+            .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+        if (m == null) { Console.Out.WriteLine("tap: no method " + target); return; }
         Component comp = null;
         if (path != null) { var go = Find(path); comp = go == null ? null : go.GetComponent(type); }
         else comp = StandInEngine.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
         if (comp == null) { Console.Out.WriteLine("tap: no active " + type.Name); return; }
-        var args = words.Skip(1).ToArray();
-        var m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.Static)
-            .Where(x => x.Name == target.Substring(dot + 1) && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional))
-            .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
-        if (m == null) { Console.Out.WriteLine("tap: no method " + target); return; }
         var ps = m.GetParameters();
         var values = ps.Select((p, i) => i < args.Length ? Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray();
-        try { m.Invoke(m.IsStatic ? null : comp, values); }
+        try { m.Invoke(comp, values); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
 

@@ -2,7 +2,7 @@
  * Base of the four store tab panels. Its products are the StoreItemTest items under it in the view,
  * each with its IAPConfig m_ID (the item shows its price and amount itself). Open hands each item's
  * buy result to OnBuyResult. A paid item grants its amount through AddNum, except IDs 11 and 4,
- * which unlock unlimited stamina and hints (BuyAll, also used by Window_Start).
+ * which unlock unlimited stamina and hints (BuyAll).
  */
 using UnityEngine;
 
@@ -35,7 +35,7 @@ public class StorePanelBase : MonoBehaviour
     /// Unlimited stamina (ID 11) or hints (ID 4), each saving its flag and raising the counter's
     /// notice; false for any other ID.
     /// </summary>
-    public static bool BuyAll(int ID)
+    static bool BuyAll(int ID)
     {
         if (ID == 11)
         {

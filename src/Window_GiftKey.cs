@@ -4,12 +4,6 @@
  */
 public class Window_GiftKey : WindowBase
 {
-    public void Btn_Close()
-    {
-        SoundManager.PlayClick();
-        Btn_CloseWindow();
-    }
-
     public static Window_GiftKey OpenWindow()
     {
         return WindowManager.Instance.OpenWindow<Window_GiftKey>(WindowName.Window_GiftKey);

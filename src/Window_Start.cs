@@ -146,7 +146,19 @@ public class Window_Start : WindowBase
             int count = IAPManager.Instance.buyRetStack.Count;
             for (int i = 0; i < count; i++)
             {
-                StorePanelBase.BuyAll(IAPManager.Instance.buyRetStack.Pop());
+                int id = IAPManager.Instance.buyRetStack.Pop();
+                if(id == 11)
+                {
+                    GameDataManager.HP = 999999;//无线
+                    GameDataManager.SaveSetting("BuyAllHP", "1");
+                    NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshHP);
+                }
+                else if (id == 4)
+                {
+                    GameDataManager.TipNum = 999999;
+                    GameDataManager.SaveSetting("BuyAllTip", "1");
+                    NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshTipNum);
+                }
             }
         }
     }
@@ -411,7 +423,19 @@ public class Window_Start : WindowBase
         {
             if(issuc)
             {
-                StorePanelBase.BuyAll(iAPResult.ID);
+                if (iAPResult.ID == 11)
+                {
+                    GameDataManager.HP = 999999;//无线
+                    GameDataManager.SaveSetting("BuyAllHP", "1");
+                    NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshHP);
+                    
+                }
+                else if (iAPResult.ID == 4)
+                {
+                    GameDataManager.TipNum = 999999;
+                    GameDataManager.SaveSetting("BuyAllTip", "1");
+                    NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshTipNum);
+                }
 
                 UIRoot.Instance.ShowFloatingText(TextID.RestoreSuccess);
             }

@@ -132,12 +132,6 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>The test switch of the stand-in store: when Paid is true, purchases succeed.</summary>
-    public static class StandInStore
-    {
-        public static bool Paid;
-    }
-
     public abstract class UnityPurchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -172,18 +166,10 @@ namespace UnityEngine.Purchasing
         public void InitiatePurchase(string productId)
         {
             Product product = products.WithID(productId);
-            bool paid = StandInStore.Paid && product != null;
-            Debug.Log("[IAP stand-in] purchase " + productId + ": " + (paid ? "paid" : product == null ? "unknown product" : "unpaid"));
+            Debug.Log("[IAP stand-in] purchase " + productId + ": " + (product == null ? "unknown product" : "unpaid"));
             StandInStorePump.Later(() =>
             {
-                if (paid)
-                {
-                    m_Listener.ProcessPurchase(new PurchaseEventArgs(product));
-                }
-                else
-                {
-                    m_Listener.OnPurchaseFailed(product, product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined);
-                }
+                m_Listener.OnPurchaseFailed(product, product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined);
             });
         }
 

@@ -1,6 +1,8 @@
 // Issue 5: store, purchases, restore, stamina and currencies, daily gift, rewarded ads, rating reward, case unlocks.
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -54,35 +56,61 @@ public class StoreTests
         TestGame.Boot();
         TestGame.Run("tap Window_Start.Btn_Shop", "wait 1", "click Item5");
         Assert.True(IAPLoading.Instance.LoadBgImage.gameObject.activeSelf);
-        TestGame.Run("wait 1");
+        TestGame.Run("wait 1", "tap StorePanelBase.BuyAll 11");
         Assert.Equal("Purchase failed", Floating());
         Assert.False(IAPLoading.Instance.LoadBgImage.gameObject.activeSelf);
         Assert.Equal("0", TestGame.Setting("TipNum"));
+        Assert.Null(TestGame.Setting("BuyAllHP"));
         Assert.True(StandInEngine.Errors.Count == 0, string.Join("\n", StandInEngine.Errors));
+    }
+
+    // A store that takes the payment, in the tests alone: it takes the stand-in's place behind the game's store
+    // listener and, on Pay, hands the product the game asked for to the listener, as a store does on success.
+    class PaidStore : IStoreController, IExtensionProvider
+    {
+        readonly IStoreController m_Store;
+        string m_Asked;
+
+        public PaidStore()
+        {
+            IStoreListener listener = Unity_IAP.Instance;
+            m_Store = (IStoreController)typeof(Unity_IAP).GetField("m_controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(listener);
+            listener.OnInitialized(this, this);
+        }
+
+        public ProductCollection products { get { return m_Store.products; } }
+        public void InitiatePurchase(string productId) { m_Asked = productId; }
+        public T GetExtension<T>() where T : IStoreExtension { return ((IExtensionProvider)m_Store).GetExtension<T>(); }
+
+        public void Pay()
+        {
+            var product = products.all.First(p => p.definition.id == m_Asked);
+            var paid = (PurchaseEventArgs)Activator.CreateInstance(typeof(PurchaseEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { product }, null);
+            ((IStoreListener)Unity_IAP.Instance).ProcessPurchase(paid);
+            TestGame.Run("wait 1");
+        }
     }
 
     [Fact]
     public void APaidPurchaseGrantsItsAmountAndIds4And11UnlockUnlimitedHintsAndStamina()
     {
         TestGame.Boot();
-        StandInStore.Paid = true;
-        try
-        {
-            TestGame.Run("tap Window_Start.Btn_Shop", "wait 1", "click Item5", "wait 1");
-            Assert.Equal("3", TestGame.Setting("TipNum"));
-            Assert.Equal("Purchase done", Floating());
-            TestGame.Run("click Item4", "wait 1", "click Btn_TabHP", "wait 1", "click Item11", "wait 1");
-            Assert.Equal("1", TestGame.Setting("BuyAllTip"));
-            Assert.Equal("1", TestGame.Setting("BuyAllHP"));
-            Assert.Equal("∞", Text("TipItem/Text"));
-            Assert.Equal("∞", Text("HpItem/Text"));
-            TestGame.Run("click Item1", "wait 1");
-            Assert.Equal("999999", TestGame.Setting("HP"));
-        }
-        finally
-        {
-            StandInStore.Paid = false;
-        }
+        var store = new PaidStore();
+        TestGame.Run("tap Window_Start.Btn_Shop", "wait 1", "click Item5");
+        store.Pay();
+        Assert.Equal("3", TestGame.Setting("TipNum"));
+        Assert.Equal("Purchase done", Floating());
+        TestGame.Run("click Item4");
+        store.Pay();
+        TestGame.Run("click Btn_TabHP", "wait 1", "click Item11");
+        store.Pay();
+        Assert.Equal("1", TestGame.Setting("BuyAllTip"));
+        Assert.Equal("1", TestGame.Setting("BuyAllHP"));
+        Assert.Equal("∞", Text("TipItem/Text"));
+        Assert.Equal("∞", Text("HpItem/Text"));
+        TestGame.Run("click Item1");
+        store.Pay();
+        Assert.Equal("999999", TestGame.Setting("HP"));
     }
 
     [Fact]

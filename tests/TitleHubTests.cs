@@ -132,7 +132,7 @@ public class TitleHubTests
         Assert.Null(TestGame.Window<Window_GiftKey>());
         TestGame.Run("tap Window_Start.Btn_OpenGiftKey");
         Assert.NotNull(TestGame.Window<Window_GiftKey>());
-        TestGame.Run("tap Window_GiftKey.Btn_Close");
+        TestGame.Run("tap Window_GiftKey.Btn_CloseWindow");
         Assert.Null(TestGame.Window<Window_GiftKey>());
 
         TestGame.Run(Enumerable.Repeat("tap Window_Start.Btn_OpenDebug", 99).ToArray());
