@@ -211,7 +211,7 @@ public class TitleHubTests
     }
 
     [Fact]
-    public void TheSettingsWindowSwitchesSoundAndLanguageTellsLanguageTextsAndGoesBackToTheTitle()
+    public void TheSettingsWindowSwitchesSoundAndTheLanguageOfItsTextsAndGoesBackToTheTitle()
     {
         TestGame.Boot(AtCase2Room());
         TestGame.Run("tap Window_Start.Btn_Start", "wait 3", "click Btn_打开地图", "click MapSelButton2", "wait 5", "tap Window_Common.Btn_Setting");
@@ -222,18 +222,13 @@ public class TitleHubTests
         Assert.Equal("", TestGame.Setting("OpenSound"));
         Assert.NotEqual(soundOn, w.m_SoundText.text);
 
-        var label = new GameObject("Label", typeof(UnityEngine.UI.Text), typeof(LanguageText));
-        label.GetComponent<LanguageText>().m_LanguageKey = "101";
-        TestGame.Run("wait 1");
-        label.GetComponent<UnityEngine.UI.Text>().text = "stale";
         var seen = new List<string>();
         foreach (var step in new[] { "6", "1", "2" })
         {
             TestGame.Run("tap Window_Setting.Btn_Language");
-            seen.Add(TestGame.Setting("Language"));
+            seen.Add(TestGame.Setting("Language") + " " + w.m_TitleText.text);
         }
-        Assert.Equal(new[] { "6", "1", "2" }, seen);
-        Assert.Equal("Settings", label.GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(new[] { "6 設定", "1 设置", "2 Settings" }, seen);
 
         TestGame.Run("tap Window_Setting.Btn_BackToStart", "wait 2", "pause");
         Assert.NotNull(TestGame.Window<Window_Start>());
