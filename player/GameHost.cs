@@ -36,14 +36,41 @@ public static class GameHost
     // Unity loading the first scene: its root objects in the scene's order, then the boot frames.
     public static void Boot()
     {
+        End();
         if (s_Booted) ResetStatics(typeof(StandInEngine).Assembly);
         StandInEngine.Reset();
+        StartClock();
         if (s_Booted) ResetStatics(typeof(UIRoot).Assembly);
         s_Booted = true;
         string scene = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scene.json"));
         foreach (var root in Newtonsoft.Json.Linq.JArray.Parse(scene))
             Prefabs.Spawn(root.ToString());
         StandInEngine.Run(BootSeconds);
+    }
+
+    // The phone's clock, which the time service stand-in answers with: the machine's clock plus the game time that
+    // earlier launches on this save folder ran beyond the real time they took (the frames run on simulated time).
+    // It is kept in the save folder, in a file the game doesn't read, and brought up to date when a launch ends.
+    const string ClockFile = "StandInClock";
+    static string s_ClockFolder;
+    static DateTime s_LaunchedAt;
+
+    static void StartClock()
+    {
+        s_ClockFolder = StandInSettings.SaveFolder;
+        string path = Path.Combine(s_ClockFolder, ClockFile);
+        TimeServiceStandIn.Offset = File.Exists(path) ? double.Parse(File.ReadAllText(path), CultureInfo.InvariantCulture) : 0;
+        s_LaunchedAt = DateTime.UtcNow;
+    }
+
+    // The end of a launch: the program ends, or the tests start the game again.
+    public static void End()
+    {
+        if (s_ClockFolder == null) return;
+        double offset = TimeServiceStandIn.Offset + Time.realtimeSinceStartup - (DateTime.UtcNow - s_LaunchedAt).TotalSeconds;
+        Directory.CreateDirectory(s_ClockFolder);
+        File.WriteAllText(Path.Combine(s_ClockFolder, ClockFile), offset.ToString("R", CultureInfo.InvariantCulture));
+        s_ClockFolder = null;
     }
 
     // A new start of the app in the same process (the tests boot many times): every static field of the game and

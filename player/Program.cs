@@ -15,6 +15,7 @@ public static class Program
         {
             if (!GameHost.Command(line)) break;
         }
+        GameHost.End();
         return 0;
     }
 }

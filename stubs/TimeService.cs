@@ -1,6 +1,6 @@
 // Stand-in for the public plain-HTTP time service that GameManager.time_ac_cn reads: a small HTTP server on
-// 127.0.0.1, used as the http proxy, that answers every plain GET with the machine's current local time in that
-// service's XML form (<ntsc><time><year/>..<minite/><second/></time></ntsc>). CONNECT (https through the proxy)
+// 127.0.0.1, used as the http proxy, that answers every plain GET with the phone's local time (the machine's clock
+// moved on by Offset seconds, which the host sets) in that service's XML form (<ntsc><time><year/>..<minite/><second/></time></ntsc>). CONNECT (https through the proxy)
 // is answered 502 and closed, so https requests fail at once.
 using System;
 using System.Net;
@@ -12,6 +12,9 @@ public static class TimeServiceStandIn
 {
     private static TcpListener s_Listener;
     private static int s_Port;
+
+    /// <summary>Seconds the phone's clock runs ahead of the machine's.</summary>
+    public static double Offset;
 
     /// <summary>Starts serving on port (0 picks a free one) and returns the bound port; if it already
     /// serves, returns the port it serves on.</summary>
@@ -74,7 +77,7 @@ public static class TimeServiceStandIn
                 string reply;
                 if (method == "GET")
                 {
-                    DateTime now = DateTime.Now;
+                    DateTime now = DateTime.Now.AddSeconds(Offset);
                     string body = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ntsc><time><year>" + now.Year + "</year><month>" + now.Month
                         + "</month><day>" + now.Day + "</day><hour>" + now.Hour + "</hour><minite>" + now.Minute
                         + "</minite><second>" + now.Second + "</second></time></ntsc>";

@@ -53,6 +53,7 @@ public class Case1Tests
             Assert.Empty(StandInEngine.Errors);
             s_Snaps[key] = dir = TestGame.Save;
         }
+        GameHost.End();
         string copy = TestGame.NewSave();
         foreach (var f in Directory.GetFiles(dir)) System.IO.File.Copy(f, Path.Combine(copy, Path.GetFileName(f)));
         TestGame.Boot(copy);
@@ -176,6 +177,25 @@ public class Case1Tests
         Play("tap AnalyzePanel.SetSelAnalyzeItem 2;click AnalyzeingObj/AnalyzeBtn;wait 1;click AnalyzeingObj/SpeedBtn;wait 1");
         Assert.Equal(4, GameDataManager.Gold);
         Assert.Equal(1, Clues().First(c => c.ID == "1126").StateAnalyze);
+    }
+
+    // The case file's one running countdown (mm:ss on the clue being analysed).
+    static TimeSpan Countdown()
+    {
+        var texts = GameHost.Find("AnalyzePanel").GetComponentsInChildren<UnityEngine.UI.Text>().Where(t => t.name == "m_TimeText");
+        return TimeSpan.ParseExact(string.Concat(texts.Select(t => t.text)), @"mm\:ss", null);
+    }
+
+    [Fact]
+    public void AnAnalysisLeftRunningAtAQuitHasItsTimeLeftAfterARestart()
+    {
+        BootAt(Tutorial, PartOne, Room2);
+        Play("click BtnTrans/BtnReason;wait 1;tap AnalyzePanel.SetSelAnalyzeItem 9;click AnalyzeingObj/AnalyzeBtn;wait 30");
+        var left = Countdown();
+        TestGame.Boot(TestGame.Save);
+        Play("tap Window_Start.Btn_Start;wait 8;tap DetectiveRoomPanel.Btn_ClickTest 0;wait 5;click BtnTrans/BtnReason;wait 1");
+        var after = Countdown();
+        Assert.InRange((left - after).TotalSeconds, 12, 24);  // the 14 s of the way back to it, and the real seconds of the restart
     }
 
     [Fact]

@@ -62,6 +62,7 @@ public class Case23Tests
             Play(script);
             s_Snaps[script] = dir = TestGame.Save;
         }
+        GameHost.End();
         string copy = TestGame.NewSave();
         foreach (var f in Directory.GetFiles(dir)) System.IO.File.Copy(f, Path.Combine(copy, Path.GetFileName(f)));
         TestGame.Boot(copy);
