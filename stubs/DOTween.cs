@@ -14,7 +14,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset = 0, Linear = 1, OutQuad = 6, InExpo = 17, OutExpo = 18, InBack = 26, OutBack = 27, InOutBack = 28 }
+    public enum Ease { Linear = 1, OutQuad = 6, InExpo = 17, OutExpo = 18, InBack = 26, OutBack = 27, InOutBack = 28 }
     public enum LoopType { Restart, Yoyo }
     public enum RotateMode { Fast, FastBeyond360 }
     public enum ScrambleMode { None, All }

@@ -2,7 +2,6 @@
 // their loading (AssetBundle, Resources, TextAsset, Sprite, AudioClip, Material), PlayerPrefs, JsonUtility,
 // Animation with clip events, 2D trigger colliders, Camera, Canvas, CanvasGroup, audio and the IMGUI calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,18 +14,15 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string m_Text;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { m_Text = text; }
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_Text); } }
     }
-    public class Texture : Object { public int width { get { return 100; } } public int height { get { return 100; } } }
+    public class Texture : Object { }
     public class Texture2D : Texture { }
     public sealed class Sprite : Object
     {
         public Rect rect { get { return new Rect(0, 0, 100, 100); } }
         public Rect textureRect { get { return rect; } }
-        public Texture2D texture { get; } = new Texture2D();
     }
     public sealed class AudioClip : Object { public float length { get { return 1f; } } }
     public class Font : Object { }
@@ -35,11 +31,9 @@ namespace UnityEngine
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         readonly Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
         public Material() { }
-        public Material(Material source) { foreach (var p in source.m_Floats) m_Floats[p.Key] = p.Value; foreach (var p in source.m_Vectors) m_Vectors[p.Key] = p.Value; }
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
         public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0; }
         public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
-        public Vector4 GetVector(string name) { Vector4 v; return m_Vectors.TryGetValue(name, out v) ? v : new Vector4(); }
     }
 
     // Missing art: an asset of the asked type, blank, named after the request.
@@ -254,8 +248,6 @@ namespace UnityEngine
         public float time;
         public string functionName = "";
         public string stringParameter = "";
-        public int intParameter;
-        public float floatParameter;
     }
     public sealed class AnimationClip : Object
     {
@@ -269,11 +261,9 @@ namespace UnityEngine
         internal bool m_Playing;
         public float speed = 1f;
         public float time;
-        public string name { get { return m_Clip.name; } }
         public float length { get { return m_Clip.length; } }
-        public bool enabled { get { return m_Playing; } set { m_Playing = value; } }
     }
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Behaviour
     {
         public AnimationClip clip;
         public AnimationClip[] clips = new AnimationClip[0];
@@ -288,9 +278,6 @@ namespace UnityEngine
         }
         IEnumerable<AnimationClip> All() { return (clip != null ? new[] { clip } : new AnimationClip[0]).Concat(clips.Where(c => c != null)); }
         public AnimationState this[string name] { get { var c = All().FirstOrDefault(x => x.name == name); return c == null ? null : State(c); } }
-        public IEnumerator GetEnumerator() { return All().Select(State).ToList().GetEnumerator(); }
-        public bool isPlaying { get { return m_States.Values.Any(s => s.m_Playing); } }
-        public bool IsPlaying(string name) { var s = this[name]; return s != null && s.m_Playing; }
         public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(string name)
         {
@@ -399,10 +386,9 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool blocksRaycasts { get; set; } = true;
-        public bool interactable { get; set; } = true;
     }
 
-    public sealed class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
+    public sealed class AudioListener : Behaviour { }
     public sealed class AudioSource : Behaviour
     {
         float m_Started = -1;
@@ -410,7 +396,6 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float pitch { get; set; } = 1f;
-        public float volume { get; set; } = 1f;
         public bool isPlaying { get { return m_Started >= 0 && clip != null && (loop || Time.time - m_Started < clip.length); } }
         public void Play() { m_Started = Time.time; }
         public void Pause() { m_Started = -1; }
@@ -439,8 +424,7 @@ namespace UnityEngine
     }
     public class GUIContent
     {
-        public string text, tooltip;
-        public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
+        public GUIContent(string text, string tooltip) { }
     }
     public sealed class GUILayoutOption { }
     public class GUI

@@ -43,7 +43,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Prefabs.Clone(original, null, false); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Prefabs.Clone(original, parent, false); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Prefabs.Clone(original, parent, worldPositionStays); }
-        public static Object Instantiate(Object original) { return Prefabs.Clone(original, null, false); }
 
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -59,10 +58,8 @@ namespace UnityEngine
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
-        internal bool m_InScene;
         Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -85,7 +82,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public string tag { get; set; } = "Untagged";
 
         // Creates a component without running its constructor first, so that gameObject is known while the
         // constructor runs (several game classes register themselves there), then runs the constructor.
@@ -103,8 +99,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { req.m_Type0, req.m_Type1 })
-                    if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             if (typeof(Transform).IsAssignableFrom(type) && GetComponent(type) != null) return GetComponent(type);
             var c = Attach(type);
             if (activeInHierarchy) StandInEngine.Awaken(c);
@@ -114,9 +109,7 @@ namespace UnityEngine
         public T GetComponent<T>() { foreach (var c in m_Components) if (c is T t && !c.m_Destroyed) return t; return default(T); }
         public Component GetComponent(Type type) { foreach (var c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c; return null; }
         public T[] GetComponents<T>() { return m_Components.Where(c => !c.m_Destroyed).OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_Transform.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_Transform.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_Transform.GetComponentInParent<T>(); }
 
         public void SetActive(bool value)
         {
@@ -152,13 +145,10 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return transform.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
@@ -167,10 +157,8 @@ namespace UnityEngine
         internal Vector3 m_LocalScale = Vector3.one;
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
-        public IEnumerator GetEnumerator() { return m_Children.ToList().GetEnumerator(); }
 
         public virtual Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
@@ -210,7 +198,6 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers) { localEulerAngles = m_LocalEuler + eulers; }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == m_Parent) return;
@@ -223,7 +210,6 @@ namespace UnityEngine
             bool nowActive = gameObject.activeInHierarchy;
             if (wasActive != nowActive) StandInEngine.ActivationChanged(gameObject, nowActive);
         }
-        public int GetSiblingIndex() { return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0; }
         public void SetSiblingIndex(int i) { if (m_Parent == null) return; m_Parent.m_Children.Remove(this); m_Parent.m_Children.Insert(Math.Max(0, Math.Min(i, m_Parent.m_Children.Count)), this); }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
@@ -249,28 +235,16 @@ namespace UnityEngine
             foreach (var c in m_Children.ToList())
                 foreach (var d in c.SelfAndDescendants()) yield return d;
         }
-        public new T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            foreach (var t in SelfAndDescendants())
-                if (includeInactive || t.gameObject.activeInHierarchy || t.gameObject.m_IsAsset)
-                { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default(T);
-        }
         public new T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInHierarchy || t.gameObject.m_IsAsset)
                 .SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
         }
-        public new T GetComponentInParent<T>()
-        {
-            for (var t = this; t != null; t = t.m_Parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default(T);
-        }
     }
 
     public sealed class RectTransform : Transform
     {
-        public enum Axis { Horizontal, Vertical }
+        public enum Axis { Horizontal }
         Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f);
         Vector2 m_AnchoredPosition, m_SizeDelta = new Vector2(100, 100), m_Pivot = new Vector2(0.5f, 0.5f);
         float m_Z;
@@ -302,7 +276,6 @@ namespace UnityEngine
         {
             var pr = ParentRect;
             if (axis == Axis.Horizontal) m_SizeDelta.x = size - pr.width * (m_AnchorMax.x - m_AnchorMin.x);
-            else m_SizeDelta.y = size - pr.height * (m_AnchorMax.y - m_AnchorMin.y);
         }
         public void GetWorldCorners(Vector3[] corners)
         {
@@ -381,13 +354,7 @@ namespace UnityEngine
             StandInEngine.Step(co);
             return co;
         }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
         public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.m_Done = true; m_Coroutines.Remove(routine); } }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in m_Coroutines.ToArray()) if (c.m_Stack.Contains(routine)) StopCoroutine(c); }
         public void StopAllCoroutines() { foreach (var c in m_Coroutines.ToArray()) StopCoroutine(c); }
 
         public void Invoke(string methodName, float time) { m_Invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time)); StandInEngine.TrackInvokes(this); }
@@ -402,9 +369,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        internal Type m_Type0, m_Type1;
+        internal Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type a, Type b) { m_Type0 = a; m_Type1 = b; }
     }
 
     public interface ISerializationCallbackReceiver
@@ -415,7 +381,5 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException() { }
-        public UnityException(string message) : base(message) { }
     }
 }

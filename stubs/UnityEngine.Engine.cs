@@ -48,7 +48,7 @@ namespace UnityEngine
             Prefabs.ClearCaches();
         }
 
-        internal static void Register(GameObject go) { go.m_InScene = true; s_Objects.Add(go); }
+        internal static void Register(GameObject go) { s_Objects.Add(go); }
         public static GameObject[] SceneObjects() { return s_Objects.ToArray(); }
         public static IEnumerable<GameObject> RootObjects() { return s_Objects.Where(g => g.transform.parent == null && !g.m_Destroyed); }
 
@@ -262,28 +262,24 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static float fixedDeltaTime = StandInEngine.FrameTime;
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
+        internal static void Reset() { deltaTime = time = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt; unscaledTime += dt; realtimeSinceStartup += dt;
+            realtimeSinceStartup += dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
         internal static void Background(float dt) { realtimeSinceStartup += dt; }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, WebGLPlayer = 17 }
     public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
+    public enum ThreadPriority { High = 4 }
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Application

@@ -77,7 +77,6 @@ namespace UnityEngine
             if (root == null) root = go;
             if (parent != null) { go.transform.m_Parent = parent; parent.m_Children.Add(go.transform); }
             if (d["active"] != null) go.m_ActiveSelf = (bool)d["active"];
-            if (d["tag"] != null) go.tag = (string)d["tag"];
             foreach (JObject cd in (d["components"] as JArray) ?? new JArray())
             {
                 var type = FindType((string)cd["type"]);
@@ -234,7 +233,7 @@ namespace UnityEngine
 
         static GameObject CloneNode(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag };
+            var go = new GameObject(src.name);
             go.m_ActiveSelf = src.m_ActiveSelf;
             map[src] = go;
             map[src.transform] = go.transform;

@@ -10,7 +10,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     // An event's persistent calls (the inspector wiring) are "path:Type.Method" or "path:Type.Method(arg)",
     // path relative to the prefab root.
@@ -45,7 +44,6 @@ namespace UnityEngine.Events
             foreach (var c in m_Persistent.ToArray())
                 if (c.Target != null) c.Method.Invoke(c.Target, c.Arg == null ? null : new[] { c.Arg });
         }
-        public int GetPersistentEventCount() { return m_Persistent.Count; }
     }
 
     [Serializable]
@@ -53,23 +51,11 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
         public void Invoke()
         {
             InvokePersistent();
             foreach (var c in m_Calls.ToArray()) c();
         }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
-        public void Invoke(T0 arg) { InvokePersistent(); foreach (var c in m_Calls.ToArray()) c(arg); }
     }
 }
 
@@ -78,8 +64,6 @@ namespace UnityEngine.EventSystems
     public abstract class UIBehaviour : MonoBehaviour { }
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
@@ -88,28 +72,19 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
     }
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
         public Camera enterEventCamera { get { return Camera.main; } }
     }
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public float distance;
         public int depth;
-        public Vector2 screenPosition;
-        public bool isValid { get { return gameObject != null; } }
     }
 
     public abstract class BaseRaycaster : UIBehaviour
@@ -135,7 +110,7 @@ namespace UnityEngine.EventSystems
                     var g = t.gameObject.GetComponent<UI.Graphic>();
                     if (g == null || !g.raycastTarget || !g.isActiveAndEnabled || !UI.Graphic.Blocks(t)) continue;
                     if (!((RectTransform)t).WorldRect.Contains(eventData.position)) continue;
-                    hits.Add(new RaycastResult { gameObject = t.gameObject, depth = order, screenPosition = eventData.position });
+                    hits.Add(new RaycastResult { gameObject = t.gameObject, depth = order });
                 }
             raycastResults.AddRange(hits.OrderByDescending(h => h.depth));
         }
@@ -144,31 +119,27 @@ namespace UnityEngine.EventSystems
         // nearest click handler.
         public static bool Click(Vector2 screenPoint)
         {
-            var data = new PointerEventData(current) { position = screenPoint, pressPosition = screenPoint };
+            var data = new PointerEventData(current) { position = screenPoint };
             var hits = new List<RaycastResult>();
             if (current == null) return false;
             current.RaycastAll(data, hits);
             if (hits.Count == 0) return false;
             data.pointerCurrentRaycast = hits[0];
-            data.pointerPressRaycast = hits[0];
-            ExecuteEvents.ExecuteHierarchy(hits[0].gameObject, data, ExecuteEvents.pointerDownHandler);
             var handler = ExecuteEvents.ExecuteHierarchy(hits[0].gameObject, data, ExecuteEvents.pointerClickHandler);
-            ExecuteEvents.ExecuteHierarchy(hits[0].gameObject, data, ExecuteEvents.pointerUpHandler);
             return handler != null;
         }
 
         // A drag from one screen point by an offset, in steps, as the input module delivers it.
         public static bool Drag(Vector2 from, Vector2 by, int steps = 5)
         {
-            var data = new PointerEventData(current) { position = from, pressPosition = from };
+            var data = new PointerEventData(current) { position = from };
             var hits = new List<RaycastResult>();
             if (current == null) return false;
             current.RaycastAll(data, hits);
             if (hits.Count == 0) return false;
-            data.pointerCurrentRaycast = data.pointerPressRaycast = hits[0];
+            data.pointerCurrentRaycast = hits[0];
             var target = ExecuteEvents.GetEventHandler<IDragHandler>(hits[0].gameObject);
             if (target == null) return false;
-            data.pointerDrag = target;
             ExecuteEvents.Execute(target, data, ExecuteEvents.initializePotentialDrag);
             ExecuteEvents.Execute(target, data, ExecuteEvents.beginDragHandler);
             for (int i = 0; i < steps; i++)
@@ -187,8 +158,6 @@ namespace UnityEngine.EventSystems
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
         static PointerEventData P(BaseEventData d) { return (PointerEventData)d; }
         public static EventFunction<IPointerClickHandler> pointerClickHandler { get { return (h, d) => h.OnPointerClick(P(d)); } }
-        public static EventFunction<IPointerDownHandler> pointerDownHandler { get { return (h, d) => h.OnPointerDown(P(d)); } }
-        public static EventFunction<IPointerUpHandler> pointerUpHandler { get { return (h, d) => h.OnPointerUp(P(d)); } }
         public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get { return (h, d) => h.OnInitializePotentialDrag(P(d)); } }
         public static EventFunction<IBeginDragHandler> beginDragHandler { get { return (h, d) => h.OnBeginDrag(P(d)); } }
         public static EventFunction<IDragHandler> dragHandler { get { return (h, d) => h.OnDrag(P(d)); } }
@@ -251,11 +220,9 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         Sprite m_Sprite;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public float fillAmount { get; set; } = 1f;
-        public Type type { get; set; }
         public override void SetNativeSize() { if (m_Sprite != null) rectTransform.sizeDelta = m_Sprite.rect.size; }
     }
 
@@ -274,7 +241,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -346,7 +312,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-    public struct UIVertex { public Vector3 position; public Color32 color; public Vector2 uv0; }
+    public struct UIVertex { public Vector3 position; }
 
     public static class RectTransformUtility
     {
@@ -360,7 +326,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
     // The game is one scene, built by the start program; loading another scene by name only reports it.
     public class SceneManager
     {
