@@ -16,7 +16,7 @@ public class Case1Tests
     static string Raw(string file) { return System.IO.File.ReadAllText(Path.Combine(TestGame.Save, file)); }
 
     // The route from a first install through the room's map into case 1 and its tutorial, to the HUD guide.
-    const string Start = "tap Window_Start.Btn_Start;wait 8;click InitPanel/StartM1Panel;wait 3;chat;click Btn_Phone;wait 1;chat;click Btn_打开地图;" +
+    const string Start = "click Btn_Start;wait 8;click InitPanel/StartM1Panel;wait 3;chat;click Btn_Phone;wait 1;chat;click Btn_打开地图;" +
         "wait 1;chat;click MapImage/MapSelButton1;wait 5";
     const string Tutorial = "chat;click UnLockRole/Btn;wait 1;click UnLockGuess/Btn;wait 2;click BtnTrans/BtnReason;wait 1;chat;click Toggle2;wait 1;" +
         "click GuessPanel/Item0;wait 1;click GuessItemPop/Pop/ActionBtn;wait 1;chat;click Slot0;wait 1;click Sel0;chat;click SelBtn;wait 1;" +
@@ -48,7 +48,7 @@ public class Case1Tests
         if (!s_Snaps.TryGetValue(key, out dir))
         {
             if (segments.Length == 1) { TestGame.Boot(); Play(Start); }
-            else { BootAt(segments.Take(segments.Length - 1).ToArray()); Play("tap Window_Start.Btn_Start;wait 8;tap DetectiveRoomPanel.Btn_ClickTest 0;wait 5"); }
+            else { BootAt(segments.Take(segments.Length - 1).ToArray()); Play("click Btn_Start;wait 8;tap DetectiveRoomPanel.Btn_ClickTest 0;wait 5"); }
             Play(segments.Last());
             Assert.Empty(StandInEngine.Errors);
             s_Snaps[key] = dir = TestGame.Save;
@@ -56,7 +56,7 @@ public class Case1Tests
         string copy = TestGame.NewSave();
         foreach (var f in Directory.GetFiles(dir)) System.IO.File.Copy(f, Path.Combine(copy, Path.GetFileName(f)));
         TestGame.Boot(copy);
-        Play("tap Window_Start.Btn_Start;wait 8;tap DetectiveRoomPanel.Btn_ClickTest 0;wait 5");
+        Play("click Btn_Start;wait 8;tap DetectiveRoomPanel.Btn_ClickTest 0;wait 5");
     }
 
     [Fact]
@@ -89,7 +89,7 @@ public class Case1Tests
         Assert.True(Active("RoomPanel_3st/Btn_Back"));
         Play("click Clue1103Trigger;wait 1");
         Assert.True(Active("PopPanel/Pop1103"));
-        Play("tap UIRoot.Btn_ClosePop;wait 1;click RoomPanel_3st/Btn_Back;wait 1;click Btn_Room2;wait 2;chat;click UnLockRole/Btn;wait 1;" +
+        Play("click RoomPanel_3st/Btn_Back;wait 1;click RoomPanel_3st/Btn_Back;wait 1;click Btn_Room2;wait 2;chat;click UnLockRole/Btn;wait 1;" +
              "click UnLockRole/Btn;wait 1;click Door;wait 1;click Btn_Body;wait 1;chat;click UnLockRole/Btn;wait 1");
         Assert.True(Active("M1SuspectDiePanel"));
         Assert.Equal("1", Op("M1SuspectDiePanel"));
@@ -169,7 +169,7 @@ public class Case1Tests
         Play("click QuickAnalyPop/Pop/CloseBtn;click Window_Analyze(Clone)/Btn_Close;wait 150");
         Assert.Equal("Diary analysis done", Text("AnalyzeTip/m_ClueNameText"));
         Assert.Equal(1, Clues().First(c => c.ID == "1112").StateAnalyze);
-        Play("tap AnalyzeTip.Btn_GoView;wait 1;chat");
+        Play("click AnalyzeTip;wait 1;chat");
         Assert.Contains("G1003", Raw("Mission1GuessData"));
         Play("click UnLockGuess/Btn;wait 1");
         Assert.Contains("R1112", Raw("Mission1Reasons"));
@@ -271,7 +271,7 @@ public class Case1Tests
         Assert.NotNull(TestGame.Window<Window_CW>());
         Assert.Equal("0", TestGame.Setting("TipNum"));
         GameDataManager.TipNum = 2;
-        Play("tap Window_CW.Btn_CWCancel;click Window_Common(Clone)/Btn_MoreClue;wait 1;click FirstBuyPanel/BtnBuy;wait 1");
+        Play("click Window_CW(Clone)/Panel/Btn_Close;click Window_Common(Clone)/Btn_MoreClue;wait 1;click FirstBuyPanel/BtnBuy;wait 1");
         Assert.Equal("1", TestGame.Setting("TipNum"));
         Assert.Equal("tip1002", GameHost.Find("TipsPanel/Content/TipImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
         Play("click TipsPanel/BtnGoClue;wait 1");

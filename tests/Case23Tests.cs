@@ -38,13 +38,13 @@ public class Case23Tests
             "click Sel" + sel1 + ";click SelBtn;wait 1;click GuessReasonPanel/ActionButton;wait 8;chat";
     }
 
-    const string Relaunch = "tap Window_Start.Btn_Start;wait 5;click Btn_打开地图;click MapSelButton";
-    const string Case2Part1 = "tap Window_Start.Btn_ClearLvData 2;tap Window_Start.Btn_Start;wait 5;chat;click Btn_Phone;wait 1;chat;" +
+    const string Relaunch = "click Btn_Start;wait 5;click Btn_打开地图;click MapSelButton";
+    const string Case2Part1 = "tap Window_Start.Btn_ClearLvData 2;click Btn_Start;wait 5;chat;click Btn_Phone;wait 1;chat;" +
         "click Btn_打开地图;click MapSelButton2;wait 6;click MainPanel/NarrativePanel;wait 7;click MainPanel/NarrativePanel;wait 5;chat;" +
         "click Btn_Lobby;wait 2;chat;click Btn_Aisle;wait 2;chat;wait 3;chat;click Clue1216;wait 3;click StudyRoomPanel/Btn_Back;wait 1";
-    const string Case3Part1 = "tap Window_Start.Btn_ClearLvData 3;tap Window_Start.Btn_Start;wait 5;chat;click Btn_Phone;wait 1;chat;" +
+    const string Case3Part1 = "tap Window_Start.Btn_ClearLvData 3;click Btn_Start;wait 5;chat;click Btn_Phone;wait 1;chat;" +
         "click Btn_CloseNewsPaper;click Btn_打开地图;click MapSelButton3;wait 6;click MainPanel/NarrativePanel;wait 7;" +
-        "click MainPanel/NarrativePanel;wait 5;chat;wait 4;chat;tap Window_Appraise.Btn_CloseWindow;click Btn_Roof;wait 2;chat;" +
+        "click MainPanel/NarrativePanel;wait 5;chat;wait 4;chat;click Window_Appraise(Clone)/Group/Btn_Close;click Btn_Roof;wait 2;chat;" +
         "click Clue1303;wait 3;click Talk6106;wait 2;chat;click RoofPanel/Btn_Back;click Btn_Infirmary;wait 2;chat;" +
         "click InfirmaryPanel/Btn_Back;click Btn_Corridor;wait 4;chat;click Clue1307;wait 3;click 过道/Btn_Back;wait 3;chat;" +
         "click Btn_SuperWard;wait 2;chat;click Clue1301;wait 3;click Clue1302;wait 3;click Clue1305;wait 3;click Clue1306;wait 3;" +

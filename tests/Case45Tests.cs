@@ -33,7 +33,7 @@ public class Case45Tests
     static void Relaunch()
     {
         TestGame.Boot(TestGame.Save);
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 5");
+        TestGame.Run("click Btn_Start", "wait 5");
         Talk(3);
     }
 
@@ -161,7 +161,7 @@ public class Case45Tests
         Play("click GameFiled/Btn_Skip", "wait 1");
         Assert.True(Active("GameFiled/Btn_Skip"));
         Assert.Equal("3", TestGame.Setting("Gold"));
-        Play("tap Window_CW.Btn_CloseWindow", "click GameFiled/Btn_Retry");
+        Play("click Window_CW(Clone)/Panel/Btn_Close", "click GameFiled/Btn_Retry");
         Shoot("0.5", "1.3");
         Talk(8);
         Assert.True(Seen("S6155") && Active("DetectiveRoomPanel"));
@@ -176,7 +176,7 @@ public class Case45Tests
         Play("talk", "talk", "talk");
         Assert.True(new[] { "S6157", "S6130", "S6134", "S6131" }.All(Seen) && Active("Btn_Phone"));
         Play("click Btn_Phone", "talk", "click Btn_Gift", "wait 1", "click Window_Gift(Clone)/Btn_Get", "wait 1", "click Window_Gift(Clone)/Btn_Close",
-             "click Btn_打开地图", "wait 1", "click MapSelButton3", "wait 1", "tap Window_M5UnlockTip.Btn_Unlock", "wait 8");
+             "click Btn_打开地图", "wait 1", "click MapSelButton3", "wait 1", "click Btn_Unlock", "wait 8");
         Assert.True(Seen("S6132") && Active("M5StartAnimPanel/Btn_Go") && Op("M5StartAnimPanel"));
 
         Play("click M5StartAnimPanel/Btn_Go", "wait 1", "talk", "tap Window_UnLockTip.Btn_CloseTip", "click Clue1501", "wait 1",

@@ -16,7 +16,7 @@ public class Case67Tests
         var guide = new[] { "GuideOK", "guide7", "guide8", "guide8_5", "分析窗口关闭", "分析窗口关闭2", "猜想验证按钮" }.ToDictionary(k => k, k => "1");
         System.IO.File.WriteAllText(Path.Combine(TestGame.Save, "Guide"), JsonUtility.ToJson(new SerializationDictionary<string, string>(guide)));
         TestGame.Boot(TestGame.Save);
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 5");
+        TestGame.Run("click Btn_Start", "wait 5");
         Talk(3);
     }
 
@@ -101,7 +101,7 @@ public class Case67Tests
         GameDataManager.Instance.GetMissionClue("1610").StateAnalyze = 1;
         GameDataManager.Instance.SaveMissionClues();
         TestGame.Boot(TestGame.Save);
-        Play("tap Window_Start.Btn_Start", "wait 5");
+        Play("click Btn_Start", "wait 5");
         Enter(6);
         Talk();
         MissionManager.Instance.OpenPanelByName("M6CarTrunkPanel");
@@ -115,7 +115,7 @@ public class Case67Tests
         Assert.False(Active("FlashlightRoot"));
 
         TestGame.Boot(TestGame.Save);
-        Play("tap Window_Start.Btn_Start", "wait 5");
+        Play("click Btn_Start", "wait 5");
         Enter(6);
         MissionManager.Instance.OpenPanelByName("M6CarTrunkPanel");
         Play("wait 2", "click Btn_Flashlight", "wait 1");

@@ -34,7 +34,7 @@ public class StoreTests
     public void StoreOpensFromTheTitleOnTheHintTabAndItsCountersSwitchTabs()
     {
         TestGame.Boot();
-        TestGame.Run("tap Window_Start.Btn_Shop", "wait 1");
+        TestGame.Run("click Btn_Shop", "wait 1");
         Assert.True(Active("TipPanel/Item5"));
         Assert.Equal("购买3个金币", Text("TipPanel/Item5/TitleText"));
         Assert.Equal("110/80", Text("HpItem/Text"));
@@ -52,7 +52,7 @@ public class StoreTests
     public void AnUnpaidPurchaseShowsPurchaseFailedGrantsNothingAndStopsTheSpinner()
     {
         TestGame.Boot();
-        TestGame.Run("tap Window_Start.Btn_Shop", "wait 1", "click Item5");
+        TestGame.Run("click Btn_Shop", "wait 1", "click Item5");
         Assert.True(IAPLoading.Instance.LoadBgImage.gameObject.activeSelf);
         TestGame.Run("wait 1");
         Assert.Equal("Purchase failed", Floating());
@@ -68,7 +68,7 @@ public class StoreTests
         StandInStore.Paid = true;
         try
         {
-            TestGame.Run("tap Window_Start.Btn_Shop", "wait 1", "click Item5", "wait 1");
+            TestGame.Run("click Btn_Shop", "wait 1", "click Item5", "wait 1");
             Assert.Equal("3", TestGame.Setting("TipNum"));
             Assert.Equal("Purchase done", Floating());
             TestGame.Run("click Item4", "wait 1", "click Btn_TabHP", "wait 1", "click Item11", "wait 1");
@@ -90,7 +90,7 @@ public class StoreTests
     {
         TestGame.Boot(Seed(("Setting", new[] { "LastMission=1", "NarrativeOk=1", "SaveInstallTime=1", "HP=50" }),
             ("Guide", new[] { "GuideOK=1", "M2Start=1" }), ("SayChatData", new[] { "WatchChat_S6051=1" }), ("Mission2", new[] { "M2NarrativePanel=1" })));
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 3", "click Btn_打开地图", "click MapSelButton2", "wait 5",
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_打开地图", "click MapSelButton2", "wait 5",
             "click Window_Common(Clone)/HpItem", "wait 1", "click Item1", "wait 1", "pause");
         Assert.Equal("Purchase failed", Floating());
         Assert.Contains(2, LocalNotification.Scheduled);
@@ -100,7 +100,7 @@ public class StoreTests
     public void RestoreWithNothingOwnedEndsWithRestoreFailedAfterItsTimeout()
     {
         TestGame.Boot();
-        TestGame.Run("tap Window_Start.Btn_RestorePurchases", "wait 1");
+        TestGame.Run("click Btn_RestorePurchases", "wait 1");
         Assert.Equal("", Floating());
         TestGame.Run("wait 60");
         Assert.Equal("Restore failed", Floating());
@@ -116,7 +116,7 @@ public class StoreTests
         Assert.Equal("73", TestGame.Setting("HP"));
         TestGame.Run("pause", "wait 600", "resume");
         Assert.Equal("75", TestGame.Setting("HP"));
-        TestGame.Run("tap Window_Start.Btn_Shop", "wait 2");
+        TestGame.Run("click Btn_Shop", "wait 2");
         Assert.Equal("75/80", Text("HpItem/Text"));
     }
 
@@ -125,10 +125,10 @@ public class StoreTests
     {
         TestGame.Boot();
         Window_CW.OpenWindow().ShowHpNotEnough();
-        TestGame.Run("tap Window_CW.Btn_CWYes");
+        TestGame.Run("click OkGo/Btn_OK");
         Assert.True(Active("HpPanel"));
         Window_CW.OpenWindow().ShowTipNumNotEnough();
-        TestGame.Run("tap Window_CW.Btn_CWYes");
+        TestGame.Run("click OkGo/Btn_OK");
         Assert.True(Active("TipPanel"));
     }
 
@@ -136,7 +136,7 @@ public class StoreTests
     public void TheDailyGiftIsGrantedOnceADay()
     {
         TestGame.Boot(AtHub());
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 3", "click Btn_Gift", "wait 1");
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_Gift", "wait 1");
         Assert.True(Active("Day1/m_CanGetImg"));
         TestGame.Run("click Btn_Get");
         Assert.Equal("10", TestGame.Setting("Gold"));
@@ -171,14 +171,14 @@ public class StoreTests
     public void RatingGrantsFiveGoldOnceWhenTheGameIsLeftForMoreThanFiveSeconds()
     {
         TestGame.Boot(Seed(("Setting", new[] { "LastMission=2" })));
-        TestGame.Run("tap Window_Start.Btn_Shop", "wait 1", "click Btn_Appraise", "wait 1", "tap Window_Appraise.Btn_Appraise",
+        TestGame.Run("click Btn_Shop", "wait 1", "click Btn_Appraise", "wait 1", "click Group/Btn_Appraise",
             "pause", "wait 2", "resume");
         Assert.Equal("5", TestGame.Setting("Gold"));
-        TestGame.Run("tap Window_Appraise.Btn_Appraise", "pause", "wait 6", "resume");
+        TestGame.Run("click Group/Btn_Appraise", "pause", "wait 6", "resume");
         Assert.Equal("10", TestGame.Setting("Gold"));
         Assert.Equal("1", TestGame.Setting("Appraise"));
         Assert.Null(TestGame.Window<Window_Store>());
-        TestGame.Run("tap Window_Start.Btn_Shop", "wait 1");
+        TestGame.Run("click Btn_Shop", "wait 1");
         Assert.False(Active("Btn_Appraise"));
     }
 
@@ -186,12 +186,12 @@ public class StoreTests
     public void ACaseIsUnlockedWithThreeTicketsAndFewerLeadToTheTicketTab()
     {
         TestGame.Boot(AtHub("LastMission=5", "TicketsNum=2"));
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 3", "click Btn_打开地图", "click MapSelButton6", "wait 1",
-            "tap Window_M6UnlockTip.Btn_Unlock", "tap Window_CW.Btn_CWYes");
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_打开地图", "click MapSelButton6", "wait 1",
+            "click Btn_Unlock", "click OkGo/Btn_OK");
         Assert.True(Active("TicketsPanel/Item8"));
         Assert.Null(TestGame.Setting("Mission6Unlock"));
         GameDataManager.Tickets = 3;
-        TestGame.Run("tap Window_M6UnlockTip.Btn_Unlock", "wait 5");
+        TestGame.Run("click Btn_Unlock", "wait 5");
         Assert.Equal("1", TestGame.Setting("Mission6Unlock"));
         Assert.Equal("0", TestGame.Setting("TicketsNum"));
         Assert.Equal(MissionName.Mission6, MissionManager.Instance.GetNowMissionName());

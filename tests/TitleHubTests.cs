@@ -49,7 +49,7 @@ public class TitleHubTests
     public void StartOnAFirstRunPlaysThePrologueThenTheRoomAndALaterRunGoesStraightToTheRoom()
     {
         TestGame.Boot();
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 9");
+        TestGame.Run("click Btn_Start", "wait 9");
         Assert.True(Active("InitPanel/StartM1Panel"));
         Assert.Null(TestGame.Window<Window_Start>());
         TestGame.Run("click InitPanel/StartM1Panel", "wait 3");
@@ -59,7 +59,7 @@ public class TitleHubTests
         Assert.False(GameManager.Instance.IsGameStart);
 
         TestGame.Boot(TestGame.Save);
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 1");
+        TestGame.Run("click Btn_Start", "wait 1");
         Assert.False(Active("InitPanel/StartM1Panel"));
         TestGame.Run("wait 2");
         Assert.True(Active("InitPanel/DetectiveRoomPanel"));
@@ -69,10 +69,10 @@ public class TitleHubTests
     public void WithNoNetworkStartOpensTheNoNetworkDialogAndItsOkClosesItWithNothingStarted()
     {
         TestGame.Boot(reachable: false);
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 2");
+        TestGame.Run("click Btn_Start", "wait 2");
         Assert.Equal("No network", TestGame.Window<Window_CW>().m_CWContent.text);
         int errors = StandInEngine.Errors.Count;
-        TestGame.Run("tap Window_CW.Btn_CWYes", "wait 2");
+        TestGame.Run("click OkGo/Btn_OK", "wait 2");
         Assert.Equal(errors, StandInEngine.Errors.Count);
         Assert.Null(TestGame.Window<Window_CW>());
         Assert.NotNull(TestGame.Window<Window_Start>());
@@ -84,7 +84,7 @@ public class TitleHubTests
     {
         TestGame.Boot();
         NorvarioSDK.Instance.m_IAPtype = IAPTYPE.AiBei;
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 3", "tap Window_Start.Btn_Start", "wait 3");
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_Start", "wait 3");
         Assert.NotNull(TestGame.Window<Window_TimeEnd>());
         Assert.NotNull(TestGame.Window<Window_Start>());
         Assert.False(Active("InitPanel/StartM1Panel"));
@@ -101,11 +101,11 @@ public class TitleHubTests
         TestGame.Run("wait 2");
         var bgm = SoundManager.Instance.m_ASBGM;
         Assert.True(bgm.isPlaying);
-        TestGame.Run("tap Window_Start.Btn_SoundClick");
+        TestGame.Run("click Btn_Sound");
         Assert.Equal("", TestGame.Setting("OpenSound"));
         Assert.False(bgm.isPlaying);
         Assert.Equal("start_sound_off", TestGame.Window<Window_Start>().m_SoundImage.sprite.name);
-        TestGame.Run("tap Window_Start.Btn_SoundClick");
+        TestGame.Run("click Btn_Sound");
         Assert.Equal("1", TestGame.Setting("OpenSound"));
         Assert.True(bgm.isPlaying);
     }
@@ -114,13 +114,13 @@ public class TitleHubTests
     public void TheTitleLinksAndMoreGamesOpenTheirAddressesAndAGameBeyondTheListOpensNone()
     {
         TestGame.Boot();
-        var urls = Logged("tap Window_Start.Btn_Link", "tap Window_Link.Btn_TapTap", "tap Window_Link.Btn_Weibo",
-            "tap Window_Start.Btn_MoreGame", "wait 4", "tap Window_MoreGame.Btn_BGClick", "tap Window_MoreGame.Btn_Select 5",
-            "tap Window_MoreGame.Btn_BGClick", "tap Window_MoreGame.Btn_Select 12", "tap Window_MoreGame.Btn_BGClick")
+        var urls = Logged("click BtnGroup/Btn_Link", "click Btn_TapTap", "click Btn_Weibo", "click Window_Link(Clone)/Panel/Btn_Close",
+            "click Btn_MoreGame", "wait 4", "click Btn_BG", "click Game5",
+            "click Btn_BG", "tap Window_MoreGame.Btn_Select 12", "click Btn_BG")
             .Where(l => l.StartsWith("[Application.OpenURL]")).Select(l => l.Substring(22)).ToList();
         Assert.Equal(new[] { "https://games.example/developer/studio", "https://social.example/studio/home",
             "https://play.example/apps/game2", "https://play.example/apps/game5", "" }, urls);
-        TestGame.Run("tap Window_MoreGame.Btn_Close", "wait 1");
+        TestGame.Run("click Window_MoreGame(Clone)/Btn_Close", "wait 1");
         Assert.Null(TestGame.Window<Window_MoreGame>());
     }
 
@@ -128,26 +128,26 @@ public class TitleHubTests
     public void TenTapsOpenTheGiftKeyWindowAndAHundredShowTheDebugButtonWhoseToolsClearAndResetBuyQuits()
     {
         TestGame.Boot();
-        TestGame.Run(Enumerable.Repeat("tap Window_Start.Btn_OpenGiftKey", 9).ToArray());
+        TestGame.Run(Enumerable.Repeat("click Btn_OpenGiftKey", 9).ToArray());
         Assert.Null(TestGame.Window<Window_GiftKey>());
-        TestGame.Run("tap Window_Start.Btn_OpenGiftKey");
+        TestGame.Run("click Btn_OpenGiftKey");
         Assert.NotNull(TestGame.Window<Window_GiftKey>());
-        TestGame.Run("tap Window_GiftKey.Btn_Close");
+        TestGame.Run("click Window_GiftKey(Clone)/Panel/Btn_Close");
         Assert.Null(TestGame.Window<Window_GiftKey>());
 
-        TestGame.Run(Enumerable.Repeat("tap Window_Start.Btn_OpenDebug", 99).ToArray());
+        TestGame.Run(Enumerable.Repeat("click Btn_OpenDebug", 99).ToArray());
         Assert.False(Active("Window_Start(Clone)/DebugBtn"));
-        TestGame.Run("tap Window_Start.Btn_OpenDebug", "tap Window_Start.Btn_DebugTest");
+        TestGame.Run("click Btn_OpenDebug", "click Btn_DebugTest");
         Assert.True(Active("Window_Start(Clone)/DebugBtn"));
         Assert.True(GameDataManager.IsDebugTest);
 
-        TestGame.Run("tap Window_Start.Btn_ClearLvData 3");
+        TestGame.Run("click Btn_ClearLvData3");
         Assert.Equal("2", TestGame.Setting("LastMission"));
         Assert.Equal(new[] { "GuideOK" }, TestGame.File("Guide").Keys);
-        TestGame.Run("tap Window_Start.Btn_ClearData");
+        TestGame.Run("click Btn_ClearData");
         Assert.Equal("150", TestGame.Setting("Gold"));
 
-        TestGame.Run("tap Window_Start.Btn_ResetBuy", "wait 9");
+        TestGame.Run("click Btn_ResetBuy", "wait 9");
         Assert.False(StandInEngine.QuitRequested);
         TestGame.Run("wait 2");
         Assert.True(StandInEngine.QuitRequested);
@@ -158,7 +158,7 @@ public class TitleHubTests
     public void ThePrologueClipEventShowsTheTapPromptAndOnlyThenDoesATapLeaveThePrologue()
     {
         TestGame.Boot();
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 7");
+        TestGame.Run("click Btn_Start", "wait 7");
         Assert.Equal("", UIRoot.Instance.m_RightBottomText.text);
         TestGame.Run("click InitPanel/StartM1Panel", "wait 1");
         Assert.Null(TestGame.Setting("NarrativeOk"));
@@ -171,7 +171,7 @@ public class TitleHubTests
     public void ThePhoneStepSavesItsGuideFlagsAndWhileItRingsAnotherButtonPlaysS5004()
     {
         TestGame.Boot(Seed(("Setting", "NarrativeOk=1")));
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 3");
+        TestGame.Run("click Btn_Start", "wait 3");
         ReadChats();
         TestGame.Run("tap DetectiveRoomPanel.Btn_OpenNewsParer", "wait 1");
         ReadChats();
@@ -190,7 +190,7 @@ public class TitleHubTests
     public void TheRoomButtonsWorkAndTheMapStartsTheCaseThroughTheLoadingScreen()
     {
         TestGame.Boot(AtCase2Room());
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 3", "click Btn_Light");
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_Light");
         Assert.True(Active("DetectiveRoomPanel/LightImage"));
         TestGame.Run("click Btn_Light");
         Assert.False(Active("DetectiveRoomPanel/LightImage"));
@@ -200,7 +200,7 @@ public class TitleHubTests
         Assert.Equal("NewpaperM2", GameHost.Find("NewspaperPanel/Newspaper").GetComponent<UnityEngine.UI.Image>().sprite.name);
         TestGame.Run("click Btn_CloseNewsPaper", "click Btn_Like");
         Assert.NotNull(TestGame.Window<Window_Link>());
-        TestGame.Run("tap Window_Link.Btn_CloseWindow", "click Btn_打开地图", "click MapSelButton2", "wait 1");
+        TestGame.Run("click Window_Link(Clone)/Panel/Btn_Close", "click Btn_打开地图", "click MapSelButton2", "wait 1");
         Assert.True(GameLoading.Instance.GetComponent<CanvasGroup>().alpha > 0);
         TestGame.Run("wait 4");
         Assert.True(Active("MissionPanel/Mission2(Clone)"));
@@ -214,11 +214,11 @@ public class TitleHubTests
     public void TheSettingsWindowSwitchesSoundAndLanguageTellsLanguageTextsAndGoesBackToTheTitle()
     {
         TestGame.Boot(AtCase2Room());
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 3", "click Btn_打开地图", "click MapSelButton2", "wait 5", "tap Window_Common.Btn_Setting");
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_打开地图", "click MapSelButton2", "wait 5", "tap Window_Common.Btn_Setting");
         var w = TestGame.Window<Window_Setting>();
         Assert.Equal("Settings", w.m_TitleText.text);
         string soundOn = w.m_SoundText.text;
-        TestGame.Run("tap Window_Setting.Btn_Sound");
+        TestGame.Run("click Window_Setting(Clone)/Panel/Btn_Sound");
         Assert.Equal("", TestGame.Setting("OpenSound"));
         Assert.NotEqual(soundOn, w.m_SoundText.text);
 
@@ -229,13 +229,13 @@ public class TitleHubTests
         var seen = new List<string>();
         foreach (var step in new[] { "6", "1", "2" })
         {
-            TestGame.Run("tap Window_Setting.Btn_Language");
+            TestGame.Run("click Btn_Language");
             seen.Add(TestGame.Setting("Language"));
         }
         Assert.Equal(new[] { "6", "1", "2" }, seen);
         Assert.Equal("Settings", label.GetComponent<UnityEngine.UI.Text>().text);
 
-        TestGame.Run("tap Window_Setting.Btn_BackToStart", "wait 2", "pause");
+        TestGame.Run("click Btn_BackToStart", "wait 2", "pause");
         Assert.NotNull(TestGame.Window<Window_Start>());
         Assert.Null(TestGame.Window<Window_Common>());
         Assert.False(Active("MissionPanel/Mission2(Clone)"));
@@ -247,7 +247,7 @@ public class TitleHubTests
     {
         long now = Norvario.SDK.Tools.Timestamp();
         TestGame.Boot(AtCase2Room("HP=50 SignDay=1 LastSignTime=" + now));
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 3", "pause");
+        TestGame.Run("click Btn_Start", "wait 3", "pause");
         Assert.Empty(LocalNotification.Scheduled);
         TestGame.Run("resume", "click Btn_打开地图", "click MapSelButton2", "wait 5");
         GameDataManager.Instance.AddClue("1216");
@@ -269,12 +269,12 @@ public class TitleHubTests
     public void PastTheLastCaseTheMapOpensTheEndWindowWhoseButtonsOpenAddressesAnAdAndClose()
     {
         TestGame.Boot(Seed(("Setting", "LastMission=7 NarrativeOk=1"), ("Guide", "GuideOK=1")));
-        TestGame.Run("tap Window_Start.Btn_Start", "wait 3", "click Btn_打开地图", "wait 2");
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_打开地图", "wait 2");
         Assert.NotNull(TestGame.Window<Window_End>());
         Assert.False(Active("MapImage"));
-        var logs = Logged("tap Window_End.Btn_Taptap", "tap Window_End.Btn_Weibo", "tap Window_End.Btn_Link", "tap Window_End.Btn_ShowAd", "wait 1");
+        var logs = Logged("click Btn_Taptap", "click Btn_Weibo", "click Window_End(Clone)/Btn_Link", "click Btn_ShowAd", "wait 1");
         Assert.Equal(3, logs.Count(l => l.StartsWith("[Application.OpenURL] https://")));
-        TestGame.Run("tap Window_End.Btn_Close", "wait 1");
+        TestGame.Run("click Window_End(Clone)/Btn_Close", "wait 1");
         Assert.Null(TestGame.Window<Window_End>());
         Assert.True(Active("InitPanel/DetectiveRoomPanel"));
     }
