@@ -150,32 +150,19 @@ public static class GameHost
         return all.FirstOrDefault(g => PathOf(g.transform) == path) ?? all.FirstOrDefault(g => PathOf(g.transform).EndsWith("/" + path));
     }
 
-    // What a button wired to the handler does: calls it on the active instance of the type ("path:Type.Method"
-    // picks the instance on that object). Only what a button can call: a public instance void method with at most
-    // one int, float, string or bool argument.
-    static readonly Type[] ButtonArgument = { typeof(int), typeof(float), typeof(string), typeof(bool) };
+    // A touch on the button wired to the handler: the topmost active, interactable Button whose onClick listeners
+    // call Type.Method (with that argument, where the view gives one and one is typed), touched at its middle as
+    // `click` does, so whatever lies over it takes the touch. No such button: nothing is touched.
     static void Tap(string arg)
     {
         var words = arg.Split(' ');
-        string target = words[0], path = null;
-        if (target.Contains(":")) { path = target.Substring(0, target.LastIndexOf(':')); target = target.Substring(target.LastIndexOf(':') + 1); }
+        string target = words[0], given = words.Length > 1 ? words[1] : null;
         int dot = target.LastIndexOf('.');
-        var type = Prefabs.FindType(target.Substring(0, dot));
-        if (type == null) { Console.Out.WriteLine("tap: no type " + target.Substring(0, dot)); return; }
-        var args = words.Skip(1).ToArray();
-        var m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .Where(x => x.Name == target.Substring(dot + 1) && !x.IsSpecialName && x.ReturnType == typeof(void) && x.GetParameters().Length <= 1
-                && x.GetParameters().All(p => ButtonArgument.Contains(p.ParameterType)) && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional))
-            .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
-        if (m == null) { Console.Out.WriteLine("tap: no method " + target); return; }
-        Component comp = null;
-        if (path != null) { var go = Find(path); comp = go == null ? null : go.GetComponent(type); }
-        else comp = StandInEngine.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
-        if (comp == null) { Console.Out.WriteLine("tap: no active " + type.Name); return; }
-        var ps = m.GetParameters();
-        var values = ps.Select((p, i) => i < args.Length ? Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray();
-        try { m.Invoke(comp, values); }
-        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        var type = dot < 0 ? null : Prefabs.FindType(target.Substring(0, dot));
+        var button = type == null ? null : StandInEngine.RootObjects().ToList().SelectMany(r => r.GetComponentsInChildren<Button>())
+            .LastOrDefault(b => b.isActiveAndEnabled && b.interactable && b.onClick.StandInCalls(type, target.Substring(dot + 1), given));
+        if (button == null) { Console.Out.WriteLine("tap: no button " + target); return; }
+        Touch(button.gameObject, null, target);
     }
 
     // A touch on a scene object: at the middle of its rect, through the event system, as the phone reports it.
@@ -183,12 +170,16 @@ public static class GameHost
     {
         var go = Find(path);
         if (go == null) { Console.Out.WriteLine("no active object " + path); return; }
+        Touch(go, drag, path);
+    }
+    public static void Touch(GameObject go, Vector2? drag = null, string name = null)
+    {
         var corners = new Vector3[4];
         ((RectTransform)go.transform).GetWorldCorners(corners);
         Vector2 point = (corners[0] + corners[2]) / 2;
         UnityEngine.Input.Touch(point);
         bool handled = drag.HasValue ? EventSystem.Drag(point, drag.Value) : EventSystem.Click(point);
-        if (!handled) Console.Out.WriteLine("nothing takes the touch at " + path);
+        if (!handled) Console.Out.WriteLine("nothing takes the touch at " + (name ?? go.name));
     }
 
     // The active objects of the UI, one a line, indented by depth, with their texts.

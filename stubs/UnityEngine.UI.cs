@@ -16,7 +16,7 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        class Call { public Object Target; public MethodInfo Method; public object Arg; }
+        protected class Call { public Object Target; public MethodInfo Method; public object Arg; }
         List<Call> m_Persistent = new List<Call>();
 
         internal void AddPersistent(string spec, GameObject root, object owner)
@@ -39,6 +39,14 @@ namespace UnityEngine.Events
             copy.m_Persistent = m_Persistent.Select(c => new Call { Target = remap(c.Target), Method = c.Method, Arg = c.Arg }).ToList();
             return copy;
         }
+        // The stand-in's own, for the host's tap: whether a listener (wired in a view, or a method added with
+        // AddListener) calls type.method, with that argument where the view gives one and one is asked for.
+        public bool StandInCalls(Type type, string method, string arg)
+        {
+            return Listeners().Any(c => type.IsInstanceOfType(c.Target) && c.Method.Name == method
+                && (arg == null || c.Arg == null || string.Equals(System.Convert.ToString(c.Arg, System.Globalization.CultureInfo.InvariantCulture), arg, StringComparison.OrdinalIgnoreCase)));
+        }
+        protected virtual IEnumerable<Call> Listeners() { return m_Persistent; }
         protected void InvokePersistent()
         {
             foreach (var c in m_Persistent.ToArray())
@@ -51,6 +59,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
+        protected override IEnumerable<Call> Listeners() { return base.Listeners().Concat(m_Calls.Select(d => new Call { Target = d.Target as Object, Method = d.Method })); }
         public void Invoke()
         {
             InvokePersistent();

@@ -48,7 +48,7 @@ public class Case1Tests
         if (!s_Snaps.TryGetValue(key, out dir))
         {
             if (segments.Length == 1) { TestGame.Boot(); Play(Start); }
-            else { BootAt(segments.Take(segments.Length - 1).ToArray()); Play("click Btn_Start;wait 8;tap DetectiveRoomPanel.Btn_ClickTest 0;wait 5"); }
+            else { BootAt(segments.Take(segments.Length - 1).ToArray()); Play("click Btn_Start;wait 8;click Btn_打开地图;click MapSelButton1;wait 5"); }
             Play(segments.Last());
             Assert.Empty(StandInEngine.Errors);
             s_Snaps[key] = dir = TestGame.Save;
@@ -57,7 +57,7 @@ public class Case1Tests
         string copy = TestGame.NewSave();
         foreach (var f in Directory.GetFiles(dir)) System.IO.File.Copy(f, Path.Combine(copy, Path.GetFileName(f)));
         TestGame.Boot(copy);
-        Play("click Btn_Start;wait 8;tap DetectiveRoomPanel.Btn_ClickTest 0;wait 5");
+        Play("click Btn_Start;wait 8;click Btn_打开地图;click MapSelButton1;wait 5");
     }
 
     [Fact]
@@ -123,7 +123,7 @@ public class Case1Tests
     public void ADialogueTypesWithSpeakerAndPortraitAndAtItsEndIsSavedAndUnlocksItsRoles()
     {
         BootAt(Tutorial, PartOne);
-        Play("click Btn_Room2;wait 0.7");
+        Play("click Btn_Room2;wait 1.1");
         var chat = TestGame.Window<Window_Chat>();
         Assert.Equal("Butler", Text("Window_Chat(Clone)/NameBgL/Name"));
         Assert.True(Active("Window_Chat(Clone)/Left/Role1004(Clone)"));
@@ -161,11 +161,11 @@ public class Case1Tests
     {
         BootAt(Tutorial, PartOne, Room2);
         int hp = GameDataManager.HP;
-        Play("click BtnTrans/BtnReason;wait 1;tap AnalyzePanel.SetSelAnalyzeItem 9;click AnalyzeingObj/AnalyzeBtn;wait 2");
+        Play("click BtnTrans/BtnReason;wait 1;clue 9;click AnalyzeingObj/AnalyzeBtn;wait 2");
         Assert.Equal(hp - 2, GameDataManager.HP);
         Assert.Matches("^02:5[0-9]$", Text("AnalyzeingObj/Time"));  // the TimeSpan countdown, mm:ss
         Assert.Empty(StandInEngine.Errors);
-        Play("wait 30;tap AnalyzePanel.SetSelAnalyzeItem 10;click AnalyzeingObj/AnalyzeBtn;tap AnalyzePanel.SetSelAnalyzeItem 11;click AnalyzeingObj/AnalyzeBtn;wait 1");
+        Play("wait 30;clue 10;click AnalyzeingObj/AnalyzeBtn;clue 11;click AnalyzeingObj/AnalyzeBtn;wait 1");
         Assert.True(Active("QuickAnalyPop"));                            // a full queue offers to finish the soonest
         Play("click QuickAnalyPop/Pop/CloseBtn;click Window_Analyze(Clone)/Btn_Close;wait 150");
         Assert.Equal("Diary analysis done", Text("AnalyzeTip/m_ClueNameText"));
@@ -174,7 +174,7 @@ public class Case1Tests
         Assert.Contains("G1003", Raw("Mission1GuessData"));
         Play("click UnLockGuess/Btn;wait 1");
         Assert.Contains("R1112", Raw("Mission1Reasons"));
-        Play("tap AnalyzePanel.SetSelAnalyzeItem 2;click AnalyzeingObj/AnalyzeBtn;wait 1;click AnalyzeingObj/SpeedBtn;wait 1");
+        Play("clue 2;click AnalyzeingObj/AnalyzeBtn;wait 1;click AnalyzeingObj/SpeedBtn;wait 1");
         Assert.Equal(4, GameDataManager.Gold);
         Assert.Equal(1, Clues().First(c => c.ID == "1126").StateAnalyze);
     }
@@ -190,10 +190,10 @@ public class Case1Tests
     public void AnAnalysisLeftRunningAtAQuitHasItsTimeLeftAfterARestart()
     {
         BootAt(Tutorial, PartOne, Room2);
-        Play("click BtnTrans/BtnReason;wait 1;tap AnalyzePanel.SetSelAnalyzeItem 9;click AnalyzeingObj/AnalyzeBtn;wait 30");
+        Play("click BtnTrans/BtnReason;wait 1;clue 9;click AnalyzeingObj/AnalyzeBtn;wait 30");
         var left = Countdown();
         TestGame.Boot(TestGame.Save);
-        Play("tap Window_Start.Btn_Start;wait 8;tap DetectiveRoomPanel.Btn_ClickTest 0;wait 5;click BtnTrans/BtnReason;wait 1");
+        Play("tap Window_Start.Btn_Start;wait 8;click Btn_打开地图;click MapSelButton1;wait 5;click BtnTrans/BtnReason;wait 1");
         var after = Countdown();
         Assert.InRange((left - after).TotalSeconds, 12, 24);  // the 14 s of the way back to it, and the real seconds of the restart
     }
@@ -214,7 +214,7 @@ public class Case1Tests
     public void AskingTheButlerSpendsHpAddsTheReasonPlaysTheChatStampsItAndLeadsOutOfRoomTwo()
     {
         BootAt(Tutorial, PartOne, Room2);
-        Play("click Btn_Room2;wait 2;click BtnTrans/BtnReason;wait 1;tap AnalyzePanel.SetSelAnalyzeItem 10;click AnalyzeingObj/AnalyzeBtn;wait 181;chat");
+        Play("click Btn_Room2;wait 2;click BtnTrans/BtnReason;wait 1;clue 10;click AnalyzeingObj/AnalyzeBtn;wait 181;chat");
         int hp = GameDataManager.HP;
         Play("click AskObj/AskBtn;wait 1;chat");
         Assert.Equal(hp - 2, GameDataManager.HP);
@@ -256,14 +256,14 @@ public class Case1Tests
         Assert.Equal("1", TestGame.Setting("IsCloseCaseOK_1"));
         Assert.Equal("1", Op("F1001"));
         BootAt(Tutorial, PartOne, Room2);
-        Play("click BtnTrans/BtnReason;wait 1;tap AnalyzePanel.SetSelAnalyzeItem 10;click AnalyzeingObj/AnalyzeBtn;" +
-             "tap AnalyzePanel.SetSelAnalyzeItem 9;click AnalyzeingObj/AnalyzeBtn;wait 181;chat;click UnLockGuess/Btn;wait 1;" +
-             "click Window_Analyze(Clone)/Btn_Close;wait 1;click BtnTrans/BtnReason;wait 1;tap AnalyzePanel.SetSelAnalyzeItem 0;wait 1;" +
+        Play("click BtnTrans/BtnReason;wait 1;clue 10;click AnalyzeingObj/AnalyzeBtn;" +
+             "clue 9;click AnalyzeingObj/AnalyzeBtn;wait 181;chat;click UnLockGuess/Btn;wait 1;" +
+             "click Window_Analyze(Clone)/Btn_Close;wait 1;click BtnTrans/BtnReason;wait 1;clue 0;wait 1;" +
              "click AskObj/AskBtn;wait 1;chat;click UnLockGuess/Btn;wait 1;chat;click Window_Analyze(Clone)/Btn_Close;wait 1;click Btn_Room1;wait 2;" +
              "chat;click Btn_1127;wait 1;" +
              "click Get1127;wait 1;click M1_1127Panel/Btn_Back;wait 1;chat;click BtnTrans/BtnReason;wait 1;");
         foreach (var i in new[] { 0, 5, 8, 10, 12 })
-            Play("tap AnalyzePanel.SetSelAnalyzeItem " + i + ";click AnalyzeingObj/AnalyzeBtn;wait 1;click AnalyzeingObj/SpeedBtn;wait 1;chat");
+            Play("clue " + i + ";click AnalyzeingObj/AnalyzeBtn;wait 1;click AnalyzeingObj/SpeedBtn;wait 1;chat");
         foreach (var item in new[] { "Item0", "Item1" })
             Play("click Toggle2;wait 1;click GuessPanel/" + item + ";wait 1;click GuessItemPop/Pop/ActionBtn;wait 1;click Slot0;wait 1;click Sel0;click SelBtn;" +
                  "wait 1;click Slot1;wait 1;click Sel0;click SelBtn;wait 1;click Slot2;wait 1;click Sel0;click SelBtn;wait 1;" +
@@ -306,7 +306,7 @@ public class Case1Tests
         GameDataManager.HP = 10;
         Play("wait 2;chat;click Window_Common(Clone)/HpItem;wait 1;chat;click HpPanel/GuideFreeItem;wait 1;click Window_Store(Clone)/Btn_Close;wait 1;chat");
         Assert.Equal("1", TestGame.Setting("ShowGuideHP"));
-        Assert.True(GameDataManager.HP > 10);
+        Assert.Equal(40, GameDataManager.HP);
         Assert.Equal("1", TestGame.File("Guide")["S5003"]);
     }
 

@@ -23,9 +23,9 @@ public class Case23Tests
         for (int i = 0; i < items.Length; i += 2)
         {
             var pair = items.Skip(i).Take(2).ToArray();
-            foreach (var n in pair) s += "tap AnalyzePanel.SetSelAnalyzeItem " + n + ";click AnalyzeingObj/AnalyzeBtn;";
+            foreach (var n in pair) s += "clue " + n + ";click AnalyzeingObj/AnalyzeBtn;";
             s += "wait 186;chat;wait 1;click UnLockGuess/Btn;wait 1;";
-            if (pair.Length > 1) s += "tap AnalyzePanel.SetSelAnalyzeItem " + pair[0] + ";wait 1;chat;wait 1;click UnLockGuess/Btn;wait 1;";
+            if (pair.Length > 1) s += "clue " + pair[0] + ";wait 1;chat;wait 1;click UnLockGuess/Btn;wait 1;";
         }
         return s + "click Window_Analyze(Clone)/Btn_Close;wait 3;chat";
     }
@@ -39,10 +39,10 @@ public class Case23Tests
     }
 
     const string Relaunch = "click Btn_Start;wait 5;click Btn_打开地图;click MapSelButton";
-    const string Case2Part1 = "tap Window_Start.Btn_ClearLvData 2;click Btn_Start;wait 5;chat;click Btn_Phone;wait 1;chat;" +
+    static readonly string Case2Part1 = OpenDebug + "click Btn_ClearLvData2;click Btn_Start;wait 5;chat;click Btn_Phone;wait 1;chat;" +
         "click Btn_打开地图;click MapSelButton2;wait 6;click MainPanel/NarrativePanel;wait 7;click MainPanel/NarrativePanel;wait 5;chat;" +
         "click Btn_Lobby;wait 2;chat;click Btn_Aisle;wait 2;chat;wait 3;chat;click Clue1216;wait 3;click StudyRoomPanel/Btn_Back;wait 1";
-    const string Case3Part1 = "tap Window_Start.Btn_ClearLvData 3;click Btn_Start;wait 5;chat;click Btn_Phone;wait 1;chat;" +
+    static readonly string Case3Part1 = OpenDebug + "click Btn_ClearLvData3;click Btn_Start;wait 5;chat;click Btn_Phone;wait 1;chat;" +
         "click Btn_CloseNewsPaper;click Btn_打开地图;click MapSelButton3;wait 6;click MainPanel/NarrativePanel;wait 7;" +
         "click MainPanel/NarrativePanel;wait 5;chat;wait 4;chat;click Window_Appraise(Clone)/Group/Btn_Close;click Btn_Roof;wait 2;chat;" +
         "click Clue1303;wait 3;click Talk6106;wait 2;chat;click RoofPanel/Btn_Back;click Btn_Infirmary;wait 2;chat;" +

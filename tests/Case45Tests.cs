@@ -52,9 +52,9 @@ public class Case45Tests
         for (int i = 0; i < places.Length; i += 2)
         {
             var round = places.Skip(i).Take(2).ToArray();
-            foreach (var p in round) Play("tap AnalyzePanel.SetSelAnalyzeItem " + p, "click AnalyzeBtn");
+            foreach (var p in round) Play("clue " + p, "click AnalyzeBtn");
             Play("wait 181");
-            foreach (var p in round) Play("tap AnalyzePanel.SetSelAnalyzeItem " + p, "talk", "tap Window_UnLockTip.Btn_CloseTip", "wait 1");
+            foreach (var p in round) Play("talk", "clue " + p, "talk", "tip", "wait 1");
         }
     }
 
@@ -180,7 +180,7 @@ public class Case45Tests
         Assert.True(Seen("S6132") && Active("M5StartAnimPanel/Btn_Go") && Op("M5StartAnimPanel"));
 
         Play("click M5StartAnimPanel/Btn_Go", "wait 1", "talk", "tap Window_UnLockTip.Btn_CloseTip", "click Clue1501", "wait 1",
-             "click BtnReason", "wait 1", "tap AnalyzePanel.SetSelAnalyzeItem 0", "click AnalyzeBtn", "talk");
+             "click BtnReason", "wait 1", "clue 0", "click AnalyzeBtn", "talk");
         Assert.True(Seen("S6168") && !GameDataManager.Instance.GetMissionClue("1501").IsAnalyze);
         Play("click Window_Analyze(Clone)/Btn_Close", "wait 1");
         Clues("Clue1502", "Clue1503", "Clue1504", "Btn_Body");

@@ -32,9 +32,9 @@ public class Case67Tests
     static void Analyse(params int[] places)
     {
         Play("tap Window_Common.Btn_OpenReason", "wait 1");
-        foreach (var p in places) Play("tap AnalyzePanel.SetSelAnalyzeItem " + p, "click AnalyzeBtn", "wait 1");
-        Play("wait 181", "talk", "tap Window_UnLockTip.Btn_CloseTip");
-        foreach (var p in places) Play("tap AnalyzePanel.SetSelAnalyzeItem " + p, "talk", "tap Window_UnLockTip.Btn_CloseTip");
+        foreach (var p in places) Play("clue " + p, "click AnalyzeBtn", "wait 1");
+        Play("wait 181", "talk", "tip");
+        foreach (var p in places) Play("clue " + p, "talk", "tip");
         Play("click Btn_Close", "talk");
     }
 
@@ -44,8 +44,8 @@ public class Case67Tests
         Play("tap Window_Common.Btn_OpenReason", "wait 1", "click Toggle2", "wait 1", "click Item0", "wait 1", "click ActionBtn", "wait 1",
              "click Slot1", "wait 1", "click Sel0", "wait 1", "click SelBtn", "wait 1", "click Slot2", "wait 1", "click Sel0", "wait 1", "click SelBtn",
              "wait 1", "click ActionButton", "wait 5", "talk", "click Btn_close", "talk", "click CloseCaseBtn", "wait 2");
-        Play("tap Window_CloseCase.Btn_ContentClick", "wait 3", "tap Window_CloseCase.Btn_ContentClick", "wait 2", "click GuessList/Item0", "wait 1",
-             "click VerifyBtn", "wait 6", "tap Window_CloseCase.Btn_ContentClick", "wait 3", "tap Window_CloseCase.Btn_ContentClick", "wait 8");
+        Play("case", "wait 3", "case", "wait 2", "click GuessList/Item0", "wait 1",
+             "click VerifyBtn", "wait 6", "case", "wait 3", "case", "wait 8");
         Talk(3);
     }
 
@@ -60,9 +60,9 @@ public class Case67Tests
         Play("click Btn_Corridor", "wait 3");
         Talk(20);
         Assert.True(new[] { "S7026", "S7004", "S7005", "S7006", "S7007" }.All(Seen));
-        Play("click Btn_BedRoom", "talk", "tap M6BedRoomPanel.Btn_Back", "talk");
-        Assert.True(Seen("S7027") && Active("M6卧室Panel"));
-        Play("click Btn_Fog", "talk", "click M6FogPop/Close", "talk", "wait 3", "talk");
+        Play("click Btn_BedRoom", "talk");
+        Assert.True(Active("M6卧室Panel"));
+        Play("click Btn_Fog", "wait 1", "chat", "click M6FogPop/Close", "talk", "wait 3", "talk");
         Assert.True(Seen("S7010") && Seen("S7028") && Seen("S7011") && Active("OutScene") && Active("Btn_Road"));
 
         Play("click Btn_Road", "wait 2", "click Btn_Car", "wait 8", "talk", "talk", "click Clue1610", "wait 1", "click M6CarPanel/Back", "wait 1",

@@ -56,11 +56,13 @@ public class StoreTests
         TestGame.Boot();
         TestGame.Run("click Btn_Shop", "wait 1", "click Item5");
         Assert.True(IAPLoading.Instance.LoadBgImage.gameObject.activeSelf);
-        TestGame.Run("wait 1", "tap StorePanelBase.BuyAll 11");
+        TestGame.Run("wait 1");
         Assert.Equal("Purchase failed", Floating());
         Assert.False(IAPLoading.Instance.LoadBgImage.gameObject.activeSelf);
         Assert.Equal("0", TestGame.Setting("TipNum"));
-        Assert.Null(TestGame.Setting("BuyAllHP"));
+        // The guide's free stamina has no button outside the guide.
+        TestGame.Run("click Btn_TabHP", "tap Window_Store.SetGuideBuyFree", "tap StoreGuideFreeItem.Btn_BuyFree");
+        Assert.Equal("110", TestGame.Setting("HP"));
         Assert.True(StandInEngine.Errors.Count == 0, string.Join("\n", StandInEngine.Errors));
     }
 
@@ -182,15 +184,15 @@ public class StoreTests
         TestGame.Boot();
         var pop = WindowManager.Instance.OpenWindow<Window_CloseCase>(WindowName.Window_CloseCase).m_VideoGoPop;
         pop.ShowVideoPop(null, true);
-        TestGame.Run("tap VideoGoPop.Btn_WatchVideo", "wait 1");
+        TestGame.Run("wait 1", "tap VideoGoPop.Btn_WatchVideo", "wait 1");
         Assert.Equal("1", TestGame.Setting("AdCount"));
         Assert.True(pop.m_GoGame.activeSelf);
         GameDataManager.AdCount = 20;
         pop.ShowVideoPop(null, true);
-        TestGame.Run("tap VideoGoPop.Btn_WatchVideo", "wait 1");
+        TestGame.Run("wait 1", "tap VideoGoPop.Btn_WatchVideo", "wait 1");
         Assert.Equal("20", TestGame.Setting("AdCount"));
         Assert.StartsWith("Next ad in", TestGame.Window<Window_CW>().m_CWContent.text);
-        TestGame.Run("tap VideoGoPop.Btn_Glod");
+        TestGame.Run("click OkGo/Btn_OK", "tap VideoGoPop.Btn_Glod");
         Assert.Equal("0", TestGame.Setting("Gold"));
         Assert.True(pop.m_GoGame.activeSelf);
     }
@@ -219,7 +221,7 @@ public class StoreTests
         Assert.True(Active("TicketsPanel/Item8"));
         Assert.Null(TestGame.Setting("Mission6Unlock"));
         GameDataManager.Tickets = 3;
-        TestGame.Run("click Btn_Unlock", "wait 5");
+        TestGame.Run("click Window_Store(Clone)/Btn_Close", "wait 1", "click Btn_Unlock", "wait 5");
         Assert.Equal("1", TestGame.Setting("Mission6Unlock"));
         Assert.Equal("0", TestGame.Setting("TicketsNum"));
         Assert.Equal(MissionName.Mission6, MissionManager.Instance.GetNowMissionName());

@@ -44,17 +44,41 @@ static class TestGame
         return d.ToDictionary();
     }
 
+    // The title's hidden debug spot touched a hundred times: the debug buttons show.
+    public static readonly string OpenDebug = string.Concat(Enumerable.Repeat("click Btn_OpenDebug;", 100));
+
     // The player's commands, ';'-separated; "chat" taps through the open dialogues, "case" through the close-case
-    // talk, "talk" reads every chat line that shows up within two seconds.
+    // talk up to a retry offer, "talk" reads every chat line that shows up within two seconds, "tip" closes the unlock tip if one shows,
+    // "clue n" touches the n-th clue of the analysis list.
     public static void Play(params string[] scripts)
     {
         foreach (var c in scripts.SelectMany(s => s.Split(';')).Select(s => s.Trim()).Where(s => s.Length > 0))
         {
             if (c == "chat") for (int i = 0; i < 40 && Window<Window_Chat>() != null; i++) Run("tap Window_Chat.Btn_ContentClick", "wait 0.3");
-            else if (c == "case") for (int i = 0; i < 40 && Active("Window_CloseCase(Clone)/ChatObj"); i++) Run("tap Window_CloseCase.Btn_ContentClick", "wait 0.3");
+            else if (c == "case") for (int i = 0; i < 40 && Active("Window_CloseCase(Clone)/ChatObj") && !Active("Window_CloseCase(Clone)/VideoGoPop"); i++) Run("tap Window_CloseCase.Btn_ContentClick", "wait 0.3");
             else if (c == "talk") Talk();
+            else if (c == "tip") { if (Window<Window_UnLockTip>() != null) Run("tap Window_UnLockTip.Btn_CloseTip"); }
+            else if (c.StartsWith("clue ")) Clue(int.Parse(c.Substring(5)));
             else Run(c);
         }
+    }
+
+    // The n-th clue of the analysis list touched, the list first dragged to bring it into view.
+    static void Clue(int n)
+    {
+        var content = GameHost.Find("AnalyzePanel/Viewport/Content").transform;
+        var item = content.GetChild(n).gameObject;
+        float[] view = Span(content.parent), at = Span(item.transform);
+        float by = at[0] < view[0] ? view[0] - at[0] : at[1] > view[1] ? view[1] - at[1] : 0;
+        if (by != 0) GameHost.Touch(content.parent.gameObject, new Vector2(0, by));
+        GameHost.Touch(item);
+        StandInEngine.Frame();
+    }
+    static float[] Span(Transform t)
+    {
+        var corners = new Vector3[4];
+        ((RectTransform)t).GetWorldCorners(corners);
+        return new[] { corners[0].y, corners[1].y };
     }
 
     // Reads every chat line that shows up within the given seconds.

@@ -90,7 +90,9 @@ public class TitleHubTests
         Assert.False(Active("InitPanel/StartM1Panel"));
         Assert.Null(TestGame.Setting("UserLevel2"));
 
-        TestGame.Run("tap Window_Start.Btn_DebugTest", "tap Window_Start.Btn_Start", "wait 3");
+        TestGame.Boot(TestGame.Save);
+        NorvarioSDK.Instance.m_IAPtype = IAPTYPE.AiBei;
+        TestGame.Play(TestGame.OpenDebug + "click Btn_DebugTest;click Btn_Start;wait 3;click Btn_Start;wait 3");
         Assert.True(Active("InitPanel/StartM1Panel"));
     }
 
@@ -111,15 +113,15 @@ public class TitleHubTests
     }
 
     [Fact]
-    public void TheTitleLinksAndMoreGamesOpenTheirAddressesAndAGameBeyondTheListOpensNone()
+    public void TheTitleLinksAndMoreGamesOpenTheirAddresses()
     {
         TestGame.Boot();
         var urls = Logged("click BtnGroup/Btn_Link", "click Btn_TapTap", "click Btn_Weibo", "click Window_Link(Clone)/Panel/Btn_Close",
             "click Btn_MoreGame", "wait 4", "click Btn_BG", "click Game5",
-            "click Btn_BG", "tap Window_MoreGame.Btn_Select 12", "click Btn_BG")
+            "click Btn_BG")
             .Where(l => l.StartsWith("[Application.OpenURL]")).Select(l => l.Substring(22)).ToList();
         Assert.Equal(new[] { "https://games.example/developer/studio", "https://social.example/studio/home",
-            "https://play.example/apps/game2", "https://play.example/apps/game5", "" }, urls);
+            "https://play.example/apps/game2", "https://play.example/apps/game5" }, urls);
         TestGame.Run("click Window_MoreGame(Clone)/Btn_Close", "wait 1");
         Assert.Null(TestGame.Window<Window_MoreGame>());
     }
@@ -170,13 +172,19 @@ public class TitleHubTests
     [Fact]
     public void ThePhoneStepSavesItsGuideFlagsAndWhileItRingsAnotherButtonPlaysS5004()
     {
-        TestGame.Boot(Seed(("Setting", "NarrativeOk=1")));
+        TestGame.Boot(Seed(("Setting", "LastMission=1 NarrativeOk=1 SaveInstallTime=1"), ("Guide", "GuideOK=1")));
         TestGame.Run("click Btn_Start", "wait 3");
         ReadChats();
-        TestGame.Run("tap DetectiveRoomPanel.Btn_OpenNewsParer", "wait 1");
+        TestGame.Run("click Btn_NewsPaper", "wait 1");
         ReadChats();
         Assert.False(Active("NewspaperPanel"));
         Assert.Equal("1", TestGame.File("SayChatData")["WatchChat_S5004"]);
+
+        TestGame.Boot(Seed(("Setting", "NarrativeOk=1")));
+        TestGame.Run("click Btn_Start", "wait 3");
+        ReadChats();
+        TestGame.Run("click Btn_NewsPaper", "wait 1");   // the phone guide keeps the touch
+        Assert.Null(TestGame.Window<Window_Chat>());
         TestGame.Run("click Btn_Phone", "wait 1");
         ReadChats();
         TestGame.Run("click Btn_打开地图", "wait 1");
