@@ -222,7 +222,9 @@ public class TitleHubTests
     public void TheSettingsWindowSwitchesSoundAndTheLanguageOfItsTextsAndGoesBackToTheTitle()
     {
         TestGame.Boot(AtCase2Room());
-        TestGame.Run("click Btn_Start", "wait 3", "click Btn_打开地图", "click MapSelButton2", "wait 5", "tap Window_Common.Btn_Setting");
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_打开地图");
+        var mapLabel = GameHost.Find("MapSelButton2/Text").GetComponent<UnityEngine.UI.Text>();
+        TestGame.Run("click MapSelButton2", "wait 5", "tap Window_Common.Btn_Setting");
         var w = TestGame.Window<Window_Setting>();
         Assert.Equal("Settings", w.m_TitleText.text);
         string soundOn = w.m_SoundText.text;
@@ -234,9 +236,9 @@ public class TitleHubTests
         foreach (var step in new[] { "6", "1", "2" })
         {
             TestGame.Run("click Btn_Language");
-            seen.Add(TestGame.Setting("Language") + " " + w.m_TitleText.text);
+            seen.Add(TestGame.Setting("Language") + " " + w.m_TitleText.text + " " + mapLabel.text);
         }
-        Assert.Equal(new[] { "6 設定", "1 设置", "2 Settings" }, seen);
+        Assert.Equal(new[] { "6 設定 事件2", "1 设置 案件2", "2 Settings Case 2" }, seen);
 
         TestGame.Run("click Btn_BackToStart", "wait 2", "pause");
         Assert.NotNull(TestGame.Window<Window_Start>());
