@@ -48,8 +48,8 @@ static class TestGame
     public static readonly string OpenDebug = string.Concat(Enumerable.Repeat("click Btn_OpenDebug;", 100));
 
     // The player's commands, ';'-separated; "chat" taps through the open dialogues, "case" through the close-case
-    // talk up to a retry offer, "talk" reads every chat line that shows up within two seconds, "tip" closes the unlock tip if one shows,
-    // "clue n" touches the n-th clue of the analysis list.
+    // talk up to a retry offer, "talk" reads every chat line that shows up within two seconds, "tip" closes the
+    // unlock tip if one shows, "clue n" touches the n-th clue of the analysis list.
     public static void Play(params string[] scripts)
     {
         foreach (var c in scripts.SelectMany(s => s.Split(';')).Select(s => s.Trim()).Where(s => s.Length > 0))
