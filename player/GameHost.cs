@@ -143,11 +143,20 @@ public static class GameHost
 
     static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
-    // An object by its path from a root object, or else the first active object whose path ends with it.
+    // An object by its path from a root object, or else the first active object whose path ends with it; "path#n" is
+    // the n-th (from 0) of the active objects the path matches, in the order `show` prints them.
     public static GameObject Find(string path)
     {
+        int hash = path.LastIndexOf('#'), n;
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n))
+            return Matches(path.Substring(0, hash)).Skip(n).FirstOrDefault();
         var all = StandInEngine.SceneObjects().Where(g => g.activeInHierarchy).ToList();
         return all.FirstOrDefault(g => PathOf(g.transform) == path) ?? all.FirstOrDefault(g => PathOf(g.transform).EndsWith("/" + path));
+    }
+    static IEnumerable<GameObject> Matches(string path)
+    {
+        return StandInEngine.RootObjects().ToList().SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject)
+            .Where(g => PathOf(g.transform) == path || PathOf(g.transform).EndsWith("/" + path));
     }
 
     // A touch on the button wired to the handler: the topmost active, interactable Button whose onClick listeners
@@ -177,6 +186,7 @@ public static class GameHost
         var corners = new Vector3[4];
         ((RectTransform)go.transform).GetWorldCorners(corners);
         Vector2 point = (corners[0] + corners[2]) / 2;
+        if (point.x < 0 || point.y < 0 || point.x > Screen.width || point.y > Screen.height) { Console.Out.WriteLine("off the screen: " + (name ?? go.name)); return; }
         UnityEngine.Input.Touch(point);
         bool handled = drag.HasValue ? EventSystem.Drag(point, drag.Value) : EventSystem.Click(point);
         if (!handled) Console.Out.WriteLine("nothing takes the touch at " + (name ?? go.name));
