@@ -144,14 +144,14 @@ public static class GameHost
     static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
     // An object by its path from a root object, or else the first active object whose path ends with it; "path#n" is
-    // the n-th (from 0) of the active objects the path matches, in the order `show` prints them.
+    // the n-th (from 0) of the active objects the path matches. Both in the order `show` prints them.
     public static GameObject Find(string path)
     {
         int hash = path.LastIndexOf('#'), n;
         if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n))
             return Matches(path.Substring(0, hash)).Skip(n).FirstOrDefault();
-        var all = StandInEngine.SceneObjects().Where(g => g.activeInHierarchy).ToList();
-        return all.FirstOrDefault(g => PathOf(g.transform) == path) ?? all.FirstOrDefault(g => PathOf(g.transform).EndsWith("/" + path));
+        var all = Matches(path).ToList();
+        return all.FirstOrDefault(g => PathOf(g.transform) == path) ?? all.FirstOrDefault();
     }
     static IEnumerable<GameObject> Matches(string path)
     {
