@@ -26,7 +26,7 @@ public class AdUtil : MonoBehaviour
     internal bool m_MobRectLoaded = false;
     private bool isLoadAdmobVideoAd;
 
-    private Queue<Action> callbackQueue = new Queue<Action>();
+    private System.Collections.Concurrent.ConcurrentQueue<Action> callbackQueue = new System.Collections.Concurrent.ConcurrentQueue<Action>();
 
     public bool interstitialOK = false;
     public bool IsBottomBannerInitOk = false;//底部Banner显示结果
@@ -105,9 +105,9 @@ public class AdUtil : MonoBehaviour
     #endregion--------------------------------------------------- 外部调用 ---------------------------------------------
     private void Update()
     {
-        while (callbackQueue.Count > 0)
+        Action dequeue;
+        while (callbackQueue.TryDequeue(out dequeue))
         {
-            Action dequeue = callbackQueue.Dequeue();
             dequeue();
         }
         if (IsBuyAd)
@@ -562,8 +562,8 @@ public class AdUtil : MonoBehaviour
                 else
                 {
                     Debug.Log("插页全部未准备好");
+                    return;
                 }                    
-                return;
             }
             interstitialOK = false;
             attackTimer = AdConst.NormalAdCd;
@@ -678,6 +678,8 @@ public class AdUtil : MonoBehaviour
     /// </summary>
     public void ShowRewardAd2()
     {
+        handleFinished = null;
+        handleFailed = null;
         if (Application.systemLanguage == SystemLanguage.ChineseSimplified)
         {
             if (TTAdsMgr.Instance.IsRewardAdLoadReady())
@@ -961,7 +963,7 @@ public class AdUtil : MonoBehaviour
         }
         else
         {
-            handleFinished?.Invoke(true);
+            handleFinished?.Invoke(arg.IsCompletedView);
             CloseRewardAd();
         }
         // 重新加载
@@ -985,7 +987,7 @@ public class AdUtil : MonoBehaviour
         {
             Debug.Log("============穿山甲 奖励回调====================false");
         }
-        handleFinished?.Invoke(true);
+        handleFinished?.Invoke(isSuc);
         handleFinished = null;
         CloseRewardAd();
     }
