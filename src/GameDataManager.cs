@@ -1352,8 +1352,7 @@ public class GameDataManager
         {
             for (int i = 0; i < Values.Length; i++)
             {
-                oldStr = oldStr.Replace(Values[i] + ";", string.Empty);
-                oldStr = oldStr.Replace(";" + Values[i], string.Empty);
+                oldStr = string.Join(";", Array.FindAll(oldStr.Split(';'), v => v != Values[i]));
             }
             m_MissionDataDic[Key] = oldStr;
             string data = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_MissionDataDic));
@@ -1372,7 +1371,7 @@ public class GameDataManager
             bool a = true;
             for (int i = 0; i < Values.Length; i++)
             {
-                a &= oldStr.Contains(Values[i]);
+                a &= Array.IndexOf(oldStr.Split(';'), Values[i]) >= 0;
             }
             return a;
         }

@@ -98,11 +98,12 @@ public class NotificationCenter
         //1,注册的广播已经存在
         if (notifyDic.ContainsKey(RegNotifyName))
         {
-            // Count is read again on each pass, so a listener added during the broadcast is also
-            // called in it.
-            for (int i = 0; i < notifyDic[RegNotifyName].Count; i++)
+            // Walks a copy taken at the start, so observers removed or added during the broadcast
+            // neither make it skip a listener nor join this broadcast.
+            List<NotCenterStruct> listeners = new List<NotCenterStruct>(notifyDic[RegNotifyName]);
+            for (int i = 0; i < listeners.Count; i++)
             {
-                NotCenterStruct ndStruct = notifyDic[RegNotifyName][i];
+                NotCenterStruct ndStruct = listeners[i];
                 // Entries with a null owner stay in the list but are never called.
                 if (ndStruct.regTaget != null)
                 {

@@ -77,7 +77,7 @@ namespace Norvario.SDK
             string notifyName = enumName.ToString();
             if (notifyDic.ContainsKey(notifyName))
             {
-                notifyDic[notifyName].ForEach(listener => { listener.action(args); });
+                new List<NotCenterStruct>(notifyDic[notifyName]).ForEach(listener => { listener.action(args); });
             }
         }
 
