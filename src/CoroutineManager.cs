@@ -74,7 +74,8 @@ public class CoroutineManager : MonoBehaviour
     }
     IEnumerator Delay(int Frame, System.Action Action)
     {
-        yield return Frame;
+        for (int i = 0; i < Frame; i++)
+            yield return null;
         Action.Invoke();
     }
     IEnumerator Delay(float Time, System.Action Action)

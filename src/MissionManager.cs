@@ -278,7 +278,10 @@ public class MissionManager : MonoBehaviour
 
     public void OpenPanelNoAnim(PanelBase PanelBase, Action action=null)
     {
-        m_PanelCloseStacks.Add(PanelBase);
+        if (!m_PanelCloseStacks.Contains(PanelBase))
+        {
+            m_PanelCloseStacks.Add(PanelBase);
+        }
         PanelBase.Open();
         UIRoot.Instance.HideBlack(false, null);
 
@@ -335,6 +338,10 @@ public class MissionManager : MonoBehaviour
         else
         {
             PanelBase.Close();
+            if (action != null)
+            {
+                action();
+            }
         }
     }
 
