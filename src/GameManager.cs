@@ -140,16 +140,16 @@ public class GameManager : MonoBehaviour
             try
             {
                 // Takes the text after the first '=' and keeps its first ten characters, so
-                // "a=1234567890123" gives 1234567890 seconds. A reply with no '=' or a shorter
-                // tail returns without setting the flag.
+                // "a=1234567890123" gives 1234567890 seconds. A reply with no '=', a shorter
+                // tail or no number there returns without setting the flag.
                 strtime = str.Split('=')[1].Substring(0, 10);
+                GameDataManager.ServerTime = int.Parse(strtime);
             }
             catch (Exception)
             {
                 return;
             }
             
-            GameDataManager.ServerTime = int.Parse(strtime);
             ServerBackInfo(GameDataManager.ServerTime);
             IsGetServerTime = true;
         }
@@ -227,6 +227,8 @@ public class GameManager : MonoBehaviour
                 // JsonUtility fills a TaoBaoTime from the reply; the first ten characters of
                 // data.t are then parsed as seconds.
                 taobaoTime = (TaoBaoTime)JsonUtility.FromJson(str, typeof(TaoBaoTime));
+                string strtime = taobaoTime.data.t.Substring(0, 10);
+                GameDataManager.ServerTime = int.Parse(strtime);
             }
             catch (Exception)
             {
@@ -234,8 +236,6 @@ public class GameManager : MonoBehaviour
             }
             if (taobaoTime != null)
             {
-                string strtime = taobaoTime.data.t.Substring(0, 10);
-                GameDataManager.ServerTime = int.Parse(strtime);
                 ServerBackInfo(GameDataManager.ServerTime);
                 IsGetServerTime = true;
             }

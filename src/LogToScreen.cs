@@ -61,6 +61,11 @@ public class LogToScreen : MonoBehaviour
         windowRect = new Rect(0, 0, Screen.width, Screen.height / 4);
     }
 
+    private void OnDestroy()
+    {
+        Application.logMessageReceived -= HandleLog;
+    }
+
     private void OnGUI()
     {
         
