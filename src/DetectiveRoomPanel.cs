@@ -760,7 +760,7 @@ public class DetectiveRoomPanel : PanelBase
         {
             GameFactory.ChangeImageSprite(m_Newspaper, "NewpaperM2");
         }
-        else if (GameDataManager.LastMission == 2)
+        else if (GameDataManager.LastMission == 2 || GameDataManager.LastMission == 3)
         {
             GameFactory.ChangeImageSprite(m_Newspaper, "NewpaperM3");
         }

@@ -328,6 +328,10 @@ public class GuessReasonMap : MonoBehaviour
                                     IsVerifyOver = false;
                                 });
                             }
+                            else
+                            {
+                                IsVerifyOver = false;
+                            }
                         }
                         else
                         {

@@ -55,7 +55,7 @@ public class M4PortPanel : M4PanleBase
         {
             touchCount++;
         }
-        if (touchCount >= 2)
+        if (startgame && canTouch && touchCount == 2)
         {
             SoundManager.Instance.PlayEffect(SoundName.gunShot);
             m_GunAnim.PlayAnim(() =>

@@ -35,6 +35,7 @@ public class ReasonSelPop : MonoBehaviour
         m_needReason = needReason;
         m_TitleName.text = string.Empty;
         m_DesText.SetText("SYS1102");
+        m_ErrText.SetActive(false);
         bool hasItem = false;
         for (int i = 0; i < m_PopSelItems.Length; i++)
         {
@@ -83,7 +84,6 @@ public class ReasonSelPop : MonoBehaviour
             }
         }
         OnSelAction = onSelAction;
-        m_ErrText.SetActive(false);
         if (m_IsVerify)
         {
             m_BtnTran.gameObject.SetActive(false);
@@ -111,7 +111,7 @@ public class ReasonSelPop : MonoBehaviour
             {
                 m_BtnTran.gameObject.SetActive(false);
             }
-            else
+            else if (reasonID != errReasonID && !needReason.IsInErrIds(reasonID))
             {
                 m_BtnTran.gameObject.SetActive(true);
             }

@@ -167,6 +167,7 @@ public class Case1Tests
         Assert.Empty(StandInEngine.Errors);
         Play("wait 30;clue 10;click AnalyzeingObj/AnalyzeBtn;clue 11;click AnalyzeingObj/AnalyzeBtn;wait 1");
         Assert.True(Active("QuickAnalyPop"));                            // a full queue offers to finish the soonest
+        Assert.Matches("^02:[0-5][0-9]$", Text("QuickAnalyPop/Pop/Time"));
         Play("click QuickAnalyPop/Pop/CloseBtn;click Window_Analyze(Clone)/Btn_Close;wait 150");
         Assert.Equal("Diary analysis done", Text("AnalyzeTip/m_ClueNameText"));
         Assert.Equal(1, Clues().First(c => c.ID == "1112").StateAnalyze);
@@ -245,6 +246,7 @@ public class Case1Tests
         Assert.Contains("\"IsShowErrTip\":true", Raw("Mission1GuessMapData"));
         Play("click VerifyErrTip/Btn;wait 1;click Slot1;wait 1");
         Assert.True(Active("Sel0/m_ErrImage"));
+        Assert.True(Active("ReasonSelPop/Pop/ErrText") && !Active("ReasonSelPop/Pop/SelBtn"));  // the wrong pick it opens on says so
         Play("click Sel1;click SelBtn;wait 1;click GuessReasonPanel/ActionButton;wait 4;chat");
         Assert.True(GameDataManager.Instance.GetMissionGuessMapDataByID("G1002").IsVerify);
     }

@@ -170,6 +170,17 @@ public class Case45Tests
     }
 
     [Fact]
+    public void ATapWhileTheGunFiresShootsNoSecondShot()
+    {
+        Saved(3, new[] { "Mission4Unlock" }, new[] { "M4Start" }, new[] { "S6144", "S6145", "S6156" },
+              new[] { "M4StartAnimPanel", "M4StagePanel", "M4BacksStageClueGetAll", "Mission4CloseCaseOk" });
+        Play("click M4File", "wait 6");
+        StartShootingGame();
+        Play("wait 0.5", "click TouchArea", "wait 1.4", "click TouchArea", "wait 0.3", "click TouchArea", "wait 0.3");
+        Assert.True(!Active("M4PortPanel/Murderer") && TestGame.Window<Window_Chat>() != null);   // the hit of the second tap, on time
+    }
+
+    [Fact]
     public void Case5RunsFromTheRoomsPhoneThroughHospitalAndHouseToItsEndWithCase6Next()
     {
         Saved(4, new[] { "Mission4Unlock", "SignDay=6" }, new[] { "M4Start" });

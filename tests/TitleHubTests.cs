@@ -219,6 +219,14 @@ public class TitleHubTests
     }
 
     [Fact]
+    public void InCase4sRoomTheNewspaperIsTheOneTheRoomShows()
+    {
+        TestGame.Boot(Seed(("Setting", "LastMission=3 NarrativeOk=1 SaveInstallTime=1"), ("Guide", "GuideOK=1 M4Start=1")));
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_NewsPaper");
+        Assert.Equal("NewpaperM3", GameHost.Find("NewspaperPanel/Newspaper").GetComponent<UnityEngine.UI.Image>().sprite.name);
+    }
+
+    [Fact]
     public void TheSettingsWindowSwitchesSoundAndTheLanguageOfItsTextsAndGoesBackToTheTitle()
     {
         TestGame.Boot(AtCase2Room());
