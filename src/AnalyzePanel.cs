@@ -172,7 +172,7 @@ public class AnalyzePanel : MonoBehaviour
         ResetAnalyzeClues();
         RefState();
 
-        if (m_ClueItems.Count > 0)
+        if (m_ClueList.Count > 0)
         {
             m_AnalyzeItemOne = m_ClueItems[0].transform;
         }
@@ -181,7 +181,7 @@ public class AnalyzePanel : MonoBehaviour
         {
             // Each row lies 78 units below the one before it.
             float y = 150;//手指在第一个线索起始位置
-            for (int i = 0; i < m_ClueItems.Count; i++)
+            for (int i = 0; i < m_ClueList.Count; i++)
             {
                 // Finished clues (analyzed analyze clues, asked ask clues) are skipped; the finger
                 // goes to the first clue that is not finished.

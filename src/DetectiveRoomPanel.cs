@@ -26,6 +26,7 @@ public class DetectiveRoomPanel : PanelBase
     bool IsLightOn;
     private Tweener m_Tweener;
     private Sequence seqDOTween;
+    private Sequence seqGift;
     bool IsRingBell = false;
 
     private void Start()
@@ -35,7 +36,9 @@ public class DetectiveRoomPanel : PanelBase
 
     private void OnDestroy()
     {
-        
+        m_Tweener.Kill();
+        seqGift.Kill();
+        seqDOTween.Kill();
     }
 
     private void OnNotiy(object obj)
@@ -83,7 +86,8 @@ public class DetectiveRoomPanel : PanelBase
             if (!m_GiftImage.gameObject.activeInHierarchy)
             {
                 ExtendClass.SetActive(m_GiftImage, true);
-                var seq = DOTween.Sequence();
+                seqGift.Kill();
+                var seq = seqGift = DOTween.Sequence();
                 seq.Insert(1.5f, m_GiftImage.rectTransform.DOShakeAnchorPos(0.5f, new Vector2(5, 3), 50).SetEase(Ease.Linear));
                 // Infinity Loops
                 seq.SetLoops(-1, LoopType.Restart);

@@ -31,6 +31,7 @@ public class Line : MonoBehaviour
         {
             GameObject.Destroy(lines[i]);
         }
+        lines.Clear();
         this.m_isDottedLine = isDottedLine;
         // Horizontal pieces are anchored and pivoted at their left-middle, so `localPosition.x` is
         // each piece's left edge.

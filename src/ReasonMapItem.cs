@@ -64,6 +64,8 @@ public class ReasonMapItem : MonoBehaviour
 
     public void HideErrIcon()
     {
+        m_tweener.Pause();
+        m_ImageErr.SetActive(false);
         m_ErrReasonID = null;
     }
 

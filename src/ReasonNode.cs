@@ -18,7 +18,7 @@ public class ReasonNode : MonoBehaviour
     }
     public void VerifyIconVisiable(bool visiable)
     {
-        m_VerifyIcon.gameObject.SetActive(false);
+        m_VerifyIcon.gameObject.SetActive(visiable);
     }
 
     public void ShowVerifyIconAin()
