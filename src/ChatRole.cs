@@ -74,10 +74,10 @@ public class ChatRole : MonoBehaviour {
                 // Setting white restores the portrait after a GreyRole call.
                 m_RoleFace.SetRoleColor(Color.white);
 
-                // int.TryParse writes 0 on a non-numeric string. So "2" shows face 2, but "x"
-                // passes 0 rather than the preset 1.
+                // int.TryParse writes 0 on a non-numeric string, so the preset 1 is put back: "2"
+                // shows face 2 and "x" shows face 1.
                 int faceTypeInt = 1;
-                int.TryParse(faceType, out faceTypeInt);
+                if (!int.TryParse(faceType, out faceTypeInt)) faceTypeInt = 1;
                 m_RoleFace.ShowFace(faceTypeInt);
             }
 

@@ -45,9 +45,10 @@ public class RoleFace : MonoBehaviour {
             m_Seq.Kill();
             m_Seq = null;
         }
+        CancelInvoke("PlayNictation");
 
         if (faceID == 1) {
-            CoroutineManager.Instance.DelayStart(2, PlayNictation);
+            Invoke("PlayNictation", 2);
         }
         else {
             // Face ID 3 looks up the child "face3"; an ID with no such child leaves every face
@@ -65,6 +66,7 @@ public class RoleFace : MonoBehaviour {
     }
 
     public void StopFace() {
+        CancelInvoke("PlayNictation");
         if (m_Seq != null) {
             m_Seq.Pause();
             m_Seq.Kill();

@@ -91,9 +91,9 @@ public class Window_Chat : WindowBase
             {
                 FinishedCallBack(ParagraphId);
             }
-            if (m_IsSave)
+            if (IsSave)
             {
-                GameDataManager.GetWatchChatData(m_ParagraphId);
+                GameDataManager.SaveWatchChatData(ParagraphId);
             }
             Close();
             return null;
@@ -144,7 +144,7 @@ public class Window_Chat : WindowBase
         Debug.Log("=====对话子ID=====:" + SonChatId);
 
         string speakId;
-        GameDataManager.m_ChatManDic.TryGetValue(SonChatId, out speakId);
+        if (!GameDataManager.m_ChatManDic.TryGetValue(SonChatId, out speakId)) speakId = string.Empty;
         if (GameDataManager.Instance.IsRole2Main)
         {
             //特殊处理 当犯人2为主角时 特定对话都是由1002说的
@@ -163,7 +163,7 @@ public class Window_Chat : WindowBase
 
         string content = LanguageManager.GetText(SonChatId);
 
-        if (m_FirstAddStr != null)
+        if (m_FirstAddStr != null && m_NowIndex == 0)
         {
             content = m_FirstAddStr + content;
         }
@@ -302,6 +302,7 @@ public class Window_Chat : WindowBase
         }
 
         m_FirstAddStr = null;
+        m_ReplaceDic = null;
 
         m_IsBegin = false;
 

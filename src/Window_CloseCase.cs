@@ -415,7 +415,7 @@ public class Window_CloseCase : WindowBase
 		string l_parText = m_TextsId[m_NowIndex];
 		Debug.Log("结案=====对话子ID=====:" + l_parText);
 		string l_chManId = null;
-		GameDataManager.m_ChatManDic.TryGetValue(l_parText, out l_chManId);
+		if (!GameDataManager.m_ChatManDic.TryGetValue(l_parText, out l_chManId)) l_chManId = string.Empty;
 
 		string l_chName = string.Empty;
 		if (l_chManId != null && !l_chManId.Equals("0") && l_chManId.Length > 2)

@@ -140,6 +140,44 @@ public class Case1Tests
     }
 
     [Fact]
+    public void ALineWithNoSpeakerIsNarrationInADialogueAndInTheCloseCaseTalk()
+    {
+        BootAt(Tutorial);
+        GameDataManager.m_ChatManDic.Remove("C1105_1");
+        GameDataManager.m_ChatManDic.Remove("F1001A_1");
+        Play(PartOne.Substring(0, PartOne.IndexOf("case;")) + "case;wait 2");
+        Assert.True(TestGame.Seen("C1105"));
+        Assert.True(Active("GuessList/Item1"));
+        Assert.Empty(StandInEngine.Errors);
+    }
+
+    [Fact]
+    public void AnAddedStringGoesOnTheFirstLineOnlyAndFaceOneBlinksAfterTwoSecondsUnlessAnotherFaceOrAStopComesFirst()
+    {
+        TestGame.Boot();
+        var chat = Window_Chat.OpenWindow();
+        chat.StartChat("Hm. ", "S6000");
+        Play("tap Window_Chat.Btn_ContentClick");
+        Assert.Equal("Hm. Another quiet morning at the office.", chat.m_ContentText.text);
+        var face = GameHost.Find("Window_Chat(Clone)/Right/Role1001(Clone)").GetComponent<RoleFace>();
+        var eye = GameHost.Find("Role1001(Clone)/nictation").GetComponent<UnityEngine.UI.Image>();
+        foreach (var next in new System.Action[] { () => face.ShowFace(2), face.StopFace })
+        {
+            face.ShowFace(1);
+            next();
+            Play("wait 0.4");
+            Assert.Equal(0f, eye.color.a);
+            Play("wait 2");
+            Assert.Equal(0f, eye.color.a);
+        }
+        face.ShowFace(1);
+        Play("wait 2.4");
+        Assert.Equal(1f, eye.color.a);
+        Play("tap Window_Chat.Btn_ContentClick;tap Window_Chat.Btn_ContentClick");
+        Assert.Equal("The phone is ringing!", chat.m_ContentText.text);
+    }
+
+    [Fact]
     public void TheCaseFileShowsSuspectsAndClearsTheirNewMarkListsNewCluesFirstAndClosingPlaysTheFollowUp()
     {
         BootAt(Tutorial, PartOne, Room2);
