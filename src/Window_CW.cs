@@ -267,6 +267,7 @@ public class Window_CW : WindowBase
         m_CWContent.SetText(TextID.DeleteSaveContent);
         m_CWTitleText.text = string.Empty;
         OpenCWYesNo();
+        m_YesCallback = Window.Btn_ClearData;
     }
 
     public void ShowSkipConfirm(int ConsumeNum, Action YesCallback)

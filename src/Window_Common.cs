@@ -37,6 +37,9 @@ public class Window_Common : WindowBase
   private void OnDestroy()
   {
     NotificationCenter.Instance.RemoveObserver((object) this);
+    this.m_ShowBtnTweener.Kill();
+    this.m_CloseBtnTweener.Kill();
+    this.m_ClickTweener.Kill();
   }
 
   public override void Open()
@@ -110,9 +113,9 @@ public class Window_Common : WindowBase
   public override void Init(WindowName Name)
   {
     base.Init(Name);
-    this.m_ShowBtnTweener = DOTween.Sequence().Append((Tween) this.m_LineTrans[0].DOSizeDelta(new Vector2(57f, 102f), 0.1f).SetLoops<Tweener>(2, LoopType.Yoyo)).Append((Tween) this.m_ZipperTrans.DOAnchorPosY(200f, 0.25f, false)).Insert(0.5f, (Tween) this.m_ButtonTrans.DOAnchorPosY(0.0f, 0.25f, false)).SetAutoKill<Sequence>().Pause<Sequence>();
-    this.m_CloseBtnTweener = DOTween.Sequence().Append((Tween) this.m_LineTrans[1].DOSizeDelta(new Vector2(57f, 102f), 0.1f).SetLoops<Tweener>(2, LoopType.Yoyo)).Append((Tween) this.m_ZipperTrans.DOAnchorPosY(0.0f, 0.25f, false)).Insert(0.5f, (Tween) this.m_ButtonTrans.DOAnchorPosY(200f, 0.25f, false)).SetAutoKill<Sequence>().Pause<Sequence>();
-    this.m_ClickTweener = DOTween.Sequence().Insert(0.0f, (Tween) this.m_ClickEffectTrans.DOScale(Vector3.one, 0.3f)).Insert(0.0f, (Tween) this.m_ClickEffectTrans.GetComponent<Image>().DOFade(0.0f, 0.3f)).SetAutoKill<Sequence>();
+    this.m_ShowBtnTweener = DOTween.Sequence().Append((Tween) this.m_LineTrans[0].DOSizeDelta(new Vector2(57f, 102f), 0.1f).SetLoops<Tweener>(2, LoopType.Yoyo)).Append((Tween) this.m_ZipperTrans.DOAnchorPosY(200f, 0.25f, false)).Insert(0.5f, (Tween) this.m_ButtonTrans.DOAnchorPosY(0.0f, 0.25f, false)).SetAutoKill<Sequence>(false).Pause<Sequence>();
+    this.m_CloseBtnTweener = DOTween.Sequence().Append((Tween) this.m_LineTrans[1].DOSizeDelta(new Vector2(57f, 102f), 0.1f).SetLoops<Tweener>(2, LoopType.Yoyo)).Append((Tween) this.m_ZipperTrans.DOAnchorPosY(0.0f, 0.25f, false)).Insert(0.5f, (Tween) this.m_ButtonTrans.DOAnchorPosY(200f, 0.25f, false)).SetAutoKill<Sequence>(false).Pause<Sequence>();
+    this.m_ClickTweener = DOTween.Sequence().Insert(0.0f, (Tween) this.m_ClickEffectTrans.DOScale(Vector3.one, 0.3f)).Insert(0.0f, (Tween) this.m_ClickEffectTrans.GetComponent<Image>().DOFade(0.0f, 0.3f)).SetAutoKill<Sequence>(false);
     this.m_ClickTweener.Complete();
   }
 

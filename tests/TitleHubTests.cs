@@ -157,6 +157,19 @@ public class TitleHubTests
     }
 
     [Fact]
+    public void TheDeleteSaveDialogsCancelKeepsTheSaveAndItsYesDeletesIt()
+    {
+        TestGame.Boot(AtCase2Room());
+        Window_CW.OpenWindow().ShowDeleteSave(TestGame.Window<Window_Start>());
+        TestGame.Run("click YNGo/Btn_Cancel");
+        Assert.Equal("1", TestGame.Setting("LastMission"));
+        Window_CW.OpenWindow().ShowDeleteSave(TestGame.Window<Window_Start>());
+        TestGame.Run("click YNGo/Btn_Yes");
+        Assert.Null(TestGame.Setting("LastMission"));
+        Assert.Empty(TestGame.File("Guide"));
+    }
+
+    [Fact]
     public void ThePrologueClipEventShowsTheTapPromptAndOnlyThenDoesATapLeaveThePrologue()
     {
         TestGame.Boot();
@@ -216,6 +229,19 @@ public class TitleHubTests
         Assert.True(GameManager.Instance.IsGameStart);
         Assert.False(Active("InitPanel/DetectiveRoomPanel"));
         Assert.Equal("1", TestGame.Setting("LastMission"));
+    }
+
+    [Fact]
+    public void TheCaseButtonsCloseAndOpenEveryTime()
+    {
+        TestGame.Boot(AtCase2Room());
+        TestGame.Run("click Btn_Start", "wait 3", "click Btn_打开地图", "click MapSelButton2", "wait 5");
+        var hud = TestGame.Window<Window_Common>();
+        foreach (var handler in new[] { "Btn_CloseButton", "Btn_ShowButton", "Btn_CloseButton", "Btn_ShowButton" })
+        {
+            TestGame.Run("tap Window_Common." + handler, "wait 1");
+            Assert.Equal(handler == "Btn_ShowButton" ? 0f : 200f, hud.m_ButtonTrans.anchoredPosition.y);
+        }
     }
 
     [Fact]
