@@ -39,8 +39,8 @@ public class ComponentCursorMove : MonoBehaviour {
                 break;
 
             case CursorDirection.LeftDown:
-                vector.x += 10;
-                vector.y += 10;
+                vector.x -= 10;
+                vector.y -= 10;
                 gameObject.transform.localEulerAngles = new Vector3(0, 0, -45);
                 break;
         }

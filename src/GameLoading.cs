@@ -66,6 +66,7 @@ public class GameLoading:MonoBehaviour
                 HideLoading();
             }
             m_ProgressBar.Value = 1 - (m_NowLoadingTime / m_TotalLoadingTime);
+            UpdateCar();
         }
        
     }

@@ -35,7 +35,7 @@ public class GetClueEffect : MonoBehaviour
         part.Visiable();
         part.sprite = AssetBundleManager.Instance.LoadAsset<UnityEngine.Sprite>(AssetBundleNames.textures, clueID);
 
-        Sequence tweener = DOTween.Sequence().SetAutoKill(false).Pause();
+        Sequence tweener = DOTween.Sequence().SetAutoKill(true).Pause();
 
         RectTransform part_rect = (RectTransform)transform;
 
@@ -63,7 +63,7 @@ public class GetClueEffect : MonoBehaviour
         part_rect.anchoredPosition = pos;
         part.sprite = AssetBundleManager.Instance.LoadAsset<UnityEngine.Sprite>(AssetBundleNames.textures, clueID);
 
-        Sequence tweener = DOTween.Sequence().SetAutoKill(false).Pause();
+        Sequence tweener = DOTween.Sequence().SetAutoKill(true).Pause();
 
         RectTransform prt_rect = (RectTransform)transform;
         prt_rect.sizeDelta = new Vector2(0, 0);
@@ -90,7 +90,7 @@ public class GetClueEffect : MonoBehaviour
             gameObject.transform.localPosition = new Vector2(0, 0);
             part.sprite = AssetBundleManager.Instance.LoadAsset<UnityEngine.Sprite>(AssetBundleNames.textures, GuessID);
 
-            Sequence tweener = DOTween.Sequence().SetAutoKill(false).Pause();
+            Sequence tweener = DOTween.Sequence().SetAutoKill(true).Pause();
 
             RectTransform part_rect = (RectTransform)transform;
             part_rect.sizeDelta = new Vector2(150, 150);
@@ -113,7 +113,7 @@ public class GetClueEffect : MonoBehaviour
             gameObject.transform.localPosition = new Vector2(0, 0);
             part.sprite = AssetBundleManager.Instance.LoadAsset<UnityEngine.Sprite>(AssetBundleNames.textures, GuessID);
 
-            Sequence tweener = DOTween.Sequence().SetAutoKill(false).Pause();
+            Sequence tweener = DOTween.Sequence().SetAutoKill(true).Pause();
 
             RectTransform part_rect = (RectTransform)transform;
             part_rect.sizeDelta = new Vector2(150, 150);

@@ -57,7 +57,7 @@ public class HpItem : NotifBase
             {
                 m_TimeObj.SetActive(false);
             }
-            this.isShowTime = true;
+            this.isShowTime = false;
         }
         else
         {

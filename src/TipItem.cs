@@ -6,7 +6,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class TipItem : MonoBehaviour
+public class TipItem : NotifBase
 {
 
     public Text m_TipNumText;

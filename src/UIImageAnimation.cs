@@ -112,7 +112,7 @@ public class UIImageAnimation : MonoBehaviour {
 				} else {
 					if (this.tempLoopTime > 0) {
 						this.tempLoopTime--;
-						mCurFrame = 0;
+						mCurFrame = FrameCount - 1;
 					} else {
 						IsPlaying = false;
 						if (this.m_EventTrigger != null) {

@@ -327,6 +327,7 @@ public class UIRoot : MonoBehaviour
 		if(m_TextFadeTweener != null)
 		{
 			m_TextFadeTweener.Complete();
+			m_TextFadeTweener.Kill();
 		}
 		m_RightBottomText.gameObject.SetActive(true);
 		m_RightBottomText.SetText("SYS1074");
@@ -351,7 +352,7 @@ public class UIRoot : MonoBehaviour
 			var Go = Instantiate (m_GetClueEffect.gameObject,Root);
 			var mGetCuleEffect = Go.GetComponent<GetClueEffect>();
 			mList.Add (mGetCuleEffect);
-			Sequence sq = DOTween.Sequence().SetAutoKill(false).Pause();
+			Sequence sq = DOTween.Sequence().SetAutoKill(true).Pause();
 			sq.InsertCallback (0.15f*i,()=>{
 				mList[j].PlayClueEffect(Values[j]);
 				j++;
@@ -371,7 +372,7 @@ public class UIRoot : MonoBehaviour
 			var Go = Instantiate (m_GetClueEffect.gameObject,Root);
 			var mGetCuleEffect = Go.GetComponent<GetClueEffect>();
 			mList.Add (mGetCuleEffect);
-			Sequence sq = DOTween.Sequence().SetAutoKill(false).Pause();
+			Sequence sq = DOTween.Sequence().SetAutoKill(true).Pause();
 			sq.InsertCallback (0.3f*i,()=>{
 				mList[j].PlayClueEffect(clueList[j].ID, new Vector2(0,0));
 				UIRoot.Instance.ShowTopText(LanguageManager.GetText("SYS1021") + LanguageManager.GetText(clueList[j].NameID));
@@ -440,6 +441,7 @@ public class UIRoot : MonoBehaviour
 	public void StopShake()
 	{
 		shakeTweener.Pause ().Complete ();
+		shakeTweener.Kill ();
 		shakeTweener = null;
 		m_RegionResolutionTran.anchoredPosition = Vector2.zero;
 	}

@@ -55,6 +55,7 @@ public class Window_Start : WindowBase
     /// later ShowLoading calls find it already built.
     /// </summary>
     Tweener tweener;
+    Sequence nameSequence;
     
     void Awake()
     {
@@ -78,7 +79,7 @@ public class Window_Start : WindowBase
         // An endless sequence of zero-duration fades, so each Insert is an instant jump at that
         // time. The name image blinks three times between 2.0 and 2.7 s and three times between
         // 4.5 and 5.7 s, and the loop restarts after its last step at 5.7 s.
-        DOTween.Sequence().SetLoops(-1)
+        (nameSequence = DOTween.Sequence()).SetLoops(-1)
             .Insert(2f,m_NameImage.DOFade(0,0))
             .Insert(2.1f,m_NameImage.DOFade(1,0))
             .Insert(2.4f,m_NameImage.DOFade(0,0))
@@ -372,6 +373,12 @@ public class Window_Start : WindowBase
 
             }
         }
+    }
+
+    void OnDestroy()
+    {
+        nameSequence.Kill();
+        tweener.Kill();
     }
 
     //显示网络太卡刷新页面
