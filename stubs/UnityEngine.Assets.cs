@@ -283,7 +283,8 @@ namespace UnityEngine
         {
             var s = this[name];
             if (s == null) return false;
-            foreach (var o in m_States.Values) o.m_Playing = false;
+            foreach (var o in m_States.Values) if (o != s) o.m_Playing = false;
+            if (s.m_Playing) return true;   // as Unity: a clip already playing is not rewound
             s.time = 0; s.m_Playing = true;
             Fire(s, -1f, 0f);
             return true;
