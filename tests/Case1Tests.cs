@@ -1,4 +1,4 @@
-// Issue 6: playing a case, through case 1 (rooms, clues, dialogue, case file, analysis, asking, reasoning maps,
+// Playing a case, through case 1 (rooms, clues, dialogue, case file, analysis, asking, reasoning maps,
 // closing, hints, the tutorial and saved progress).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 7: cases 2 and 3 played from start to end, their saved progress, and the number-wheel locks.
+// Cases 2 and 3 played from start to end, their saved progress, and the number-wheel locks.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 5: store, purchases, restore, stamina and currencies, daily gift, rewarded ads, rating reward, case unlocks.
+// Store, purchases, restore, stamina and currencies, daily gift, rewarded ads, rating reward, case unlocks.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 4: title screen, prologue, detective-room hub, settings window, reminders and the end window.
+// Title screen, prologue, detective-room hub, settings window, reminders and the end window.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
