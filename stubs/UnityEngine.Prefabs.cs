@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine core module): prefab assets and Instantiate.
 // A prefab named N is read from the description N.json in its bundle folder (a tree of objects with their
-// components and the inspector values a job needs), or, without one, built from the MonoBehaviour type named N.
+// components and the inspector values the game needs), or, without one, built from the MonoBehaviour type named N.
 // Either way every serialized reference field left unset gets a blank placeholder, as missing art does.
 using System;
 using System.Collections;

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI (uGUI), UnityEngine.EventSystems and UnityEngine.Events: UI components keep their
 // state, Text measures itself, a vertical layout group stacks its children, Button raises onClick on a click, and
 // the event system raycasts the graphics under a screen point, topmost first, as uGUI does.
+// Also UnityEngine.SceneManagement: the game is one scene, and loading another only reports it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
