@@ -129,12 +129,12 @@ namespace DG.Tweening
     }
 
     // A value tween: get/set reach the target, eval gives the value at an elapsed position.
-    internal sealed class Tw<T> : Tweener
+    internal sealed class ValueTween<T> : Tweener
     {
         internal Func<T> get;
         internal Action<T> set;
         internal T start, end;
-        internal Func<Tw<T>, float, T> eval;
+        internal Func<ValueTween<T>, float, T> eval;
         internal override bool DoStartup() { start = get(); return true; }
         internal override void Apply(float elapsed) { set(eval(this, elapsed)); }
     }
@@ -392,9 +392,9 @@ namespace DG.Tweening
             return count;
         }
 
-        internal static Tweener To<T>(UnityEngine.Object target, float duration, Func<T> get, Action<T> set, T end, Func<Tw<T>, float, T> eval)
+        internal static Tweener To<T>(UnityEngine.Object target, float duration, Func<T> get, Action<T> set, T end, Func<ValueTween<T>, float, T> eval)
         {
-            var t = new Tw<T> { target = target, duration = Math.Max(0, duration), get = get, set = set, end = end, eval = eval };
+            var t = new ValueTween<T> { target = target, duration = Math.Max(0, duration), get = get, set = set, end = end, eval = eval };
             Add(t);
             return t;
         }
