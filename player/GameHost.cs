@@ -74,8 +74,8 @@ public static class GameHost
     }
 
     // A new start of the app in the same process (the tests boot many times): every static field of the game and
-    // of the stand-ins back to its first value, as in a new process (read-only static collections are emptied; the
-    // settings stay).
+    // of the stand-ins back to its first value, as in a new process (a class with read-only static fields only has
+    // its read-only collections emptied; the settings and the time service stay).
     static bool s_Booted;
     static void ResetStatics(Assembly asm)
     {
