@@ -45,7 +45,6 @@ namespace UnityEngine
             Time.Reset();
             Input.s_Pending = false; Input.s_Down = false;
             PlayerPrefs.s_Data = null;
-            Prefabs.ClearCaches();
         }
 
         internal static void Register(GameObject go) { s_Objects.Add(go); }

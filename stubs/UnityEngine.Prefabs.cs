@@ -19,8 +19,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
         const BindingFlags Inst = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static void ClearCaches() { }
-
         public static Type FindType(string name)
         {
             Type t;
