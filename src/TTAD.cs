@@ -14,7 +14,7 @@ public class TTAD : MonoBehaviour
 	/// <param name="APP_Name">App 名字</param>
 	public static void init(string APP_ID, string Code_ID, string APP_Name)
 	{
-		TTAD_Android.initGDTArg(APP_ID, Code_ID, APP_Name);
+		TTAD_Android.initTTArg(APP_ID, Code_ID, APP_Name);
 	}
 
 	/// <summary>

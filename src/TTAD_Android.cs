@@ -21,7 +21,7 @@ public class TTAD_Android : MonoBehaviour
 	/// <param name="APP_ID">App ID</param>
 	/// <param name="Code_ID">激励广告的Id</param>
 	/// <param name="APP_Name">App 名字</param>
-	public static void initGDTArg(string APP_ID, string Code_ID, string APP_Name)
+	public static void initTTArg(string APP_ID, string Code_ID, string APP_Name)
 	{
 		if (Application.platform != RuntimePlatform.Android)
 		{
