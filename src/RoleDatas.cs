@@ -35,22 +35,22 @@ public class RoleDatas
 
     public RoleInfo GetRoleById(string id)
     {
-        RoleInfo clue;
-        m_RoleDataDic.TryGetValue(id, out clue);
-        return clue;
+        RoleInfo role;
+        m_RoleDataDic.TryGetValue(id, out role);
+        return role;
     }
 
-    public RoleInfo AddRole(RoleInfo clue)
+    public RoleInfo AddRole(RoleInfo role)
     {
-        RoleInfo cl;
-        m_RoleDataDic.TryGetValue(clue.ID, out cl);
-        if (cl == null)
+        RoleInfo haveRole;
+        m_RoleDataDic.TryGetValue(role.ID, out haveRole);
+        if (haveRole == null)
         {
-            RoleInfo newrole = Tools.DeepCopy<RoleInfo>(clue);
+            RoleInfo newrole = Tools.DeepCopy<RoleInfo>(role);
             RoleData.Add(newrole);
             m_RoleDataDic[newrole.ID] = newrole;
             return newrole;
         }
-        return cl;
+        return haveRole;
     }
 }
