@@ -7,9 +7,9 @@ public class GDTAdsMgr : MonoBehaviour {
 	{
 		try
 		{
-			GameObject mInstance = new GameObject("GDTAdsMgr");
-			m_Instance = mInstance.AddComponent<GDTAdsMgr>();
-			DontDestroyOnLoad(mInstance);
+			GameObject gameObject = new GameObject("GDTAdsMgr");
+			m_Instance = gameObject.AddComponent<GDTAdsMgr>();
+			DontDestroyOnLoad(gameObject);
 		}
 		catch (UnityException)
 		{

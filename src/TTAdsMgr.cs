@@ -8,9 +8,9 @@ public class TTAdsMgr : MonoBehaviour {
 	{
 		try
 		{
-            GameObject mInstance = new GameObject("TTAdsMgr");
-            m_Instance = mInstance.AddComponent<TTAdsMgr>();
-            DontDestroyOnLoad(mInstance);
+            GameObject gameObject = new GameObject("TTAdsMgr");
+            m_Instance = gameObject.AddComponent<TTAdsMgr>();
+            DontDestroyOnLoad(gameObject);
 		}
 		catch (UnityException)
 		{
