@@ -46,13 +46,13 @@ public class LanguageManager
 			string str = string.Empty;
 
 			switch (GameDataManager.Language) {
-			case 1:
+			case GameLanguageType.CN:
 				str = data.LanguageText [i].Ch;
 				break;
 			case 2:
 				str = data.LanguageText [i].En;
 				break;
-			case 6:
+			case GameLanguageType.JP:
 				str = data.LanguageText [i].Ja;
 				break;
 			default:
@@ -91,13 +91,13 @@ public class LanguageManager
 			string str = string.Empty;
 
 			switch (GameDataManager.Language) {
-			case 1:
+			case GameLanguageType.CN:
 				str = ChatsText [i].Ch;
 				break;
 			case 2:
 				str = ChatsText [i].En;
 				break;
-			case 6:
+			case GameLanguageType.JP:
 				str = ChatsText [i].Ja;
 				break;
 			default:
@@ -214,13 +214,13 @@ public class LanguageManager
 		case SystemLanguage.Chinese:
 		case SystemLanguage.ChineseSimplified:
 		case SystemLanguage.ChineseTraditional:
-			num = 1;
+			num = GameLanguageType.CN;
 			break;
 		case SystemLanguage.English:
 			num = 2;
 			break;
 		case SystemLanguage.Japanese:
-			num = 6;
+			num = GameLanguageType.JP;
 			break;
 
 		default:
