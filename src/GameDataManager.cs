@@ -433,7 +433,7 @@ public class GameDataManager
     public bool IsMissionClueAnalyzeAll()
     {
         List<Clue> data = Instance.GetMissionClues();
-        bool b = false;
+        bool hasUnfinished = false;
         foreach (var item in data)
         {
             if (item.AnalyzeOrAsk == 1)//分析
@@ -441,7 +441,7 @@ public class GameDataManager
                 if (item.StateAnalyze == 0 ||
                     (item.StateAnalyze == 1 && !item.IsView))
                 {
-                    b = true;
+                    hasUnfinished = true;
                     break;
                 }
             }
@@ -449,12 +449,12 @@ public class GameDataManager
             {
                 if (item.StateAsk == 0)
                 {
-                    b = true;
+                    hasUnfinished = true;
                     break;
                 }
             }
         }
-        return !b;
+        return !hasUnfinished;
     }
     public void SaveMissionClues()
     {
@@ -493,20 +493,20 @@ public class GameDataManager
         string m_bufferkey = "ReasonsMapData";
 
         string data = FileManager.ReadFile(m_bufferkey);
-        ReasonMapDatas t2 = null;
+        ReasonMapDatas mapDatas = null;
         try
         {
-            t2 = JsonUtility.FromJson<ReasonMapDatas>(data);
+            mapDatas = JsonUtility.FromJson<ReasonMapDatas>(data);
         }
         catch (Exception e)
         {
             Debug.Log(e);
         }
-        if (t2 == null)
+        if (mapDatas == null)
         {
-            t2 = new ReasonMapDatas();
+            mapDatas = new ReasonMapDatas();
         }
-        reasonMapDatas = t2;
+        reasonMapDatas = mapDatas;
         reasonMapDatas.Init();
     }
     public void InitMissinReasonsData()
@@ -1368,12 +1368,12 @@ public class GameDataManager
         string oldStr;
         if (m_MissionDataDic.TryGetValue(Key, out oldStr))
         {
-            bool a = true;
+            bool containsAll = true;
             for (int i = 0; i < Values.Length; i++)
             {
-                a &= Array.IndexOf(oldStr.Split(';'), Values[i]) >= 0;
+                containsAll &= Array.IndexOf(oldStr.Split(';'), Values[i]) >= 0;
             }
-            return a;
+            return containsAll;
         }
         return false;
     }
@@ -1495,8 +1495,7 @@ public class GameDataManager
     {
         get
         {
-            string ss = PlayerPrefs.GetString("OutGameTime", "0");
-            return long.Parse(ss);
+            return long.Parse(PlayerPrefs.GetString("OutGameTime", "0"));
         }
         set
         {
@@ -1728,8 +1727,7 @@ public class GameDataManager
     {
         get
         {
-            string ss = PlayerPrefs.GetString("FOverTime", "0");
-            return long.Parse(ss);
+            return long.Parse(PlayerPrefs.GetString("FOverTime", "0"));
         }
         set
         {
@@ -1760,8 +1758,7 @@ public class GameDataManager
             return false;
         }
         long endTime = ServerTime + (long)Time.realtimeSinceStartup;
-        long a = LastSignTime;
-        if ((endTime - a) > (60 * 60 * 24))
+        if ((endTime - LastSignTime) > (60 * 60 * 24))
         {
             return true;
         }
