@@ -26,7 +26,7 @@ public enum TextID{
     CongratulationTitle = 114,
     CongratulationContent = 115,
     /// <summary>
-    /// Implicit values continue from MissionEnd's explicit 115, so RestoreSuccess is 116 and
+    /// Implicit values continue from CongratulationContent's explicit 115, so RestoreSuccess is 116 and
     /// TipTitle is 126.
     /// </summary>
     RestoreSuccess,
