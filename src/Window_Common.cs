@@ -26,17 +26,17 @@ public class Window_Common : WindowBase
 
   private void Awake()
   {
-    NotificationCenter.Instance.addObserver(new Action<object>(this.OnNotify), (object) this, NotificationName.RefreshRedIcon);
+    NotificationCenter.Instance.addObserver(this.OnNotify, this, NotificationName.RefreshRedIcon);
   }
 
   private void Start()
   {
-    this.OnNotify((object) null);
+    this.OnNotify(null);
   }
 
   private void OnDestroy()
   {
-    NotificationCenter.Instance.RemoveObserver((object) this);
+    NotificationCenter.Instance.RemoveObserver(this);
     this.m_ShowBtnTweener.Kill();
     this.m_CloseBtnTweener.Kill();
     this.m_ClickTweener.Kill();
@@ -67,43 +67,43 @@ public class Window_Common : WindowBase
 
   private void OnNotify(object obj)
   {
-    bool flag1 = false;
+    bool hasNewClue = false;
     List<Clue> missionClues = GameDataManager.Instance.GetMissionClues();
     for (int index = 0; index < missionClues.Count; ++index)
     {
       if (missionClues[index].isNew)
       {
-        flag1 = true;
+        hasNewClue = true;
         break;
       }
     }
-    if (flag1)
+    if (hasNewClue)
       this.m_RedIcon.SetActive(true);
     else
       this.m_RedIcon.SetActive(false);
-    bool flag2 = false;
+    bool hasNewRole = false;
     List<RoleInfo> missionRole = GameDataManager.Instance.GetMissionRole();
     for (int index = 0; index < missionRole.Count; ++index)
     {
       if (missionRole[index].isNew)
       {
-        flag2 = true;
+        hasNewRole = true;
         break;
       }
     }
-    if (flag2)
+    if (hasNewRole)
       this.m_RedIcon.SetActive(true);
-    bool flag3 = false;
+    bool hasNewGuess = false;
     List<GuessDataInfo> missionGuess = GameDataManager.Instance.GetMissionGuess();
     for (int index = 0; index < missionGuess.Count; ++index)
     {
       if (missionGuess[index].isNew)
       {
-        flag3 = true;
+        hasNewGuess = true;
         break;
       }
     }
-    if (flag3)
+    if (hasNewGuess)
       this.m_RedIcon.SetActive(true);
     if (!GameFactory.CanCloseCase())
       return;
@@ -113,9 +113,9 @@ public class Window_Common : WindowBase
   public override void Init(WindowName Name)
   {
     base.Init(Name);
-    this.m_ShowBtnTweener = DOTween.Sequence().Append((Tween) this.m_LineTrans[0].DOSizeDelta(new Vector2(57f, 102f), 0.1f).SetLoops<Tweener>(2, LoopType.Yoyo)).Append((Tween) this.m_ZipperTrans.DOAnchorPosY(200f, 0.25f, false)).Insert(0.5f, (Tween) this.m_ButtonTrans.DOAnchorPosY(0.0f, 0.25f, false)).SetAutoKill<Sequence>(false).Pause<Sequence>();
-    this.m_CloseBtnTweener = DOTween.Sequence().Append((Tween) this.m_LineTrans[1].DOSizeDelta(new Vector2(57f, 102f), 0.1f).SetLoops<Tweener>(2, LoopType.Yoyo)).Append((Tween) this.m_ZipperTrans.DOAnchorPosY(0.0f, 0.25f, false)).Insert(0.5f, (Tween) this.m_ButtonTrans.DOAnchorPosY(200f, 0.25f, false)).SetAutoKill<Sequence>(false).Pause<Sequence>();
-    this.m_ClickTweener = DOTween.Sequence().Insert(0.0f, (Tween) this.m_ClickEffectTrans.DOScale(Vector3.one, 0.3f)).Insert(0.0f, (Tween) this.m_ClickEffectTrans.GetComponent<Image>().DOFade(0.0f, 0.3f)).SetAutoKill<Sequence>(false);
+    this.m_ShowBtnTweener = DOTween.Sequence().Append(this.m_LineTrans[0].DOSizeDelta(new Vector2(57f, 102f), 0.1f).SetLoops(2, LoopType.Yoyo)).Append(this.m_ZipperTrans.DOAnchorPosY(200f, 0.25f, false)).Insert(0.5f, this.m_ButtonTrans.DOAnchorPosY(0.0f, 0.25f, false)).SetAutoKill(false).Pause();
+    this.m_CloseBtnTweener = DOTween.Sequence().Append(this.m_LineTrans[1].DOSizeDelta(new Vector2(57f, 102f), 0.1f).SetLoops(2, LoopType.Yoyo)).Append(this.m_ZipperTrans.DOAnchorPosY(0.0f, 0.25f, false)).Insert(0.5f, this.m_ButtonTrans.DOAnchorPosY(200f, 0.25f, false)).SetAutoKill(false).Pause();
+    this.m_ClickTweener = DOTween.Sequence().Insert(0.0f, this.m_ClickEffectTrans.DOScale(Vector3.one, 0.3f)).Insert(0.0f, this.m_ClickEffectTrans.GetComponent<Image>().DOFade(0.0f, 0.3f)).SetAutoKill(false);
     this.m_ClickTweener.Complete();
   }
 
@@ -220,9 +220,9 @@ public class Window_Common : WindowBase
   {
     UIRoot.Instance.HideWeakGuide();
     PointerEventData pointerEventData = new PointerEventData(EventSystem.current);
-    pointerEventData.position = (Vector2) Input.mousePosition;
+    pointerEventData.position = Input.mousePosition;
     List<RaycastResult> raycastResultList = new List<RaycastResult>();
-    if ((bool) ((UnityEngine.Object) UIRoot.Instance) && (bool) ((UnityEngine.Object) UIRoot.Instance.m_GraphicRaycast))
+    if (UIRoot.Instance && UIRoot.Instance.m_GraphicRaycast)
       UIRoot.Instance.m_GraphicRaycast.Raycast(pointerEventData, raycastResultList);
     if (raycastResultList.Count > 0)
       return;
@@ -251,12 +251,12 @@ public class Window_Common : WindowBase
     }
     else
     {
-      for (int index1 = 0; index1 < this.m_GuideObjs.Length; ++index1)
+      for (int i = 0; i < this.m_GuideObjs.Length; ++i)
       {
-        if (index == index1)
-          this.m_GuideObjs[index1].SetActive(true);
+        if (index == i)
+          this.m_GuideObjs[i].SetActive(true);
         else
-          this.m_GuideObjs[index1].SetActive(false);
+          this.m_GuideObjs[i].SetActive(false);
       }
     }
   }
