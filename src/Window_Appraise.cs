@@ -10,7 +10,7 @@ public class Window_Appraise : WindowBase
     {
         base.Open();
 
-        if (GameDataManager.Language == 1 || GameDataManager.Language == 6)
+        if (GameDataManager.Language == GameLanguageType.CN || GameDataManager.Language == GameLanguageType.JP)
         {
             m_ContentText.lineSpacing = 1.6f;
         }

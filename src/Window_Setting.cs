@@ -52,7 +52,7 @@ public class Window_Setting : WindowBase
     {
         SoundManager.PlayClick();
         int language = GameDataManager.Language;
-        GameDataManager.Language = language == 1 ? 2 : language == 2 ? 6 : 1;
+        GameDataManager.Language = language == GameLanguageType.CN ? 2 : language == 2 ? GameLanguageType.JP : GameLanguageType.CN;
         LanguageManager.Instance.GetLanguageInfo();
         RefreshText();
         NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshLanguage);

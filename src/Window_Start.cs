@@ -107,13 +107,13 @@ public class Window_Start : WindowBase
         ShowTrafficLight();
         // Language 1 uses the _cn sprites and 6 uses the _jp title and title light with the _en
         // button. Any other value uses the _en set.
-        if(GameDataManager.Language==1)
+        if(GameDataManager.Language==GameLanguageType.CN)
         {
             GameFactory.ChangeImageSprite(m_GameNameImg,"start_title_cn");
             GameFactory.ChangeImageSprite(m_GameNameImg2,"start_titlelight_cn");
             GameFactory.ChangeImageSprite(m_StartImg,"start_btn_cn");
         }
-        else if (GameDataManager.Language==6)
+        else if (GameDataManager.Language==GameLanguageType.JP)
         {
             GameFactory.ChangeImageSprite(m_GameNameImg,"start_title_jp");
             GameFactory.ChangeImageSprite(m_GameNameImg2,"start_titlelight_jp");
@@ -562,7 +562,7 @@ public class Window_Start : WindowBase
                 GameDataManager.SaveSetting(lockname,"0");
                 GameDataManager.ClearSetting();
 
-                GameDataManager.Language = 1;
+                GameDataManager.Language = GameLanguageType.CN;
             }
         }
         else
