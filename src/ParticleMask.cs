@@ -20,13 +20,13 @@ public class ParticleMask : MonoBehaviour
         float left = corners[0].x;
         // The bottom-left corner supplies both minimum values and the top-right corner both
         // maximum values.
-        float top = corners[0].y;
+        float bottom = corners[0].y;
         float right = corners[2].x;
-        float bottom = corners[2].y;
+        float top = corners[2].y;
         m_Material.SetFloat("_MinX", left);
-        m_Material.SetFloat("_MinY", top);
+        m_Material.SetFloat("_MinY", bottom);
         m_Material.SetFloat("_MaxX", right);
-        m_Material.SetFloat("_MaxY", bottom);
+        m_Material.SetFloat("_MaxY", top);
     }
 
     /// <summary>
