@@ -115,13 +115,13 @@ public class UIRoot : MonoBehaviour
 		CanvasScaler mScale = GetComponent<CanvasScaler> ();
         Debug.Log("屏幕宽度:"+Screen.width);
         Debug.Log("屏幕高度:"+Screen.height);
-        float t1 = mScale.referenceResolution.x/mScale.referenceResolution.y;
-        float t2 = (float)Screen.width/(float)Screen.height;
+        float referenceAspect = mScale.referenceResolution.x/mScale.referenceResolution.y;
+        float screenAspect = (float)Screen.width/(float)Screen.height;
 
-        m_ScreenAspect = t2;
-        Debug.Log("屏幕宽高比:"+t2);
+        m_ScreenAspect = screenAspect;
+        Debug.Log("屏幕宽高比:"+screenAspect);
 	    
-        if (t1 > t2)
+        if (referenceAspect > screenAspect)
         {
 			//高比 大约是1.6 的就到这里s
 			mScale.matchWidthOrHeight = 0f;
@@ -142,7 +142,7 @@ public class UIRoot : MonoBehaviour
 			m_FullScreenSize = new Vector2(1136 * finalScale,640 * finalScale);
 			m_IsShowAllImage = false;
         }
-        if (t2 > 1.8)
+        if (screenAspect > 1.8)
         {
             m_IsShowAllImage = true;
             m_UIRectMask2D.enabled = false;
