@@ -612,19 +612,19 @@ public class Window_Start : WindowBase
         
     }
 
-    int touchCount1;
+    int debugTouchCount;
     public void Btn_OpenDebug()
     {
         // The count stops at 100. The hundredth tap reveals the debug button and resets the count
         // to zero.
-        if(touchCount1<=99)
+        if(debugTouchCount<=99)
         {
-            touchCount1++;
+            debugTouchCount++;
         }
-        if(touchCount1 >= 100)
+        if(debugTouchCount >= 100)
         {
             m_DebugBtn.SetActive(true);
-            touchCount1=0;
+            debugTouchCount=0;
         }
     }
 
