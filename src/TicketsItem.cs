@@ -12,7 +12,7 @@ public class TicketsItem : MonoBehaviour
     public Text m_TipNumText;
     private void Awake()
     {
-        NotificationCenter.Instance.addObserver(RefreshTip, this, NotificationName.RefreshTicketNum);
+        NotificationCenter.Instance.addObserver(RefreshTickets, this, NotificationName.RefreshTicketNum);
     }
 
     private void OnDestroy()
@@ -35,14 +35,14 @@ public class TicketsItem : MonoBehaviour
     }
 
 
-    void RefreshTip(object obj)
+    void RefreshTickets(object obj)
     {
         var num = GameDataManager.Tickets;
         m_TipNumText.text = num.ToString();
     }
     void OnEnable()
     {
-        RefreshTip(null);
+        RefreshTickets(null);
     }
 
 }
