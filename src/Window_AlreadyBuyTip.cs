@@ -125,7 +125,7 @@ public class Window_AlreadyBuyTip : WindowBase
     private bool IsNowMissionAreadyBuyTip()
     {
 
-        bool is_or_no = false;
+        bool hasBoughtTip = false;
 
         List<TipsInfo> tipsTypes = GameDataManager.tipData.TipConsume;
 
@@ -141,7 +141,7 @@ public class Window_AlreadyBuyTip : WindowBase
                 // pager.
                 if (GameDataManager.IsTipUnLock(tipsTypes[i].ID))
                 {
-                    is_or_no = true;
+                    hasBoughtTip = true;
 
                     break;
                 }
@@ -149,7 +149,7 @@ public class Window_AlreadyBuyTip : WindowBase
 
         }
 
-        return is_or_no;
+        return hasBoughtTip;
 
     }
 
@@ -787,19 +787,19 @@ public class Window_AlreadyBuyTip : WindowBase
 
         string[] dealType = condition.Split(',');
 
-        bool is_completed = false;
+        bool hasUnmetCondition = false;
 
         for (int i = 0; i < dealType.Length; i++)
         {
             if (!GameDataManager.GetOperationData(dealType[i]))
             {
-                is_completed = true;
+                hasUnmetCondition = true;
 
                 break;
             }
         }
 
-        if (!is_completed)
+        if (!hasUnmetCondition)
         {
             isOk = false;
         }
