@@ -233,18 +233,18 @@ public class Window_CloseCase : WindowBase
 	private void StartFlow()
 	{
 		CloseCaseInfo l_Flows = GameDataManager.Instance.GetCloseCaseData();
-		List<CloseCaseFlows> l_Flows1 = l_Flows.Flows;
+		List<CloseCaseFlows> l_FlowList = l_Flows.Flows;
 		bool IsCloseCaseOK_1 = GameDataManager.IsCloseCaseOK_1;
 		if ((int)MissionManager.Instance.m_MissionNow.m_MissionName + 1 == 1)
 		{
-			l_Flows1 = new List<CloseCaseFlows>();
+			l_FlowList = new List<CloseCaseFlows>();
 			if(!IsCloseCaseOK_1)
 			{
 				foreach (var item in l_Flows.Flows)
 				{
 					if(item.FlowID == "F1001" || item.FlowID == "F1002")
 					{
-						l_Flows1.Add(item);
+						l_FlowList.Add(item);
 					}
 				}
 			}
@@ -254,15 +254,15 @@ public class Window_CloseCase : WindowBase
 				{
 					if(item.FlowID != "F1001" && item.FlowID != "F1002")
 					{
-						l_Flows1.Add(item);
+						l_FlowList.Add(item);
 					}
 				}
 			}
 		}
-		if (m_FlowIndex < l_Flows1.Count)
+		if (m_FlowIndex < l_FlowList.Count)
 		{
-			m_NowFlow = l_Flows1[m_FlowIndex];
-			string l_NowChatID = l_Flows1[m_FlowIndex].CaseChatID;
+			m_NowFlow = l_FlowList[m_FlowIndex];
+			string l_NowChatID = l_FlowList[m_FlowIndex].CaseChatID;
 			StartChat(l_NowChatID, () =>
 			{
 				m_IsMaskTouch = false;
@@ -492,25 +492,25 @@ public class Window_CloseCase : WindowBase
 			}
 		}
 
-		float anickRightColor = 0.2f;
-		Color anicColor = new Color();
-		anicColor.r = anickRightColor;
-		anicColor.g = anickRightColor;
-		anicColor.b = anickRightColor;
-		anicColor.a = 1.0f;
+		float l_grayValue = 0.2f;
+		Color l_grayColor = new Color();
+		l_grayColor.r = l_grayValue;
+		l_grayColor.g = l_grayValue;
+		l_grayColor.b = l_grayValue;
+		l_grayColor.a = 1.0f;
 		if (l_sideIndex == 0)
 		{ 
 			m_ChNameTexts[0].color = Color.white;
 			m_ChNameBgTrans[0].gameObject.GetComponent<Image>().color = Color.white;
-			m_ChNameTexts[1].color = anicColor;
-			m_ChNameBgTrans[1].gameObject.GetComponent<Image>().color = anicColor;
+			m_ChNameTexts[1].color = l_grayColor;
+			m_ChNameBgTrans[1].gameObject.GetComponent<Image>().color = l_grayColor;
 		}
 		else if (l_sideIndex == 1)
 		{
 			m_ChNameTexts[1].color = Color.white;
 			m_ChNameBgTrans[1].gameObject.GetComponent<Image>().color = Color.white;
-			m_ChNameTexts[0].color = anicColor;
-			m_ChNameBgTrans[0].gameObject.GetComponent<Image>().color = anicColor;
+			m_ChNameTexts[0].color = l_grayColor;
+			m_ChNameBgTrans[0].gameObject.GetComponent<Image>().color = l_grayColor;
 		}
 
 		m_ContentText.text = string.Empty;
