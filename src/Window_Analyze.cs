@@ -146,12 +146,12 @@ public class Window_Analyze : WindowBase {
 			},true);
 		}else if (GameDataManager.GetGuideData ("ClueItem") == false) {
 
-			AnalyzePanel askPanel = m_AnalyzePanel.GetComponent<AnalyzePanel> ();
-			Transform t = askPanel.m_AnalyzeItemOne.transform;
+			AnalyzePanel analyzePanel = m_AnalyzePanel.GetComponent<AnalyzePanel> ();
+			Transform t = analyzePanel.m_AnalyzeItemOne.transform;
 			// The clue item is targeted by a fixed screen position; moving that item in the layout
 			// would leave the highlight in the wrong place.
 			Guide.Instance.InitClick(new Vector2(-170.3f, 157.5f),60,"ClueItem",()=>{
-				Transform t2 = askPanel.transform.Find("AnalyzeingObj/AnalyzeBtn");
+				Transform t2 = analyzePanel.transform.Find("AnalyzeingObj/AnalyzeBtn");
 				Guide.Instance.InitClick(t2,60,"AnalyzeBtn",()=>{
 					// Analysis is paused while chat S6113 plays and resumed only after the next
 					// highlighted click.
@@ -214,15 +214,15 @@ public class Window_Analyze : WindowBase {
 			m_AnalyzePanel.SetActive(false);
 			m_CloseCasePanel.SetActive(false);
 		}else if (index == 1 && toggleIndex != index) {
-			AnalyzePanel askPanel = m_AnalyzePanel.GetComponent<AnalyzePanel>();
-			askPanel.Open(GuideType);
+			AnalyzePanel analyzePanel = m_AnalyzePanel.GetComponent<AnalyzePanel>();
+			analyzePanel.Open(GuideType);
 
 			m_AnalyzePanel.SetActive(true);
 			m_AskPanel.SetActive(false);
 			m_CloseCasePanel.SetActive(false);
 		}else if (index == 2 && toggleIndex != index) {
-			CloseCasePanel askPanel = m_CloseCasePanel.GetComponent<CloseCasePanel>();
-			askPanel.Open(GuideType);
+			CloseCasePanel closeCasePanel = m_CloseCasePanel.GetComponent<CloseCasePanel>();
+			closeCasePanel.Open(GuideType);
 
 			m_AskPanel.SetActive(false);
 			m_AnalyzePanel.SetActive(false);
