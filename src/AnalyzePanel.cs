@@ -63,12 +63,12 @@ public class AnalyzePanel : MonoBehaviour
     {
         List<Clue> clues = GameDataManager.Instance.GetMissionClues();
         List<Clue> tempList = new List<Clue>();
-        List<Clue> tempList2 = new List<Clue>();
-        List<Clue> tempList3 = new List<Clue>();
-        List<Clue> tempList4 = new List<Clue>();
-        List<Clue> tempList5 = new List<Clue>();
-        List<Clue> tempList6 = new List<Clue>();
-        List<Clue> tempList7 = new List<Clue>();
+        List<Clue> finishedClues = new List<Clue>();
+        List<Clue> otherClues = new List<Clue>();
+        List<Clue> unviewedClues = new List<Clue>();
+        List<Clue> unaskedClues = new List<Clue>();
+        List<Clue> analyzingClues = new List<Clue>();
+        List<Clue> newClues = new List<Clue>();
         for (int i = clues.Count - 1; i > -1; i--)
         {
             Clue tempInfo = clues[i];
@@ -79,23 +79,23 @@ public class AnalyzePanel : MonoBehaviour
             {
                 if (!tempInfo.IsView && tempInfo.StateAnalyze == 1)
                 {
-                    tempList4.Add(tempInfo);
+                    unviewedClues.Add(tempInfo);
                 }
                 else if (tempInfo.StateAnalyze == 1 && tempInfo.IsView == true)
                 {
-                    tempList2.Add(tempInfo);
+                    finishedClues.Add(tempInfo);
                 }
                 else if (tempInfo.IsAnalyze == true)
                 {
-                    tempList6.Add(tempInfo);
+                    analyzingClues.Add(tempInfo);
                 }
                 else if (tempInfo.isNew == true)
                 {
-                    tempList7.Add(tempInfo);
+                    newClues.Add(tempInfo);
                 }
                 else
                 {
-                    tempList3.Add(tempInfo);
+                    otherClues.Add(tempInfo);
                 }
             }
             else //询问
@@ -104,36 +104,36 @@ public class AnalyzePanel : MonoBehaviour
                 // to the first or second group while StateAsk is 0.
                 if (tempInfo.StateAnalyze == 1 && !tempInfo.IsView && tempInfo.StateAsk == 0)
                 {
-                    tempList4.Add(tempInfo);
+                    unviewedClues.Add(tempInfo);
                 }
                 else if (tempInfo.StateAnalyze == 1 && tempInfo.StateAsk == 0)
                 {
-                    tempList5.Add(tempInfo);
+                    unaskedClues.Add(tempInfo);
                 }
                 else if (tempInfo.StateAsk == 1)
                 {
-                    tempList2.Add(tempInfo);
+                    finishedClues.Add(tempInfo);
                 }
                 else if (tempInfo.IsAnalyze == true)
                 {
-                    tempList6.Add(tempInfo);
+                    analyzingClues.Add(tempInfo);
                 }
                 else if (tempInfo.isNew == true)
                 {
-                    tempList7.Add(tempInfo);
+                    newClues.Add(tempInfo);
                 }
                 else
                 {
-                    tempList3.Add(tempInfo);
+                    otherClues.Add(tempInfo);
                 }
             }
         }
-        tempList.AddRange(tempList4);
-        tempList.AddRange(tempList5);
-        tempList.AddRange(tempList6);
-        tempList.AddRange(tempList7);
-        tempList.AddRange(tempList3);
-        tempList.AddRange(tempList2);
+        tempList.AddRange(unviewedClues);
+        tempList.AddRange(unaskedClues);
+        tempList.AddRange(analyzingClues);
+        tempList.AddRange(newClues);
+        tempList.AddRange(otherClues);
+        tempList.AddRange(finishedClues);
         return tempList;
     }
 
