@@ -107,8 +107,8 @@ public class AskItem : MonoBehaviour
                         M2Room2Panel.Check1114ClueGuide();
                     }
                 }
-                Reason rre = GameDataManager.Instance.GetMissionReasonByID(m_ClueInfo.ReasonID);
-                Extension.SetText(m_DesText, rre.DescribeID);
+                Reason reason = GameDataManager.Instance.GetMissionReasonByID(m_ClueInfo.ReasonID);
+                Extension.SetText(m_DesText, reason.DescribeID);
                 GameFactory.UnLockPanelByReasonID(m_ClueInfo.ReasonID);
                 MissionManager.Instance.m_MissionNow.AnalyzeOk(m_ClueInfo.ID);
             }

@@ -205,10 +205,10 @@ public class DetectiveRoomPanel : PanelBase
             if (GameDataManager.LastMission == i)
             {
                 m_MissionStartBtns[i].raycastTarget = true;
-                var Text1 = m_MissionStartBtns[i].transform.Find("Text").gameObject;
-                var t1 = Text1.GetComponent<Text>();
-                t1.resizeTextMaxSize = 40;
-                t1.color = Tools.GetColor(35, 51, 51, 255);
+                var textObj = m_MissionStartBtns[i].transform.Find("Text").gameObject;
+                var btnText = textObj.GetComponent<Text>();
+                btnText.resizeTextMaxSize = 40;
+                btnText.color = Tools.GetColor(35, 51, 51, 255);
 
                 if (seqDOTween != null)
                 {
@@ -229,10 +229,10 @@ public class DetectiveRoomPanel : PanelBase
             else
             {
                 m_MissionStartBtns[i].raycastTarget = false;
-                var Text1 = m_MissionStartBtns[i].transform.Find("Text").gameObject;
-                var t1 = Text1.GetComponent<Text>();
-                t1.resizeTextMaxSize = 30;
-                t1.color = Tools.GetColor(35, 51, 51, 80);
+                var textObj = m_MissionStartBtns[i].transform.Find("Text").gameObject;
+                var btnText = textObj.GetComponent<Text>();
+                btnText.resizeTextMaxSize = 30;
+                btnText.color = Tools.GetColor(35, 51, 51, 80);
                 ExtendClass.SetActive(m_MissionStartBtns[i], true);
             }
 
@@ -624,10 +624,10 @@ public class DetectiveRoomPanel : PanelBase
             {
                 int i = 2;
                 m_MissionStartBtns[i].raycastTarget = true;
-                var Text1 = m_MissionStartBtns[i].transform.Find("Text").gameObject;
-                var t1 = Text1.GetComponent<Text>();
-                t1.resizeTextMaxSize = 40;
-                t1.color = Tools.GetColor(35, 51, 51, 255);
+                var textObj = m_MissionStartBtns[i].transform.Find("Text").gameObject;
+                var btnText = textObj.GetComponent<Text>();
+                btnText.resizeTextMaxSize = 40;
+                btnText.color = Tools.GetColor(35, 51, 51, 255);
 
                 if (seqDOTween != null)
                 {

@@ -118,7 +118,7 @@ public class GuessReasonMap : MonoBehaviour
             for (int i = 0; i < mapData.GRMapInfoList.Count; i++)
             {
                 GRMapInfo grmapInfo = mapData.GRMapInfoList[i];
-                ReasonMapItem mapItem = GetMapItemByIndex(grmapInfo.RightReasonID);
+                ReasonMapItem mapItem = GetMapItemByRightID(grmapInfo.RightReasonID);
                 if (mapItem != null)
                 {
                     mapItem.SetReasonId(grmapInfo.ReasonID);
@@ -155,12 +155,12 @@ public class GuessReasonMap : MonoBehaviour
         }
     }
 
-    ReasonMapItem GetMapItemByIndex(string index)
+    ReasonMapItem GetMapItemByRightID(string rightID)
     {
         for (int i = 0; i < m_ReasonItems.Count; i++)
         {
-            string strIndex = "R" + m_ReasonItems[i].m_RightReasonID;
-            if (strIndex == index)
+            string strRightID = "R" + m_ReasonItems[i].m_RightReasonID;
+            if (strRightID == rightID)
             {
                 return m_ReasonItems[i];
             }

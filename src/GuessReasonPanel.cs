@@ -80,8 +80,8 @@ public class GuessReasonPanel : MonoBehaviour
 
         if (m_GuessReasonMap == null)
         {
-            GameObject c = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, dataInfo.GuessID);
-            GameObject newobj = UnityEngine.Object.Instantiate(c, transform) as GameObject;
+            GameObject prefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, dataInfo.GuessID);
+            GameObject newobj = UnityEngine.Object.Instantiate(prefab, transform) as GameObject;
             RectTransform newobjRtrans = newobj.transform as RectTransform;
             if (newobjRtrans != null)
             {
@@ -96,8 +96,8 @@ public class GuessReasonPanel : MonoBehaviour
                 //判断如果前面的猜想和现在的猜想不同,则销毁前猜想,创建新的猜想map
                 UnityEngine.Object.Destroy(m_GuessReasonMap.gameObject);
 
-                GameObject c = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, dataInfo.GuessID);
-                GameObject newobj = UnityEngine.Object.Instantiate(c, transform) as GameObject;
+                GameObject prefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, dataInfo.GuessID);
+                GameObject newobj = UnityEngine.Object.Instantiate(prefab, transform) as GameObject;
                 RectTransform newobjRtrans = newobj.transform as RectTransform;
                 if (newobjRtrans != null)
                 {

@@ -35,13 +35,13 @@ public class Line : MonoBehaviour
         this.m_isDottedLine = isDottedLine;
         // Horizontal pieces are anchored and pivoted at their left-middle, so `localPosition.x` is
         // each piece's left edge.
-        var obj1 = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "linewidth");
+        var widthPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "linewidth");
         float lastX = 0;
         for (int i = 0; i < width; i++)
         {
             Vector3 local = Vector3.zero;
             local.x += i * 88.86f;
-            var obj = GameObject.Instantiate(obj1, transform, false);
+            var obj = GameObject.Instantiate(widthPrefab, transform, false);
             var rectf = (RectTransform)obj.transform;
             rectf.anchorMax = new Vector2(0, 0.5f);
             rectf.anchorMin = new Vector2(0, 0.5f);
@@ -68,11 +68,11 @@ public class Line : MonoBehaviour
             lastX = lastX + 88.86f;
         }
 
-        var obj2 = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "lineheight");
+        var heightPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "lineheight");
         for (int i = 0; i < height; i++)
         {
             Vector3 local = Vector3.zero;
-            var obj = GameObject.Instantiate(obj2, transform, false);
+            var obj = GameObject.Instantiate(heightPrefab, transform, false);
             local.x = lastX;
             // Up anchors each piece at its bottom-right and stacks it upward from y 0. Down
             // anchors it at its top-right and stacks it downward. Any other direction value leaves

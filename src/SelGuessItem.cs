@@ -1,7 +1,7 @@
 /*
  * The chosen guess thrown at the suspect. PlayAnim grows the picture at m_StartPos, moves it to
- * m_TargetPos and calls a1 on arrival; a right guess (type 2) then swells and fades there, a wrong
- * one (type 1) falls back and fades. a2 is called when it has faded out.
+ * m_TargetPos and calls onArrive; a right guess (type 2) then swells and fades there, a wrong
+ * one (type 1) falls back and fades. onFaded is called when it has faded out.
  */
 using System;
 using DG.Tweening;
@@ -19,7 +19,7 @@ public class SelGuessItem : MonoBehaviour
         GameFactory.ChangeImageSprite(m_Image, guessID);
     }
 
-    public void PlayAnim(int type, Action a1, Action a2)
+    public void PlayAnim(int type, Action onArrive, Action onFaded)
     {
         RectTransform rt = m_Image.rectTransform;
         gameObject.SetActive(true);
@@ -30,9 +30,9 @@ public class SelGuessItem : MonoBehaviour
         {
             rt.DOAnchorPos(m_TargetPos, 0.3f).SetEase(Ease.InExpo).OnComplete(() =>
             {
-                if (a1 != null)
+                if (onArrive != null)
                 {
-                    a1();
+                    onArrive();
                 }
                 if (type == 2)
                 {
@@ -45,9 +45,9 @@ public class SelGuessItem : MonoBehaviour
                 m_Image.DOFade(0, 0.5f).OnComplete(() =>
                 {
                     gameObject.SetActive(false);
-                    if (a2 != null)
+                    if (onFaded != null)
                     {
-                        a2();
+                        onFaded();
                     }
                 });
             });
