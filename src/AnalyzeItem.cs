@@ -309,7 +309,7 @@ public class AnalyzeItem : MonoBehaviour
             float leftSecond = m_ClueInfo.ReasoningFinishTime - GameDataManager.ServerTime - Time.realtimeSinceStartup;
             if (leftSecond < 0)
                 leftSecond = 0;
-            m_ProgressBar.Value = 1 - (float)leftSecond / m_ClueInfo.AnalyzeTime;
+            m_ProgressBar.Value = 1 - leftSecond / m_ClueInfo.AnalyzeTime;
             int leftSecondInt = Mathf.CeilToInt(leftSecond);
             System.TimeSpan openTimeSpan = new System.TimeSpan(0, 0, 0, leftSecondInt);
             string timeStr = string.Format(@"{0:hh\:mm\:ss}", openTimeSpan);

@@ -229,8 +229,7 @@ public class CloseCasePanel : MonoBehaviour
             }
             else
             {
-                int temp = oneGuessNeedPercent;
-                progress = temp * verifyGuessNum;
+                progress = oneGuessNeedPercent * verifyGuessNum;
 
                 //计算已核实原因的核实值,一个原因核实后+3%
                 progress += verifyReasonNum * 3;

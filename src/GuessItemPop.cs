@@ -36,8 +36,7 @@ public class GuessItemPop : MonoBehaviour
         m_DesText.text = LanguageManager.GetText(guessInfo.GuessDescription);
         GameFactory.ChangeImageSprite(m_IconImage, guessInfo.GuessID);
 
-        GuessReasonMapItem itemData = GameDataManager.Instance.GetMissionGuessMapDataByID(guessInfo.GuessID);
-        m_ItemData = itemData;
+        m_ItemData = GameDataManager.Instance.GetMissionGuessMapDataByID(guessInfo.GuessID);
 
         m_PopTran.localScale = new Vector3(0, 0, 1);
         m_PopTran.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBack).OnComplete(() =>
@@ -45,8 +44,7 @@ public class GuessItemPop : MonoBehaviour
             isShow = true;
             if (!GameDataManager.GetGuideData("点击验证猜想"))
             {
-                Transform transform = m_BtnTran;
-                Guide.Instance.InitClick(transform, 60, "点击验证猜想");
+                Guide.Instance.InitClick(m_BtnTran, 60, "点击验证猜想");
             }
         });
     }

@@ -81,7 +81,7 @@ public class GuessReasonPanel : MonoBehaviour
         if (m_GuessReasonMap == null)
         {
             GameObject prefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, dataInfo.GuessID);
-            GameObject newobj = UnityEngine.Object.Instantiate(prefab, transform) as GameObject;
+            GameObject newobj = UnityEngine.Object.Instantiate(prefab, transform);
             RectTransform newobjRtrans = newobj.transform as RectTransform;
             if (newobjRtrans != null)
             {
@@ -97,7 +97,7 @@ public class GuessReasonPanel : MonoBehaviour
                 UnityEngine.Object.Destroy(m_GuessReasonMap.gameObject);
 
                 GameObject prefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, dataInfo.GuessID);
-                GameObject newobj = UnityEngine.Object.Instantiate(prefab, transform) as GameObject;
+                GameObject newobj = UnityEngine.Object.Instantiate(prefab, transform);
                 RectTransform newobjRtrans = newobj.transform as RectTransform;
                 if (newobjRtrans != null)
                 {

@@ -132,8 +132,7 @@ public class ReasonSelPop : MonoBehaviour
             isShow = true;
             if (!GameDataManager.GetGuideData("guide6_1"))
             {
-                Transform transform = m_PopSelItems[0].transform;
-                Guide.Instance.InitClick(transform, 60, "guide6_1",()=> {
+                Guide.Instance.InitClick(m_PopSelItems[0].transform, 60, "guide6_1",()=> {
                     GameFactory.StartChat("S6109", (str) => {
                         Guide.Instance.InitClick(m_BtnTran, 60, "guide6_2");
                     });
@@ -141,8 +140,7 @@ public class ReasonSelPop : MonoBehaviour
             }
             else if (!GameDataManager.GetGuideData("guide7_1"))
             {
-                Transform transform = m_PopSelItems[0].transform;
-                Guide.Instance.InitClick(transform, "guide7_1", () => {
+                Guide.Instance.InitClick(m_PopSelItems[0].transform, "guide7_1", () => {
                     GameFactory.StartChat("S6110", (str) => {
                         Guide.Instance.InitClick(m_BtnTran, "guide7_2");
                     });
@@ -157,8 +155,7 @@ public class ReasonSelPop : MonoBehaviour
             }
             else if (!GameDataManager.GetGuideData("guide8_2"))
             {
-                Transform transform = m_PopSelItems[0].transform;
-                Guide.Instance.InitClick(transform, 60, "guide8_2",()=> {
+                Guide.Instance.InitClick(m_PopSelItems[0].transform, 60, "guide8_2",()=> {
                     Guide.Instance.InitClick(m_BtnTran, 60, "guide8_3");
                 });
             }
