@@ -156,7 +156,7 @@ public class AnalyzePanel : MonoBehaviour
 
         // The stamp sprite is picked only here, so a language change while the panel is open does
         // not swap it.
-        if (GameDataManager.Language == 1)
+        if (GameDataManager.Language == GameLanguageType.CN)
             GameFactory.ChangeImageSprite(m_ConfirmImage, "confirm_cn");
         else
             GameFactory.ChangeImageSprite(m_ConfirmImage, "confirm_en");

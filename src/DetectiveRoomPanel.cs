@@ -43,14 +43,14 @@ public class DetectiveRoomPanel : PanelBase
 
     private void OnNotiy(object obj)
     {
-        if (GameDataManager.Language == 1)
+        if (GameDataManager.Language == GameLanguageType.CN)
         {
             GameFactory.ChangeImageSprite(m_StartTextImg, "start_cn");
             GameFactory.ChangeImageSprite(m_MoreTextImg, "more_cn");
             GameFactory.ChangeImageSprite(m_GiftTextImg, "gift_cn");
             GameFactory.ChangeImageSprite(m_InfoTextImg, "info_cn");
         }
-        else if (GameDataManager.Language == 6)
+        else if (GameDataManager.Language == GameLanguageType.JP)
         {
             GameFactory.ChangeImageSprite(m_StartTextImg, "start_jp");
             GameFactory.ChangeImageSprite(m_MoreTextImg, "more_jp");
