@@ -43,7 +43,7 @@ public class M5HospitalPanel : M5PanelBase
     }
     bool IsRoomClueGetAll()
     {
-        bool flag = false;
+        bool isGetAll = false;
         GameDataManager gameDataManager = GameDataManager.Instance;
         if (gameDataManager.GetMissionClue("1501") != null
             && gameDataManager.GetMissionClue("1502") != null
@@ -55,8 +55,8 @@ public class M5HospitalPanel : M5PanelBase
             && gameDataManager.GetMissionClue("1508") != null
             && gameDataManager.GetMissionClue("1509") != null)
         {
-            flag = true;
+            isGetAll = true;
         }
-        return flag;
+        return isGetAll;
     }
 }

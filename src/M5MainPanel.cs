@@ -67,7 +67,7 @@ public class M5MainPanel : M5PanelBase
 
     bool IsRoomClueGetAll()
     {
-        bool flag = false;
+        bool isGetAll = false;
         GameDataManager gameDataManager = GameDataManager.Instance;
         if (gameDataManager.GetMissionClue("1524") != null
            && gameDataManager.GetMissionClue("1523") != null
@@ -76,8 +76,8 @@ public class M5MainPanel : M5PanelBase
            && gameDataManager.GetMissionClue("1522") != null
            && gameDataManager.GetMissionClue("1521") != null)
         {
-            flag = true;
+            isGetAll = true;
         }
-        return flag;
+        return isGetAll;
     }
 }

@@ -91,14 +91,14 @@ public class M6MainPanel : M6PanelBase
     /// <returns></returns>
     private bool IsRoomClueGetAll()
     {
-        bool bo = false;
+        bool isGetAll = false;
         GameDataManager gameData = GameDataManager.Instance;
         if (gameData.GetMissionClue("1524") != null && gameData.GetMissionClue("1523") != null
             && gameData.GetMissionClue("1520") != null && gameData.GetMissionClue("1519") != null
             && gameData.GetMissionClue("1522") != null && gameData.GetMissionClue("1521") != null)
         {
-            bo = true;
+            isGetAll = true;
         } 
-        return bo;
+        return isGetAll;
     }
 }
