@@ -29,10 +29,10 @@ public class M6Flashlight : MonoBehaviour, IDragHandler, IEndDragHandler
     public void OnPointerDown(PointerEventData eventData)
     {
       
-        Vector2 v2 = eventData.position;
+        Vector2 screenPosition = eventData.position;
         //canvas是UI画布的坐标，screenPosition：当前屏幕坐标，eventCamera：摄像机，localPosition：输出的坐标
         Vector2 localPosition = new Vector2();
-        bool isLocal = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, v2, eventData.enterEventCamera, out localPosition);
+        bool isLocal = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, screenPosition, eventData.enterEventCamera, out localPosition);
         if (isLocal)
         {
             offset = imgRect.anchoredPosition - localPosition;
@@ -41,9 +41,9 @@ public class M6Flashlight : MonoBehaviour, IDragHandler, IEndDragHandler
     //拖动中
     public void OnDrag(PointerEventData eventData)
     {
-        Vector2 v2 = eventData.position;
+        Vector2 screenPosition = eventData.position;
         Vector2 localPosition = new Vector2();
-        bool isLocal = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, v2, eventData.enterEventCamera, out localPosition);
+        bool isLocal = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, screenPosition, eventData.enterEventCamera, out localPosition);
 
         Vector2 minUnitPoint = localPosition + new Vector2(568, 320);
         float offX = (Screen.width - 1136) / 2f;
@@ -63,7 +63,7 @@ public class M6Flashlight : MonoBehaviour, IDragHandler, IEndDragHandler
 
             if (image2 != null)
             { 
-                isLocal = RectTransformUtility.ScreenPointToLocalPointInRectangle(image2, v2, eventData.enterEventCamera, out localPosition);
+                isLocal = RectTransformUtility.ScreenPointToLocalPointInRectangle(image2, screenPosition, eventData.enterEventCamera, out localPosition);
                 img.anchoredPosition = offset + localPosition; 
             }
 
@@ -133,14 +133,14 @@ public class M6Flashlight : MonoBehaviour, IDragHandler, IEndDragHandler
         bool checkVertex1 = checkImgVertex.x < bloodImgVertex.x; 
         bool checkVertex2 = checkImgVertex.y < bloodImgVertex.y;
 
-        Rect r1 = m_Blood.rect;
-        r1.x = bloodImgVertex.x;
-        r1.y = bloodImgVertex.y;
+        Rect bloodRect = m_Blood.rect;
+        bloodRect.x = bloodImgVertex.x;
+        bloodRect.y = bloodImgVertex.y;
 
-        Rect r2 = m_Lens.rect; 
+        Rect lensRect = m_Lens.rect; 
 
-        bool checkVertex3 = bloodImgVertex.x + r1.width < checkImgVertex.x + r2.width;
-        bool checkVertex4 = bloodImgVertex.y + r1.height < checkImgVertex.y + r2.height;
+        bool checkVertex3 = bloodImgVertex.x + bloodRect.width < checkImgVertex.x + lensRect.width;
+        bool checkVertex4 = bloodImgVertex.y + bloodRect.height < checkImgVertex.y + lensRect.height;
        
         if (checkVertex1 && checkVertex2 && checkVertex3 && checkVertex4 && !isGet)
         {
