@@ -104,8 +104,7 @@ public class M2Room2Panel : PanelOpenChatBase
 	/// </summary>
 	static void Guide_2st()
 	{
-		PanelBase pb = MissionManager.Instance.GetPanelByName ("MainPanel");
-		M1MainPanel m1panel = (M1MainPanel)pb;
+		M1MainPanel m1panel = (M1MainPanel)MissionManager.Instance.GetPanelByName ("MainPanel");
 		M2Room2Panel m = (M2Room2Panel)MissionManager.Instance.GetPanelByName ("RoomPanel_2st");
 
 

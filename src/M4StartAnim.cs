@@ -13,8 +13,7 @@ public class M4StartAnim : MonoBehaviour
     public void Btn_ClickGo()
     {
         UIRoot.Instance.HideRightBottomText();
-        string str = LanguageManager.GetText("SYS1116");
-        UIRoot.Instance.m_LoadText.text = str;
+        UIRoot.Instance.m_LoadText.text = LanguageManager.GetText("SYS1116");
         UIRoot.Instance.ShowBlackEx(2f, () =>
          {
              PanelBase StagePanel = MissionManager.Instance.GetPanelByName("StagePanel");

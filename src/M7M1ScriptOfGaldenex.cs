@@ -116,9 +116,7 @@ public class SwapOperationPop : LockBase {
     protected override void OpenInit() {
 
         for (int i = 0; i < m_SwapImages.Length; i++) {
-            int rp = m_SwapImages[i].m_RightPosIndex;
-            Vector2 vector = m_Poss[rp];
-            m_SwapImages[i].gameObject.GetRectTransform().anchoredPosition = vector;
+            m_SwapImages[i].gameObject.GetRectTransform().anchoredPosition = m_Poss[m_SwapImages[i].m_RightPosIndex];
         }
         base.OpenInit();
     }
